@@ -1,0 +1,471 @@
+using UnityEngine;
+using UnityScript.Lang;
+
+[System.Serializable]
+public class analiseNodal
+{
+	public Array nodos;
+
+	public Array sNList;
+
+	public Array fSNList;
+
+	public Array adjMatrix;
+
+	public Array aMatrix;
+
+	public Array bVector;
+
+	public Array aNList;
+
+	/// <summary>
+	/// Builds A·v = b for node voltages 1..N, with ground as node 0. The order matters: resistors
+	/// and current sources go in first, then grounded voltage sources, then floating groups tied to
+	/// ground, and last the remaining floating groups in thirdUpdate. Each later step overwrites
+	/// whole rows written by the earlier ones.
+	/// </summary>
+	public analiseNodal(Array nodos)
+	{
+		int a;
+		int b;
+		int j;
+		Array jj;
+		Array last;
+		nodo node;
+		this.nodos = nodos;
+		sNList = new Array();
+		fSNList = new Array();
+		setAdjacentNodesList();
+		for (a = 1; a < adjMatrix.length; a++)
+		{
+			// Appends a third slot to each adjacency entry that holds the summed conductance of
+			// every resistor touching that node. For example, 2 Ω and 4 Ω resistors give 0.5 +
+			// 0.25 = 0.75. Entry 0 is skipped here and never gets this slot.
+			AsArray(adjMatrix[a]).Push(new Array());
+			last = AsArray(AsArray(adjMatrix[a])[AsArray(adjMatrix[a]).length - 1]);
+			last.Push(0f);
+			for (b = 0; b < nodos.length; b++)
+			{
+				node = AsNode(nodos[b]);
+				if (node.elemento == "R")
+				{
+					if (node.no1 == ToInt(AsArray(AsArray(adjMatrix[a])[0])[0]) || node.no2 == ToInt(AsArray(AsArray(adjMatrix[a])[0])[0]))
+						last[last.length - 1] = ToFloat(last[last.length - 1]) + 1f / node.valor;
+				}
+			}
+		}
+
+		aMatrix = new Array();
+		for (a = 0; a < adjMatrix.length - 1; a++)
+		{
+			jj = new Array();
+			for (j = 0; j < adjMatrix.length - 1; j++)
+			{
+				jj.Push(0f);
+			}
+			// Row a takes its diagonal from adjacency entry a + 1, so entry 0 supplies no row.
+			last = AsArray(AsArray(adjMatrix[a + 1])[AsArray(adjMatrix[a + 1]).length - 1]);
+			jj[a] = last[last.length - 1];
+			aMatrix.Push(jj);
+		}
+
+		for (b = 0; b < nodos.length; b++)
+		{
+			node = AsNode(nodos[b]);
+			// A resistor with no1 at ground adds only to a diagonal, so there is no off-diagonal
+			// term. Out-of-range node numbers are logged and skipped instead of throwing.
+			if (node.elemento == "R" && !(node.no1 == 0))
+			{
+				if (node.no1 > aMatrix.length)
+					Debug.Log("no1=" + node.no1 + " > aMatrix.length=" + aMatrix.length);
+				else
+				{
+					if (node.no2 <= 0)
+						Debug.Log("no2<=0 " + node.no2);
+					else if (node.no2 > aMatrix.length)
+						Debug.Log("no2=" + node.no2 + " > aMatrix.length=" + aMatrix.length);
+					else
+					{
+						// The off-diagonal terms are kept symmetric, and each resistor subtracts
+						// 1/R from both A[no1][no2] and A[no2][no1].
+						AsArray(aMatrix[node.no1 - 1])[node.no2 - 1] = ToFloat(AsArray(aMatrix[node.no1 - 1])[node.no2 - 1]) - 1f / node.valor;
+						AsArray(aMatrix[node.no2 - 1])[node.no1 - 1] = ToFloat(AsArray(aMatrix[node.no2 - 1])[node.no1 - 1]) - 1f / node.valor;
+					}
+				}
+			}
+		}
+		bVector = new Array();
+		for (a = 0; a < adjMatrix.length - 1; a++)
+		{
+			bVector.Push(0f);
+		}
+		for (a = 0; a < nodos.length; a++)
+		{
+			node = AsNode(nodos[a]);
+			if (node.elemento == "I")
+			{
+				// The current is treated as leaving no1 (−valor) and entering no2 (+valor). A
+				// ground end adds nothing.
+				if (!(node.no1 == 0))
+					bVector[node.no1 - 1] = ToFloat(bVector[node.no1 - 1]) - node.valor;
+				if (!(node.no2 == 0))
+					bVector[node.no2 - 1] = ToFloat(bVector[node.no2 - 1]) + node.valor;
+			}
+		}
+
+		setSNList();
+
+		aNList = new Array();
+		for (a = 0; a < nodos.length; a++)
+		{
+			node = AsNode(nodos[a]);
+			if (node.elemento == "V")
+			{
+				// These grounded sources are stored as copies, and setFSNList reads this list.
+				if (node.no1 == 0 || node.no2 == 0)
+					aNList.Push(new nodo(node));
+			}
+		}
+
+		setFSNList();
+
+		for (a = 0; a < aNList.length; a++)
+		{
+			node = AsNode(aNList[a]);
+			for (b = 0; b < aMatrix.length; b++)
+			{
+				// The KCL row of no2 is replaced by v[no2] = −valor. This indexes by no2, so the
+				// grounded terminal is expected to be no1.
+				AsArray(aMatrix[node.no2 - 1])[b] = 0f;
+			}
+			AsArray(aMatrix[node.no2 - 1])[node.no2 - 1] = 1f;
+			bVector[node.no2 - 1] = -node.valor;
+		}
+
+		for (a = 0; a < fSNList.length; a++)
+		{
+			for (b = 0; b < AsArray(fSNList[a]).length; b++)
+			{
+				node = AsNode(AsArray(fSNList[a])[b]);
+				for (j = 0; j < aMatrix.length; j++)
+				{
+					// Each source in a ground-tied floating group turns row no2 into v[no1] −
+					// v[no2] = valor.
+					AsArray(aMatrix[node.no2 - 1])[j] = 0f;
+				}
+				AsArray(aMatrix[node.no2 - 1])[node.no1 - 1] = 1f;
+				AsArray(aMatrix[node.no2 - 1])[node.no2 - 1] = -1f;
+				bVector[node.no2 - 1] = node.valor;
+			}
+		}
+		thirdUpdate();
+	}
+
+	/// <summary>
+	/// Each adjacency entry is [[node], [neighbours]]. Neighbours are deduplicated, and the entries
+	/// and neighbour lists are sorted at the end. At least one element is needed because nodos[0]
+	/// is read directly. The first element seeds two entries without checking whether no1 equals
+	/// no2.
+	/// </summary>
+	public virtual void setAdjacentNodesList()
+	{
+		int a;
+
+		int b;
+
+		bool c;
+
+		int x = 0;
+
+		adjMatrix = new Array();
+
+		adjMatrix.Push(new Array());
+		AsArray(adjMatrix[0]).Push(new Array());
+		AsArray(AsArray(adjMatrix[0])[0]).Push(AsNode(nodos[0]).no1);
+		AsArray(adjMatrix[0]).Push(new Array());
+		AsArray(AsArray(adjMatrix[0])[1]).Push(AsNode(nodos[0]).no2);
+
+		adjMatrix.Push(new Array());
+		AsArray(adjMatrix[1]).Push(new Array());
+		AsArray(AsArray(adjMatrix[1])[0]).Push(AsNode(nodos[0]).no2);
+		AsArray(adjMatrix[1]).Push(new Array());
+		AsArray(AsArray(adjMatrix[1])[1]).Push(AsNode(nodos[0]).no1);
+
+		// For each later element, its no1 and its no2 are looked up separately, so each end either
+		// extends an existing entry's neighbours or creates a new entry.
+		for (a = 1; a < nodos.length; a++)
+		{
+			c = false;
+			for (b = 0; b < adjMatrix.length; b++)
+			{
+				if (ToInt(AsArray(AsArray(adjMatrix[b])[0])[0]) == AsNode(nodos[a]).no1)
+				{
+					c = true;
+					x = b;
+					break;
+				}
+			}
+            if (c)
+            {
+                c = false;
+                if (FuncoesLANRERIA.indexOf(AsArray(AsArray(adjMatrix[x])[1]), AsNode(nodos[a]).no2) < 0)
+                    AsArray(AsArray(adjMatrix[x])[1]).Push(AsNode(nodos[a]).no2);
+            }
+            else
+            {
+                adjMatrix.Push(new Array());
+                AsArray(adjMatrix[adjMatrix.length - 1]).Push(new Array());
+                AsArray(AsArray(adjMatrix[adjMatrix.length - 1])[0]).Push(AsNode(nodos[a]).no1);
+                AsArray(adjMatrix[adjMatrix.length - 1]).Push(new Array());
+                AsArray(AsArray(adjMatrix[adjMatrix.length - 1])[1]).Push(AsNode(nodos[a]).no2);
+            }
+
+            for (b = 0; b < adjMatrix.length; b++)
+            {
+                if (ToInt(AsArray(AsArray(adjMatrix[b])[0])[0]) == AsNode(nodos[a]).no2)
+                {
+                    c = true;
+                    x = b;
+                    break;
+                }
+            }
+            if (c)
+            {
+                if (FuncoesLANRERIA.indexOf(AsArray(AsArray(adjMatrix[x])[1]), AsNode(nodos[a]).no1) < 0)
+                    AsArray(AsArray(adjMatrix[x])[1]).Push(AsNode(nodos[a]).no1);
+            }
+            else
+            {
+                adjMatrix.Push(new Array());
+                AsArray(adjMatrix[adjMatrix.length - 1]).Push(new Array());
+                AsArray(AsArray(adjMatrix[adjMatrix.length - 1])[0]).Push(AsNode(nodos[a]).no2);
+                AsArray(adjMatrix[adjMatrix.length - 1]).Push(new Array());
+                AsArray(AsArray(adjMatrix[adjMatrix.length - 1])[1]).Push(AsNode(nodos[a]).no1);
+            }
+        }
+
+        adjMatrix.Sort(FuncoesLANRERIA.sort_mat);
+
+        for (a = 0; a < adjMatrix.length; a++)
+            if (AsArray(adjMatrix[a]).length > 1)
+                AsArray(AsArray(adjMatrix[a])[1]).Sort();
+    }
+
+    /// <summary>
+    /// Turns each remaining group of floating voltage sources into a supernode. The lowest node's
+    /// row becomes the KCL sum over the whole group, and the other rows become voltage constraints.
+    /// </summary>
+    public virtual void thirdUpdate()
+    {
+        int a;
+
+        int b;
+
+        int c;
+
+        Array j;
+
+        int w;
+
+        int x;
+
+        int first;
+
+        nodo node;
+
+        for (a = 0; a < sNList.length; a++)
+        {
+            j = new Array();
+            for (b = 0; b < AsArray(sNList[a]).length; b++)
+            {
+                node = AsNode(AsArray(sNList[a])[b]);
+                if (FuncoesLANRERIA.indexOf(j, node.no1) < 0)
+                    j.Push(node.no1);
+                if (FuncoesLANRERIA.indexOf(j, node.no2) < 0)
+                    j.Push(node.no2);
+            }
+            j.Sort();
+            // j holds the distinct nodes of the group, and it is sorted so the row of the lowest
+            // node carries the combined equation.
+            first = ToInt(j[0]) - 1;
+            for (b = 0; b < j.length; b++)
+            {
+                // All the group's b entries are cleared, and only the first row is rebuilt.
+                bVector[ToInt(j[b]) - 1] = 0f;
+            }
+            for (b = 0; b < aMatrix.length; b++)
+            {
+                AsArray(aMatrix[first])[b] = 0f;
+            }
+
+            for (b = 0; b < j.length; b++)
+            {
+                for (c = 0; c < nodos.length; c++)
+                {
+                    node = AsNode(nodos[c]);
+                    if (node.elemento == "R")
+                    {
+                        // Each node adds the conductance of every resistor touching it in its own
+                        // column. For example, 1 Ω and 2 Ω resistors at node 3 put 1.5 in column
+                        // 3.
+                        if (node.no1 == ToInt(j[b])) AsArray(aMatrix[first])[ToInt(j[b]) - 1] = ToFloat(AsArray(aMatrix[first])[ToInt(j[b]) - 1]) + 1f / node.valor;
+                        if (node.no2 == ToInt(j[b])) AsArray(aMatrix[first])[ToInt(j[b]) - 1] = ToFloat(AsArray(aMatrix[first])[ToInt(j[b]) - 1]) + 1f / node.valor;
+                    }
+                }
+            }
+
+            if (ToInt(j[0]) > 0 && ToInt(j[0]) <= aMatrix.length)
+            {
+                for (b = 0; b < nodos.length; b++)
+                {
+                    node = AsNode(nodos[b]);
+                    w = FuncoesLANRERIA.indexOf(j, node.no1);
+                    x = FuncoesLANRERIA.indexOf(j, node.no2);
+                    if (node.elemento == "R" && node.no1 != 0)
+                    {
+                        if (w >= 0 && node.no2 > 0 && node.no2 <= aMatrix.length)
+                            AsArray(aMatrix[first])[node.no2 - 1] = ToFloat(AsArray(aMatrix[first])[node.no2 - 1]) - 1f / node.valor;
+                        if (x >= 0 && node.no1 <= aMatrix.length)
+                            AsArray(aMatrix[first])[node.no1 - 1] = ToFloat(AsArray(aMatrix[first])[node.no1 - 1]) - 1f / node.valor;
+                    }
+                    if (node.elemento == "I")
+                    {
+                        // A current source with both ends inside the group cancels out of the
+                        // supernode sum.
+                        if (w >= 0 && x >= 0)
+                            continue;
+                        // The value only changes while b[first] is still zero, so once it becomes
+                        // nonzero no later source in the group changes it.
+                        if (w >= 0 && ToFloat(bVector[first]) == 0f)
+                            bVector[first] = ToFloat(bVector[first]) - node.valor;
+                        else if (x >= 0 && ToFloat(bVector[first]) == 0f)
+                            bVector[first] = ToFloat(bVector[first]) + node.valor;
+                    }
+                }
+            }
+
+            // The constraint rows are written after the KCL row, so that row stays intact unless a
+            // source's no2 is the group's lowest node.
+            for (b = 0; b < AsArray(sNList[a]).length; b++)
+            {
+                node = AsNode(AsArray(sNList[a])[b]);
+                for (c = 0; c < aMatrix.length; c++)
+                    AsArray(aMatrix[node.no2 - 1])[c] = 0f;
+                AsArray(aMatrix[node.no2 - 1])[node.no1 - 1] = 1f;
+                AsArray(aMatrix[node.no2 - 1])[node.no2 - 1] = -1f;
+                bVector[node.no2 - 1] = node.valor;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Groups floating (neither end at ground) voltage sources. A source starts a new group only
+    /// when neither of its nodes has been seen before. Otherwise it is appended to the most recent
+    /// group, whichever group its nodes belong to.
+    /// </summary>
+    public virtual void setSNList()
+    {
+        int a;
+
+        Array b = new Array();
+        Array j = new Array();
+
+        sNList = new Array();
+        for (a = 0; a < nodos.length; a++)
+        {
+            if (AsNode(nodos[a]).elemento == "V" && AsNode(nodos[a]).no1 != 0 && AsNode(nodos[a]).no2 != 0)
+                b.Push(new nodo(AsNode(nodos[a])));
+        }
+        if (b.length > 0)
+        {
+            sNList.Push(new Array());
+            AsArray(sNList[sNList.length - 1]).Push(b[0]);
+            j.Push(AsNode(b[0]).no1);
+            j.Push(AsNode(b[0]).no2);
+        }
+        for (a = 1; a < b.length; a++)
+        {
+            if (FuncoesLANRERIA.indexOf(j, AsNode(b[a]).no1) < 0 && FuncoesLANRERIA.indexOf(j, AsNode(b[a]).no2) < 0)
+                sNList.Push(new Array());
+            AsArray(sNList[sNList.length - 1]).Push(new nodo(AsNode(b[a])));
+            j.Push(AsNode(b[a]).no1);
+            j.Push(AsNode(b[a]).no2);
+        }
+    }
+
+    /// <summary>
+    /// Groups sharing any node with a grounded source's no2 are copied to fSNList, with one copy
+    /// for each matching grounded source. The remaining groups become the new sNList.
+    /// </summary>
+    public virtual void setFSNList()
+    {
+        int a;
+
+        int b;
+
+        int c;
+
+        Array j;
+
+        Array indexes = new Array();
+
+        Array indexes2 = new Array();
+
+        fSNList = new Array();
+
+        for (a = 0; a < sNList.length; a++)
+        {
+            indexes.Push(a);
+        }
+
+        for (a = 0; a < sNList.length; a++)
+        {
+            j = new Array();
+            for (b = 0; b < AsArray(sNList[a]).length; b++)
+            {
+                j.Push(AsNode(AsArray(sNList[a])[b]).no1);
+                j.Push(AsNode(AsArray(sNList[a])[b]).no2);
+            }
+            for (b = 0; b < aNList.length; b++)
+            {
+                if (FuncoesLANRERIA.indexOf(j, AsNode(aNList[b]).no2) >= 0)
+                {
+                    c = FuncoesLANRERIA.indexOf(indexes, a);
+                    // Removing the index makes later matches for the same group a no-op here, but
+                    // they still push another copy.
+                    if (c >= 0) indexes.splice(c, 1);
+                    fSNList.Push(new Array());
+                    for (c = 0; c < AsArray(sNList[a]).length; c++)
+                        AsArray(fSNList[fSNList.length - 1]).Push(new nodo(AsNode(AsArray(sNList[a])[c])));
+                }
+            }
+        }
+        for (a = 0; a < indexes.length; a++)
+        {
+            indexes2[a] = new Array();
+            for (b = 0; b < AsArray(sNList[ToInt(indexes[a])]).length; b++)
+                AsArray(indexes2[a]).Push(new nodo(AsNode(AsArray(sNList[ToInt(indexes[a])])[b])));
+        }
+        sNList = indexes2;
+    }
+
+    private static Array AsArray(object value)
+    {
+        return value as Array;
+    }
+
+    private static nodo AsNode(object value)
+    {
+        return value as nodo;
+    }
+
+    private static float ToFloat(object value)
+    {
+        return System.Convert.ToSingle(value);
+    }
+
+    private static int ToInt(object value)
+    {
+        return System.Convert.ToInt32(value);
+    }
+}

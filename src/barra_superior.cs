@@ -1,0 +1,131 @@
+using UnityEngine;
+[System.Serializable]
+public class barra_superior {
+static public int mouse_item_param;
+static public bool retirou_estufa=false;
+static public enum_ui_itens mouse_item=enum_ui_itens.NADA;
+static public int id_obj=-1;
+static public GameObject [] vet_cameras=new GameObject[4];
+static public int id_clicou_obj=-1;
+static public int id_borne=-1;
+static public bool pressionou_liga_desliga=true;
+static public GameObject botao_liga_desliga;
+static public GameObject botao_seletor;
+static public bool liga;
+static public void Load () {
+    vet_cameras[0]=GameObject.Find("camera_main");
+    vet_cameras[2]=GameObject.Find("camera_estufa");
+    vet_cameras[3]=GameObject.Find("camera_frente_estufa");
+    vet_cameras[1]=GameObject.Find("camera_tomada");
+    botao_liga_desliga=GameObject.Find("botao_liga_desliga");
+    botao_seletor=GameObject.Find("botao_seletor");
+    luz_liga_desliga=GameObject.Find("luz_liga_desliga");
+}
+/// <summary>
+/// Toggles the lid animation: plays forward from the start and returns true, or plays backward from
+/// the end and returns false. A state that is still mid-play is skipped, and if every state is
+/// mid-play the call returns false.
+/// </summary>
+static public bool RodaAnimacao (Transform hit) {
+    int i=0;
+    Transform obj;
+    obj=simulacao.AchaAnimacao(hit);
+    foreach (AnimationState aux in obj.animation) {
+        if(aux.time<=0) {
+            obj.animation.Play(aux.name);
+            aux.time=0;
+            aux.speed=1;
+            return true;
+        }else if(aux.time>=aux.length) {
+            obj.animation.Play(aux.name);
+            aux.time=aux.length;
+            aux.speed=-1;
+            return false;
+        }
+        i++;
+        }
+    return false;
+    }
+static public bool ponteira_vermelha;
+static public bool ponteira_preta;
+static public int pos_seletor_atual;
+static public GameObject luz_liga_desliga;
+/// <summary>
+/// The hover result depends on the active camera: the main view, the front panel view, or the
+/// resistor and socket views. The probe pens are checked in any view.
+/// </summary>
+static public enum_ui_itens calc_mouse_item () {
+    if (!level_main.mouse_gui && !gui.mostra_jan_pecas && !gui.mostra_os && !gui.mostra_ajuda) {
+        if (vet_cameras[0].camera.enabled) {
+            if ((level_main.mouse_hit.transform.name=="estufa_superior")) {
+                level_main.cursor_obj=true;
+                return enum_ui_itens.RODA_ANIMACAO;
+            } else if ((level_main.mouse_hit.transform.name=="zoom_frente_estufa")) {
+                level_main.cursor_zoom=true;
+                return enum_ui_itens.CAMERA_FRENTE_ESTUFA;
+            } else if ((retirou_estufa && (level_main.mouse_hit.transform.name=="zoom_resistencias"))) {
+                level_main.cursor_zoom=true;
+                return enum_ui_itens.CAMERA_ESTUFA;
+            } else if ((level_main.mouse_hit.transform.name=="tomada")) {
+                level_main.cursor_zoom=true;
+                return enum_ui_itens.CAMERA_TOMADA;
+            }
+        } else if (vet_cameras[3].camera.enabled) {
+            if ((level_main.mouse_hit.transform.name=="tomada_liga")) {
+                level_main.cursor_obj=true;
+                return enum_ui_itens.TOMADA_LIGA;
+            } else if ((level_main.mouse_hit.transform.name=="tomada_desliga")) {
+                level_main.cursor_obj=true;
+                return enum_ui_itens.TOMADA_DESLIGA;
+            } else if (((level_main.mouse_hit.transform.name=="seletor_serie") && (pos_seletor_atual!=0))) {
+                level_main.cursor_obj=true;
+                return enum_ui_itens.SELETOR_SERIE;
+            } else if (((level_main.mouse_hit.transform.name=="seletor_misto") && (pos_seletor_atual!=1))) {
+                level_main.cursor_obj=true;
+                return enum_ui_itens.SELETOR_MISTO;
+            } else if (((level_main.mouse_hit.transform.name=="seletor_paralelo") && (pos_seletor_atual!=2))) {
+                level_main.cursor_obj=true;
+                return enum_ui_itens.SELETOR_PARALELO;
+            }
+        } else if ((vet_cameras[2].camera.enabled || vet_cameras[1].camera.enabled)) {
+            if ((level_main.mouse_hit.transform.name.IndexOf("fio")==0)) {
+                level_main.cursor_obj=true;
+                return enum_ui_itens.RETIRAR_FIO;
+            } else if ((level_main.mouse_hit.transform.name.IndexOf("borne_")==0)) {
+                // Skips "borne_" so the rest of the name must be an integer id.
+                id_borne=int.Parse(level_main.mouse_hit.transform.name.Substring(6));
+                level_main.cursor_borne=true;
+                // A wire touching an insulated part, or an insulated terminal, gives the remove
+                // action instead of the connect action.
+                if(level_main.mouse_hit.transform.tag=="fio") {
+                    testa_colisao_animacao aux=level_main.mouse_hit.transform.GetComponentInChildren<testa_colisao_animacao>();
+                    if(aux!=null) {
+                        if(aux.tocaIsolado) return enum_ui_itens.BORNE_PECA_RETIRAR;
+                        }
+                    }
+                if(level_main.mouse_hit.transform.tag=="isolado") return enum_ui_itens.BORNE_PECA_RETIRAR;
+                return enum_ui_itens.BORNE_PECA;
+            }
+            else if((level_main.mouse_hit.transform.name.IndexOf("obj")==0)) {
+                // The part is looked up only on the first frame of hovering and is cached until
+                // the hover ends.
+                if(peca==null) peca=simulacao.AchaPeca(simulacao.AchaPai(level_main.mouse_hit.transform));
+                if(!bancada.drag_bancada && !bancada.drag_mesa) level_main.cursor_obj=true;
+                return enum_ui_itens.PECA;
+                }
+        }
+        if(level_main.mouse_hit.transform.name=="caneta_vermelha") {
+                level_main.cursor_obj=true;
+            return enum_ui_itens.CANETA_VERMELHA;
+        }
+        else if((level_main.mouse_hit.transform.name=="caneta_preta")) {
+                level_main.cursor_obj=true;
+            return enum_ui_itens.CANETA_PRETA;
+        }
+    }
+    // Clearing here is what ends that cache.
+    peca=null;
+    return enum_ui_itens.NADA;
+}
+static public peca_base peca;
+}
