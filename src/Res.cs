@@ -36,11 +36,12 @@ public class Res
 		new Color(0.48f, 0.07f, 0.06f, 1), 	new Color(0.45f, 0.004f, 0.004f, 0.5f), 	new Color(0.043f, 0.36f, 0, 1),
 		new Color(0.09f, 0.72f, 0, 1), 		new Color(0.05f, 0.47f, 0, 1), 		new Color(1, 1, 0, 1),
 		new Color(0.52f, 0.59f, 0.67f, 1), 	new Color(0.73f, 0.78f, 0.83f, 1), 	new Color(0.66f, 0.73f, 0.82f, 1),
-		new Color(1, 0.7372f, 0.7372f, 1), 	new Color(1, 0.4705f, 0.4705f, 1), 	new Color(1, 0, 0, 1)};
+		new Color(1, 0.7372f, 0.7372f, 1), 	new Color(1, 0.4705f, 0.4705f, 1), 	new Color(1, 0, 0, 1),
+		new Color(1, 1, 0.6f, 1),			new Color(0.6f, 0.4f, 0.4f, 1)};
 		
 	/// <summary>
-	/// Clip indices start at 1 because slot 0 is null, and the last slot is also null, so callers
-	/// must accept a null clip. The image list below follows the same rule: slot 0 is null so
+	/// Clip indices start at 1 because slot 0 is null, and a missing asset also loads as null, so
+	/// callers must accept a null clip. The image list below follows the same rule: slot 0 is null so
 	/// indices match the numbers in its trailing comments. In that list, entries 47 to 50 load the
 	/// same image.
 	/// </summary>
@@ -49,7 +50,7 @@ public class Res
 		Resources.Load("snd/acerto", typeof(AudioClip)) as AudioClip,
 		Resources.Load("snd/erro", typeof(AudioClip)) as AudioClip,
 		Resources.Load("snd/menu", typeof(AudioClip)) as AudioClip,
-		null};
+		Resources.Load("snd/chave", typeof(AudioClip)) as AudioClip};
 	
 		
 	// lista de imagens carregadas

@@ -44,7 +44,21 @@ public enum cor_enum
     DESTAQUE,
     COR_RESISTENCIA_1,
     COR_RESISTENCIA_2,
-    COR_RESISTENCIA_3
+    COR_RESISTENCIA_3,
+    AMARELO_CLARO,
+    CINZA_VEMELHO
+}
+
+/// <summary>
+/// Colour keys gui uses; each value is an index into Res.vet_cores.
+/// </summary>
+[Serializable]
+public enum enum_cores
+{
+    AMARELO_CLARO = cor_enum.AMARELO_CLARO,
+    CINZA_MEDIO_CLARO = cor_enum.CINZA_75,
+    CINZA_MEDIO_ESCURO = cor_enum.CINZA_62,
+    CINZA_VEMELHO = cor_enum.CINZA_VEMELHO
 }
 
 /// <summary>
@@ -137,7 +151,22 @@ public enum enum_ui_itens
     ACESSAR_AJUDA,
     NIVEL,
     ENVIAR,
-    JAN_SALVAR
+    JAN_SALVAR,
+    // Other names for the items above: each shares that item's value, and so its hint. BLOCO (the
+    // open explorer) and JANELA (the help window body) take the empty hints of JAN_SALVAR and GUI_OS.
+    RODA_ANIMACAO = ANIMA_ESTUFA_SUPERIOR,
+    CAMERA_FRENTE_ESTUFA = ZOOM_FRENTE_ESTUFA,
+    CAMERA_ESTUFA = ZOOM_RESISTENCIAS,
+    CAMERA_TOMADA = ZOOM_TOMADA,
+    TOMADA_LIGA = LIGA,
+    TOMADA_DESLIGA = DESLIGA,
+    RETIRAR_FIO = FIO,
+    BORNE_PECA = BORNE,
+    BORNE_PECA_RETIRAR = BORNE_ISOLADO,
+    CANETA_VERMELHA = PONTEIRA_VERMELHA,
+    CANETA_PRETA = PONTEIRA_PRETA,
+    BLOCO = JAN_SALVAR,
+    JANELA = GUI_OS
 }
 
 /// <summary>
@@ -212,7 +241,30 @@ public enum img_enum
     ICO_RES_2,
     ICO_RES_3,
     SETA_DOWN,
-    SETA_UP
+    SETA_UP,
+    // Names gui draws with; each is the image above that it shows.
+    IMG_PECA_MULT_CAPA1 = BOX_MULTIMETRO,
+    IMG_PECA_MULT_CAPA = BASE_MULTIMETRO,
+    IMG_PECA_MULT_SELETOR = SELETOR_MULTIMETRO,
+    IMG_PECA_MULT_PLUG = PLUG_VERMELHO_MULTIMETRO,
+    IMG_PECA_MULT_PLUG_PRETO = PLUG_PRETO_MULTIMETRO,
+    IMG_PECA_MULT_PONTEIRA_PRETO = PONTEIRA_PRETA_MULTIMETRO,
+    IMG_PECA_MULT_PONTEIRA_VERMELHO = PONTEIRA_VERMELHA_MULTIMETRO,
+    IMG_MENU_PEQUENO = LOGO_DALVOZA,
+    IMG_MENU_MOCHILA_ATIVO = BTN_PECA_ON,
+    IMG_MENU_MOCHILA = BTN_PECA_OFF,
+    IMG_MENU_OS_ATIVO = BTN_ORDEM_SERV_ON,
+    IMG_MENU_OS = BTN_ORDEM_SERV_OFF,
+    IMG_MENU_AJUDA_ATIVO = BTN_AJUDA_ON,
+    IMG_MENU_AJUDA = BTN_AJUDA_OFF,
+    IMG_MENU_MESA_ATIVO = BT_MESA_ON,
+    IMG_MENU_MESA = BT_MESA_OFF,
+    IMG_MENU_MESA_INATIVO = BT_ZOOM_ON,
+    IMG_MENU_X = BT_SAIR_OFF,
+    IMG_MENU_CHECK_ATIVO = BT_FINALIZA_ON,
+    IMG_MENU_CHECK = BT_FINALIZA_OFF,
+    IMG_MENU_MULT_ATIVO = BTN_MULTIMETRO_ON,
+    IMG_MENU_MULT = BTN_MULTIMETRO_OFF
 }
 
 [Serializable]
@@ -298,5 +350,7 @@ public enum som_enum
     NADA,
     ACERTO,
     ERRO,
-    MENU
+    MENU,
+    SOM_CHAVE,
+    SOM_CLICK = MENU
 }

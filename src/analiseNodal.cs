@@ -244,7 +244,7 @@ public class analiseNodal
             }
         }
 
-        adjMatrix.Sort(FuncoesLANRERIA.sort_mat);
+        adjMatrix.Sort((x, y) => FuncoesLANRERIA.sort_mat((Array)x, (Array)y));
 
         for (a = 0; a < adjMatrix.length; a++)
             if (AsArray(adjMatrix[a]).length > 1)

@@ -128,4 +128,60 @@ static public enum_ui_itens calc_mouse_item () {
     return enum_ui_itens.NADA;
 }
 static public peca_base peca;
+/// <summary>
+/// Runs once per frame after gui and the windows: the 3D item under the mouse gives the hint, and a
+/// click (released on the object it was pressed on, without a drag) acts on it. A zoom shows one
+/// camera and sets gui.mostra_zoom; once that flag is cleared (gui's table icon, which reads "Sair
+/// do Zoom" while zoomed, or Esc) camera_main is shown again.
+/// </summary>
+static public void Update () {
+    int id_camera=-1;
+    bool clicou=true;
+    mouse_item=calc_mouse_item();
+    if(mouse_item!=enum_ui_itens.NADA) gui.hint=gui.vet_hints[(int)mouse_item];
+    if(gui.mostra_zoom) {
+        if(gui.mouse_item==enum_ui_itens.MESA) gui.hint=gui.vet_hints[(int)enum_ui_itens.ZOOM_MAIN];
+        if(Input.GetKeyDown(KeyCode.Escape)) {
+            level_main.usou_esc=true;
+            gui.mostra_zoom=false;
+        }
+    }
+    if(!gui.mostra_zoom && !vet_cameras[0].camera.enabled) id_camera=0;
+    // A pen resting on a terminal is picked up like the multimeter's probes; gui.Update drops it
+    // on the terminal under the mouse when the button is released.
+    if(Input.GetMouseButtonDown(0) && (mouse_item==enum_ui_itens.CANETA_VERMELHA || mouse_item==enum_ui_itens.CANETA_PRETA)) {
+        if(mouse_item==enum_ui_itens.CANETA_VERMELHA) gui.ponteira_vermelha=true;
+        else gui.ponteira_preta=true;
+        Camera.main.audio.PlayOneShot(Res.vet_som[(int)som_enum.SOM_CLICK]);
+    }
+    if(Input.GetMouseButtonUp(0) && !level_main.drag_on && level_main.obj_clicou==level_main.mouse_hit.transform) {
+        switch(mouse_item) {
+            case enum_ui_itens.RODA_ANIMACAO:
+                retirou_estufa=RodaAnimacao(level_main.mouse_hit.transform);
+                break;
+            case enum_ui_itens.RETIRAR_FIO:
+                RodaAnimacao(level_main.mouse_hit.transform);
+                break;
+            case enum_ui_itens.CAMERA_TOMADA: id_camera=1; break;
+            case enum_ui_itens.CAMERA_ESTUFA: id_camera=2; break;
+            case enum_ui_itens.CAMERA_FRENTE_ESTUFA: id_camera=3; break;
+            // peca_bateria consumes the press: off disconnects the supply, on reconnects it.
+            case enum_ui_itens.TOMADA_LIGA:
+            case enum_ui_itens.TOMADA_DESLIGA:
+                liga=(mouse_item==enum_ui_itens.TOMADA_LIGA);
+                pressionou_liga_desliga=true;
+                break;
+            // Each rebuilds and solves its circuit and sets pos_seletor_atual.
+            case enum_ui_itens.SELETOR_SERIE: simulacao.cktSerie(false); break;
+            case enum_ui_itens.SELETOR_MISTO: simulacao.cktMisto(false); break;
+            case enum_ui_itens.SELETOR_PARALELO: simulacao.cktParalelo(false); break;
+            default: clicou=false; break;
+        }
+        if(clicou) Camera.main.audio.PlayOneShot(Res.vet_som[(int)som_enum.SOM_CLICK]);
+    }
+    if(id_camera>=0) {
+        for (int i = 0; i < vet_cameras.Length; i++) vet_cameras[i].camera.enabled=(i==id_camera);
+        gui.mostra_zoom=(id_camera!=0);
+    }
+}
 }

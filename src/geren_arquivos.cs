@@ -192,12 +192,12 @@ public class geren_arquivos
         Debug.Log("str_arq: " + str_arq);    
     }
     
-    public virtual void DesenhaBotaoSalvar(Rect rectBotao, Boo.Lang.ICallable saveFunction)
+    public virtual void DesenhaBotaoSalvar(Rect rectBotao, System.Action saveFunction)
     {
         if ( GUI.Button(rectBotao, "Concluir serviço", skinMenu.button) )
             {
             // Runs the caller's save first, then switches the browser to save mode and shows it.
-            saveFunction.Call(new object[0]);
+            saveFunction();
             SetModoArquivo(false);
             if ( Application.loadedLevelName == "level_main" ) 
                     gui.FechaJanelas();

@@ -51,6 +51,9 @@ public class gui
 
     [System.NonSerialized]
     public static enum_ui_itens mouse_item=enum_ui_itens.NADA;
+    // Read by bancada; nothing sets it, so it stays false.
+    [System.NonSerialized]
+    public static bool mouse_gui;
 
     [System.NonSerialized]
     public static enum_janelas_ativas janelas_ativas=enum_janelas_ativas.NADA;

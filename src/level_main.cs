@@ -285,7 +285,7 @@ public class level_main:MonoBehaviour {
 			
 			gui.Desenha();
 			
-			if(!RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(typeof(menu),"showExplorer"))) Screen.showCursor=(img_cursor==img_enum.NADA);
+			if(!RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(typeof(menu),"showExplorador"))) Screen.showCursor=(img_cursor==img_enum.NADA);
 			if(img_cursor!=img_enum.NADA)
 				Res.vet_img[(int)img_cursor].Draw((int)(Input.mousePosition.x-((img_cursor!=img_enum.CURSOR_MAO)?0:12)),(int)(Screen.height-Input.mousePosition.y));
 			gui.desenha_hint();

@@ -141,4 +141,22 @@ public class peca_base : MonoBehaviour
     {
         return this.queimado;
     }
+
+    // Hooks the subclasses override; the base part does nothing.
+    public virtual float setaResistencia(bool multimetro) { return 0f; }
+    public virtual bool addCircuito(int id) { return false; }
+    public virtual void Start() { }
+    public virtual void Update() { }
+    public virtual string to_str() { return null; }
+    public virtual void VerificaCorrente() { }
+    public virtual void setaCurto(bool setou, int borne) { }
+    public virtual bool val_cores_plugs() { return false; }
+    public virtual float val_escala() { return 0f; }
+    public virtual void AtualizaTrocaCkt() { }
+    public virtual float testaTensao(circuito oCircuito, bool voltimetro) { return 0f; }
+    public virtual float testaTensaoParaCorrente(circuito oCircuito, bool voltimetro) { return 0f; }
+    public virtual double testaCktAberto(circuito oCircuito) { return 0; }
+    public virtual void imprimeLcd(circuito oCircuito) { }
+    public virtual void retiraPonteira(int id_ponteira) { }
+    public virtual void SetaPrecisaoResistencia(float res, int posicao) { }
 }

@@ -51,10 +51,9 @@ public class peca_bateria : peca_base
     }
 
     //NAO USADO
-    [Boo.Lang.DuckTyped]
-    public override object setaResistencia(bool multimetro)
+    public override float setaResistencia(bool multimetro)
     {
-        return null;
+        return 0f;
     }
 
     public override bool addCircuito(int id)

@@ -133,9 +133,9 @@ public class peca_fusivel : peca_base
         if ((correnteAcima > vet_valor_fusivel[valor_simulacao]) && peca_simulacao.verificaQueimado() == false)
         {
             //Cria fumaça em cima do fusível (este objeto é um filho do fusível).
-            UnityEngine.Transform fume = UnityEngine.Object.Instantiate(fumaca,
+            UnityEngine.Transform fume = (UnityEngine.Object.Instantiate(fumaca,
                                                                         this.transform.position,
-                                                                        this.transform.rotation) as UnityEngine.Transform;
+                                                                        this.transform.rotation) as UnityEngine.GameObject).transform;
             //Coloca a fumaça como filho do fusível.
             fume.parent = this.transform;
 

@@ -1021,12 +1021,12 @@ public class peca_multimetro : peca_base
 		float resistencia;
 		if (this.seletor_tipo == enum_seletor_tipo.TENSAO_ALTERNADA)
 		{
-			this.resistencia_base = this.R_INFINITO;
+			this.resistencia_base = R_INFINITO;
 			resistencia = this.resistencia_base;
 		}
 		else if (this.seletor_tipo == enum_seletor_tipo.CORRENTE)
 		{
-			this.resistencia_base = this.R_ZERO;
+			this.resistencia_base = R_ZERO;
 			resistencia = this.resistencia_base;
 		}
 		else
@@ -1039,21 +1039,23 @@ public class peca_multimetro : peca_base
 	/// <summary>
 	/// In resistance mode the meter enters the netlist as a voltage source between its nodes, plus
 	/// a zero-ohm element on node 0 that takes the next piece id. In other modes it is a single
-	/// resistor.
+	/// resistor. It returns false, so simulacao neither advances the id for it nor uses its nodes
+	/// for gap filling.
 	/// </summary>
-	public override void addCircuito ( int id )
+	public override bool addCircuito ( int id )
 	{
 		if (this.seletor_tipo == enum_seletor_tipo.RESISTENCIA)
 		{
 			simulacao.oCircuito.add(new nodo("V", id, this.vet_nos[0], this.vet_nos[1], this.setaResistencia(true)));
 			simulacao.ID_PECAS++;
-			simulacao.oCircuito.add(new nodo("R", simulacao.ID_PECAS, 0, 0, this.R_ZERO));
+			simulacao.oCircuito.add(new nodo("R", simulacao.ID_PECAS, 0, 0, R_ZERO));
 			simulacao.ID_PECAS++;
 		}
 		else
 		{
 			simulacao.oCircuito.add(new nodo("R", id, this.vet_nos[0], this.vet_nos[1], this.setaResistencia(true)));
 		}
+		return false;
 	}
 
 	/// <summary>

@@ -8,7 +8,7 @@ using Object = UnityEngine.Object;
 [Serializable]
 public class peca_resistencia : peca_base
 {
-    private float val_resistencia;
+    public float val_resistencia;
     [NonSerialized]
     public static float[][] vet_val = new float[3][]
     {
@@ -83,7 +83,7 @@ public class peca_resistencia : peca_base
         obj_3d = peca.obj_3d;
     }
 
-    public virtual string to_str()
+    public override string to_str()
     {
         if (almoxarifado)
         {
@@ -96,7 +96,7 @@ public class peca_resistencia : peca_base
     /// A burned part reports R_INFINITO, so the solver sees an open circuit and no current flows
     /// through it. The multimetro flag does not change the result.
     /// </summary>
-    public virtual float setaResistencia(bool multimetro)
+    public override float setaResistencia(bool multimetro)
     {
         if (!this.queimado)
         {
@@ -113,7 +113,7 @@ public class peca_resistencia : peca_base
     /// The part joins the circuit when at least one terminal is connected. When neither is, both
     /// nodes are reset to -1 so stale node numbers do not survive into the next build.
     /// </summary>
-    public virtual bool addCircuito(int id)
+    public override bool addCircuito(int id)
     {
         int num = default(int);
         if (this.vet_bornes_conectados[0] == true || this.vet_bornes_conectados[1] == true)
@@ -204,12 +204,12 @@ public class peca_resistencia : peca_base
         peca_simulacao.vet_nos[1] = -1;
     }
 
-    public virtual void Start()
+    public override void Start()
     {
         this.peca_simulacao = simulacao.AchaPeca(this.id);
     }
 
-    public virtual void Update()
+    public override void Update()
     {
         if (simulacao.validouCkt)
         {

@@ -931,7 +931,7 @@ public class relatorio_medicao
 				
 				resistencias_teste[(int)(res.pos_resistencia - 1)] = (float)res.setaResistencia (false);
 				tensao_resistencias[(int)(res.pos_resistencia - 1)] = (float)res.tensao;
-				potencia_resistencias[(int)(res.pos_resistencia - 1)] = (float)res.vet_almoxarifado[res.tipo][res.val <= (res.vet_almoxarifado[res.tipo].Length - 1) ? res.val : (res.vet_almoxarifado[res.tipo].Length - 1)];
+				potencia_resistencias[(int)(res.pos_resistencia - 1)] = (float)peca_resistencia.vet_almoxarifado[res.tipo][res.val <= (peca_resistencia.vet_almoxarifado[res.tipo].Length - 1) ? res.val : (peca_resistencia.vet_almoxarifado[res.tipo].Length - 1)];
 			}
 		}
 	}
