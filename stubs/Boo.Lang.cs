@@ -8,12 +8,7 @@ using System.Reflection;
 
 namespace Boo.Lang
 {
-    public interface ICallable { object Call(object[] args); }
-
     public class Hash : Hashtable { }
-
-    [AttributeUsage(AttributeTargets.All)]
-    public class DuckTypedAttribute : Attribute { }
 }
 
 namespace Boo.Lang.Runtime
