@@ -53,9 +53,13 @@ public class geren_arquivos
         // replacing; the search also matches the name where it appears as a value.
         if ( (antigo == "") && (str_arq.IndexOf("\""+nome+"\"") < 0) ) //so insere se nao tem
             {
+            // A record already closed by FechaString takes the new pair inside its braces.
+            bool fechada = str_arq.EndsWith("}");
+            if (fechada) str_arq = str_arq.Remove(str_arq.Length-1);
             if (str_arq.Length > 0)
                 str_arq += ",";
             str_arq += "\""+nome+"\":\""+valor+"\"";    
+            if (fechada) str_arq += "}";
             }
         else
             str_arq = str_arq.Replace("\""+nome+"\":\""+antigo+"\"", "\""+nome+"\":\""+valor+"\"");
@@ -73,9 +77,12 @@ public class geren_arquivos
         // append.
         if ( antigo == "" ) //so insere se nao tem
             {
+            bool fechada = str_arq.EndsWith("}");
+            if (fechada) str_arq = str_arq.Remove(str_arq.Length-1);
             if (str_arq.Length > 0)
                 str_arq += ",";
             str_arq += "\""+nome+"\":"+novo;    
+            if (fechada) str_arq += "}";
             }
         else
             str_arq = str_arq.Replace("\""+nome+"\":"+antigo, "\""+nome+"\":"+novo);

@@ -894,9 +894,9 @@ public class relatorio_medicao
 		media_final = (qtd_total_respostas * 100) / qtd_total_questoes;
 		
 		// Caps the percentage so it agrees with the letter: at most 49 for D and at most 79 for C.
-		if (media_final > 50 && avaliacao_final == "D")
+		if (media_final >= 50 && avaliacao_final == "D")
 			media_final = 49;
-		else if (media_final > 80 && avaliacao_final == "C")
+		else if (media_final >= 80 && avaliacao_final == "C")
 			media_final = 79;
 		
 		Cmsg.AddCheck(img_enum.SETA_DICA, "TOTAL");

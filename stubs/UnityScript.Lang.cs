@@ -18,7 +18,8 @@ namespace UnityScript.Lang
         public dynamic this[int index]
         {
             get { return InnerList[index]; }
-            set { InnerList[index] = value; }
+            // Like a JavaScript array, a write past the end grows it.
+            set { while (InnerList.Count <= index) InnerList.Add(null); InnerList[index] = value; }
         }
 
         public int Push(object value) { InnerList.Add(value); return Count; }

@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>
+/// The netlist solver read through its text output, against Ohm's and Kirchhoff's laws.
+/// "V n a b x" holds v(a) - v(b) = x; currents run "a -> b" (inside a source from - to +).
+/// </summary>
+public class RegrasCircuito
+{
+	Dictionary<int, double> v;
+	Dictionary<string, (double valor, int de, int para)> i;
+
+	public RegrasCircuito()
+	{
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+	}
+
+	circuito Resolve(string netlist)
+	{
+		var c = new circuito();
+		c.textoParaCircuito(netlist);
+		c.executa();
+		v = new Dictionary<int, double>();
+		foreach (Match m in Regex.Matches(c.decLUP.getVoltagensNodaisTxt(), @"^V(\d+) = (\S+)V$", RegexOptions.Multiline))
+			v[int.Parse(m.Groups[1].Value)] = double.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture);
+		i = new Dictionary<string, (double, int, int)>();
+		foreach (Match m in Regex.Matches(c.c.getCorrentesTxt(), @"^I([RIV]\d+) = (\S+) A  \( (\d+) -> (\d+) \)$", RegexOptions.Multiline))
+			i[m.Groups[1].Value] = (double.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture), int.Parse(m.Groups[3].Value), int.Parse(m.Groups[4].Value));
+		return c;
+	}
+
+	static void Perto(double esperado, double real, string oque)
+	{
+		Assert.True(Math.Abs(esperado - real) <= 1e-4 * Math.Abs(esperado) + 1e-7, oque + ": " + real + " != " + esperado);
+	}
+
+	void Tensoes(params double[] esperadas)
+	{
+		Assert.Equal(esperadas.Length, v.Count);
+		for (int n = 0; n < esperadas.Length; n++)
+			Perto(esperadas[n], v[n], "V" + n);
+	}
+
+	void Corrente(string elemento, double valor, int de, int para)
+	{
+		Assert.True(i.ContainsKey(elemento), "sem corrente para " + elemento);
+		Perto(valor, i[elemento].valor, "I" + elemento);
+		Assert.Equal((de, para), (i[elemento].de, i[elemento].para));
+	}
+
+	[Fact]
+	public void Circuito_SerieParaleloMisto()
+	{
+		// One resistor, the + end of the source at ground: node 1 sits at -10 V.
+		var c = Resolve("V 1 0 1 10\nR 2 1 0 4.7k");
+		Tensoes(0, -10);
+		Corrente("R2", 10 / 4700.0, 0, 1);
+		Corrente("V1", 10 / 4700.0, 1, 0);
+		Assert.Equal("Circuito utilizado:\nV 1 0 1 10\nR 2 0 1 4700\n\n", c.circuitoParaTexto());
+		Assert.Contains("O elemento R2 é um resistor, está entre os nós 0 e 1,e possui valor 4700 \u2126.\n", c.traduz());
+
+		// Series, + end at node 1: I = 12 / (1k + 2k) = 4 mA, v2 = I * 2k = 8 V.
+		Resolve("V 1 1 0 12\nR 2 1 2 1k\nR 3 2 0 2k");
+		Tensoes(0, 12, 8);
+		Corrente("R2", 0.004, 1, 2);
+		Corrente("R3", 0.004, 2, 0);
+		Corrente("V1", 0.004, 0, 1);
+
+		// Parallel: 10 V across 100 Ω and 400 Ω gives 0.1 A + 0.025 A from the source.
+		Resolve("V 1 1 0 10\nR 2 1 0 100\nR 3 0 1 400");
+		Tensoes(0, 10);
+		Corrente("R2", 0.1, 1, 0);
+		Corrente("R3", 0.025, 1, 0);
+		Corrente("V1", 0.125, 0, 1);
+
+		// Mixed: 2k in series with 4k || 4k = 2k; I = 12 / 4k = 3 mA, v2 = 6 V, 1.5 mA per branch.
+		Resolve("V 1 1 0 12\nR 2 1 2 2k\nR 3 2 0 4k\nR 4 2 0 4k");
+		Tensoes(0, 12, 6);
+		Corrente("R2", 0.003, 1, 2);
+		Corrente("R3", 0.0015, 2, 0);
+		Corrente("R4", 0.0015, 2, 0);
+		Corrente("V1", 0.003, 0, 1);
+	}
+
+	[Fact]
+	public void Circuito_FonteDeCorrenteEFontesFlutuantes()
+	{
+		// A current source drives 2 mA from node 0 into node 1: v1 = 2 mA * 1k = 2 V.
+		Resolve("I 1 0 1 2m\nR 2 1 0 1k");
+		Tensoes(0, 2);
+		Corrente("I1", 0.002, 0, 1);
+		Corrente("R2", 0.002, 1, 0);
+
+		// A floating source stacked on a grounded one: v1 = -10, v2 = v1 - 5 = -15, 15 mA in the loop.
+		Resolve("V 1 0 1 10\nV 2 1 2 5\nR 3 2 0 1k");
+		Tensoes(0, -10, -15);
+		Corrente("R3", 0.015, 0, 2);
+		Corrente("V1", 0.015, 1, 0);
+		Corrente("V2", 0.015, 2, 1);
+
+		// A floating source alone (supernode), as the ohmmeter joins the circuit:
+		// v1 - v2 = 3 and v1/1k + v2/2k = 0 give v1 = 1 V, v2 = -2 V, 1 mA around the loop.
+		Resolve("R 1 1 0 1k\nV 2 1 2 3\nR 3 2 0 2k");
+		Tensoes(0, 1, -2);
+		Corrente("R1", 0.001, 1, 0);
+		Corrente("R3", 0.001, 0, 2);
+		Corrente("V2", 0.001, 2, 1);
+	}
+
+	[Fact]
+	public void Nodo_LeituraComPrefixosEErros()
+	{
+		var n = new nodo("r 3 0 1 4.7k");
+		Assert.Equal(("R", 3, 0, 1), (n.elemento, n.numeracao, n.no1, n.no2));
+		Perto(4700, n.valor, "4.7k");
+
+		var prefixos = new Dictionary<string, double> {
+			{ "1p", 1e-12 }, { "2n", 2e-9 }, { "3u", 3e-6 }, { "5m", 0.005 }, { "4.7K", 4700 },
+			{ "2.2M", 2.2e6 }, { "1G", 1e9 }, { "10", 10 }, { "0.5", 0.5 } };
+		foreach (var p in prefixos)
+			Perto(p.Value, new nodo("R 1 0 1 " + p.Key).valor, p.Key);
+
+		// Runs of spaces around and between the fields are ignored.
+		n = new nodo("  V   2  1    0   22  ");
+		Assert.Equal(("V", 2, 1, 0, 22f), (n.elemento, n.numeracao, n.no1, n.no2, n.valor));
+
+		Assert.Equal("ERRO: entrada 'R 1 0 1' inválida", Assert.Throws<Exception>(() => new nodo("R 1 0 1")).Message);
+		Assert.Equal("ERRO: tipo de elemento X inválido", Assert.Throws<Exception>(() => new nodo("X 1 0 1 5")).Message);
+		Assert.Throws<FormatException>(() => new nodo("R 1 0 1 4.7x"));
+		Assert.Throws<FormatException>(() => new nodo("R a 0 1 5"));
+
+		// Blank lines make no element; an empty netlist is refused by executa.
+		var c = new circuito();
+		c.textoParaCircuito("V 1 0 1 10\n\n   \nR 2 1 0 10\n\n");
+		Assert.Equal(2, c.nodos.length);
+		c.textoParaCircuito("  \n");
+		Assert.Equal("ERRO: Entrada de dados vazia.", Assert.Throws<Exception>(() => c.executa()).Message);
+	}
+}
