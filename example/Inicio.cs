@@ -3,14 +3,17 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Reflection.Emit;
 using System.Text;
 using UnityEngine;
 
 /// <summary>
 /// The start program: plays the host's part of the engine. It registers the scenes, runs the player
 /// loop of the stand-in and reads commands, one a line (see Executa), from standard input until the
-/// input ends or the program quits. Arguments: --web URL starts as the web build at level_main with
-/// the page address URL; --dir FOLDER is the folder the file explorer starts in.
+/// input ends or the program quits; then it prints the log lines no screen showed. Arguments:
+/// --web URL starts as the web build at level_main with the page address URL; --dir FOLDER is the
+/// folder the file explorer starts in (default: the working folder).
 /// </summary>
 public static class Inicio
 {
@@ -23,12 +26,16 @@ public static class Inicio
     }
 
     /// <summary>
-    /// Resets the stand-in, reads the arguments, loads the first scene and runs one frame.
+    /// Starts afresh (the stand-in and the project's statics), reads the arguments, loads the first
+    /// scene and runs one frame.
     /// </summary>
     public static void Inicia(string[] args)
     {
         Player.ClearScenes();
         clones_vistos.Clear();
+        // Numbers are read and written with '.' whatever the machine's language.
+        CultureInfo.DefaultThreadCurrentCulture=CultureInfo.InvariantCulture;
+        CultureInfo.CurrentCulture=CultureInfo.InvariantCulture;
         Screen.SetSize(1024,768);
         Application.isWebPlayer=false;
         Application.srcValue="";
@@ -38,6 +45,19 @@ public static class Inicio
                 Application.srcValue=args[++i];
             }
             else if (args[i]=="--dir") Directory.SetCurrentDirectory(args[++i]);
+        }
+        // A fresh start of the player: the project's statics as a new process has them (cleared,
+        // then their initializers run again; some read the settings above).
+        foreach (Type t in typeof(level_main).Assembly.GetTypes()) {
+            if (t.ContainsGenericParameters || t.Name.StartsWith("<")) continue;
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static|BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.DeclaredOnly))
+                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null,f.FieldType.IsValueType? Activator.CreateInstance(f.FieldType):null);
+            if (t.TypeInitializer==null) continue;
+            DynamicMethod m=new DynamicMethod("inicia",null,Type.EmptyTypes,t.Module,true);
+            ILGenerator il=m.GetILGenerator();
+            il.Emit(OpCodes.Call,t.TypeInitializer);
+            il.Emit(OpCodes.Ret);
+            m.Invoke(null,null);
         }
         RegistraCenas();
         Player.LoadScene(Application.isWebPlayer? "level_main":"level_load");
@@ -51,13 +71,25 @@ public static class Inicio
         string linha;
         while (!Player.quit && (linha=Console.ReadLine())!=null) Executa(linha,Console.Out);
         // What the page or the log got and no screen showed yet.
-        foreach (string l in Player.log) Console.Out.WriteLine("log: "+l);
+        foreach (string l in Player.log) Console.Out.WriteLine("log: "+l.Replace("\n","\\n"));
         Player.log.Clear();
     }
 
     /// <summary>
     /// Runs one command line; false when it is not understood or its target is not found (an error
-    /// line is written then).
+    /// line is written then). Pointer positions are GUI coordinates (x from the left, y from the top).
+    ///   frames N            runs N frames
+    ///   move X Y            moves the pointer, one frame; down X Y / up X Y also press / release it
+    ///   click X Y           presses there for a frame, then releases for a frame
+    ///   click NAME          the same at the middle of the control drawn last frame with that text
+    ///                       (exact, else the first containing it), or of the scene object of that
+    ///                       name ("name" or "parent/name") seen by the enabled camera
+    ///   type TEXT           types into the focused text field, one frame ("\b" deletes a character)
+    ///   key K               presses a key (KeyCode name, e.g. D) for one frame
+    ///   screen              prints what the last frame drew, the clickable objects of the enabled
+    ///                       camera and the log lines since the last screen
+    ///   circuito A | B ...  solves a netlist on its own, one element per part (JOBS.md 16)
+    ///   # ...               a comment; blank lines are ignored
     /// </summary>
     public static bool Executa(string linha,TextWriter saida)
     {

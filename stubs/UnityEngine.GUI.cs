@@ -64,6 +64,8 @@ namespace UnityEngine
         public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
         {
             Rect r = Record("ScrollView", "", position);
+            scrollPosition.x = System.Math.Max(0, System.Math.Min(scrollPosition.x, viewRect.width - position.width));   // clamped, as Unity does
+            scrollPosition.y = System.Math.Max(0, System.Math.Min(scrollPosition.y, viewRect.height - position.height));
             scrollViews.Push(new KeyValuePair<Vector2, Rect?>(offset, clip));
             offset = new Vector2(r.x - viewRect.x - scrollPosition.x, r.y - viewRect.y - scrollPosition.y);
             clip = r;

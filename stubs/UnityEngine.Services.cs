@@ -112,7 +112,8 @@ namespace UnityEngine
 
     public static class Random
     {
-        static readonly System.Random rng = new System.Random();
+        static System.Random rng = new System.Random();
+        public static int seed { set { rng = new System.Random(value); } }
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }   // max excluded
     }
 

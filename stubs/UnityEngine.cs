@@ -500,7 +500,9 @@ namespace UnityEngine
 
         static void CheckTriggers()
         {
-            var cols = Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).ToList();
+            // As in Unity, an object's scripts have run Start before its first physics step.
+            var cols = Live().Where(g => g.activeInHierarchy && !g.components.OfType<MonoBehaviour>().Any(m => m.enabled && !m.started))
+                .SelectMany(g => g.components.OfType<Collider>()).ToList();
             var live = new HashSet<Collider>(cols);
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < cols.Count; i++)
