@@ -171,7 +171,7 @@ static public void Update () {
                     	RuntimeServices.SetProperty(peca,"pos_resistencia",id_pos_resistencia);
                         simulacao.vet_pecas.Push(peca);
                         InstanciaPeca(peca.obj_3d.transform,peca.obj_3d.transform, pos_peca.transform, "peca_resistencia",peca);
-                        level_main.relatorio=level_main.relatorio+("-Instalou uma resistencia de "+peca.resistencia_base+" Ω na posição "+pos_peca.name+"\n");
+                        level_main.relatorio=level_main.relatorio+("-Instalou uma resistencia de "+((peca_resistencia)peca).val_resistencia+" Ω na posição "+pos_peca.name+"\n");
                         // The loop keeps running after RemoveAt, so the element that slides into
                         // index i is skipped; this is harmless only because peca is nulled after
                         // the first match.
