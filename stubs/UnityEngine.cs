@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine (the engine is not rebuilt): the object model (Object, GameObject, Component,
 // Behaviour, MonoBehaviour, Transform), coroutines and the player loop (Player) that the start program drives.
-// Only the members the project calls, plus the small host API of notes/UNITY_CONTRACT.md.
+// Only the members the project calls, plus the small host API the start program drives it by.
 using System;
 using System.Collections;
 using System.Collections.Generic;
