@@ -222,6 +222,8 @@ public class Trabalhos
 		Perto(v, Visor(), 0.11, "paralelo");
 		s.Roda("click tomada_desliga;frames 6");
 		Assert.Equal("0.00", simulacao.multimetro.lcd);
+		s.Roda("click tomada_liga;frames 6");
+		Perto(v, Visor(), 0.11, "religada");
 		s.Roda("click img/bt_zoom_on;frames 1;click estufa_superior;frames 15");
 		Assert.False(barra_superior.retirou_estufa);
 		Assert.StartsWith("== level_main (camera_main)", s.Tela());
