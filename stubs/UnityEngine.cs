@@ -295,7 +295,6 @@ namespace UnityEngine
         public string kind;
         public string text;
         public Rect rect;
-        public override string ToString() { return kind + " \"" + text + "\" " + rect; }
     }
 
     // Host API: plays Unity's part. Scenes are registered by the start program and built by its code.
