@@ -84,11 +84,12 @@ public static class Inicio
     ///   click NAME          the same at the middle of the control drawn last frame with that text
     ///                       (exact, else the first containing it), or of the scene object of that
     ///                       name ("name" or "parent/name") seen by the enabled camera
-    ///   type TEXT           types into the focused text field, one frame ("\b" deletes a character)
+    ///   type TEXT           types into the focused text field, one character a frame ("\b" deletes
+    ///                       a character)
     ///   key K               presses a key (KeyCode name, e.g. D) for one frame
     ///   screen              prints what the last frame drew, the clickable objects of the enabled
     ///                       camera and the log lines since the last screen
-    ///   circuito A | B ...  solves a netlist on its own, one element per part (JOBS.md 16)
+    ///   circuito A | B ...  solves a netlist on its own, one element per part (the netlist solver job)
     ///   # ...               a comment; blank lines are ignored
     /// </summary>
     public static bool Executa(string linha,TextWriter saida)
@@ -126,8 +127,11 @@ public static class Inicio
                 Quadro();
                 return true;
             case "type":
-                Input.TypeText(resto.Replace("\\b","\b"));
-                Quadro();
+                // One character a frame, as the keys arrive.
+                foreach (char ch in resto.Replace("\\b","\b")) {
+                    Input.TypeText(ch.ToString());
+                    Quadro();
+                }
                 return true;
             case "key":
                 KeyCode k;
@@ -207,7 +211,7 @@ public static class Inicio
         Player.log.Clear();
     }
 
-    // The netlist solver on its own (JOBS.md 16): the netlist, its reading, node voltages, currents.
+    // The netlist solver on its own: the netlist, its reading, node voltages, currents.
     static void Circuito(string texto,TextWriter saida)
     {
         circuito c=new circuito();

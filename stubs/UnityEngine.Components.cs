@@ -26,7 +26,7 @@ namespace UnityEngine
         // The ray carries this camera and the screen point (kept in GUI coordinates) for Physics.
         public Ray ScreenPointToRay(Vector3 position)
         {
-            return new Ray { origin = position, direction = new Vector3(0, 0, 1), camera = this, guiPoint = new Vector2(position.x, Screen.height - position.y) };
+            return new Ray { camera = this, guiPoint = new Vector2(position.x, Screen.height - position.y) };
         }
 
         internal override void CopyFrom(Component original, Dictionary<Object, Object> map)
@@ -76,7 +76,6 @@ namespace UnityEngine
 
     public struct Ray
     {
-        public Vector3 origin, direction;
         internal Camera camera;
         internal Vector2 guiPoint;
     }

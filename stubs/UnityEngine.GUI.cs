@@ -149,9 +149,8 @@ namespace UnityEngine
 
     public class RectOffset
     {
-        public int left, right, top, bottom;
         public RectOffset() { }
-        public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
+        public RectOffset(int left, int right, int top, int bottom) { }
     }
 
     // Text metric of the stand-in: 7 px a character, 16 px a line.
@@ -191,20 +190,20 @@ namespace UnityEngine
     {
         public Font font;
         public GUIStyle box = new GUIStyle { name = "box" }, label = new GUIStyle { name = "label" },
-            button = new GUIStyle { name = "button" }, textField = new GUIStyle { name = "textfield" };
+            button = new GUIStyle { name = "button" };
         public GUIStyle[] customStyles = new GUIStyle[0];   // host API: looked up by name by GetStyle
         public GUISettings settings = new GUISettings();
 
         // A style by name (custom styles first, then the built-in ones); a default style when there is none.
         public GUIStyle GetStyle(string styleName)
         {
-            return (customStyles ?? new GUIStyle[0]).Concat(new[] { box, label, button, textField })
+            return (customStyles ?? new GUIStyle[0]).Concat(new[] { box, label, button })
                 .FirstOrDefault(s => s != null && string.Equals(s.name, styleName, System.StringComparison.OrdinalIgnoreCase))
                 ?? new GUIStyle { name = styleName };
         }
     }
 
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+    public enum FontStyle { Normal, Bold }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperLeft, MiddleCenter }
 }

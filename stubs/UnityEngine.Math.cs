@@ -30,7 +30,7 @@ namespace UnityEngine
     // Stored only; no rotation math in the stand-in.
     public struct Quaternion
     {
-        public float x, y, z, w;
+        public float w;
         public static Quaternion identity { get { return new Quaternion { w = 1 }; } }
     }
 
@@ -52,8 +52,6 @@ namespace UnityEngine
         public bool Contains(Vector2 point) { return point.x >= x && point.x < xMax && point.y >= y && point.y < yMax; }
 
         public bool Equals(Rect o) { return x == o.x && y == o.y && width == o.width && height == o.height; }
-        public override bool Equals(object o) { return o is Rect r && Equals(r); }
-        public override int GetHashCode() { return HashCode.Combine(x, y, width, height); }
         public static bool operator ==(Rect a, Rect b) { return a.Equals(b); }
         public static bool operator !=(Rect a, Rect b) { return !a.Equals(b); }
     }

@@ -28,7 +28,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return o != null; }
         public override bool Equals(object o) { return ReferenceEquals(this, o) || o == null && destroyed; }
         public override int GetHashCode() { return id; }
-        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         // Clones the GameObject hierarchy of original (a GameObject or one of its components). Prefabs are kept
         // as inactive scene objects in this stand-in, so the root of the clone is always made active.
@@ -103,8 +102,6 @@ namespace UnityEngine
         }
         public Animation animation { get { return go?.animation; } }
         public AudioSource audio { get { return go?.audio; } }
-        public Camera camera { get { return go?.camera; } }
-        public Light light { get { return go?.light; } }
 
         public Component GetComponent(string type) { return go?.GetComponent(type); }
         public Component GetComponent(Type type) { return go?.GetComponent(type); }
@@ -179,7 +176,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;

@@ -48,11 +48,6 @@ namespace UnityScript.Lang
             InnerList.Sort(Comparer<object>.Create((a, b) => comparison(a, b)));
             return this;
         }
-
-        public override string ToString()
-        {
-            return string.Join(",", InnerList.ToArray());
-        }
     }
 
     public static class UnityRuntimeServices

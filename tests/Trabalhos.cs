@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test per job of shared/JOBS.md, run as the program runs it: the start program (example/'s
+/// One test per job of the program, run as the program runs it: the start program (example/'s
 /// Inicio) builds the scenes and runs the player loop on the commands it reads (";" between them
 /// here). Expected numbers come from the drawn supply and the parts' ratings (R = Vn²/P).
 /// </summary>
