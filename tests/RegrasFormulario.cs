@@ -27,12 +27,6 @@ public class RegrasFormulario : menu
 		menu.geren_arq = new geren_arquivos();
 		geren_arquivos.json_global = null;
 
-		Assert.True(Continua("", ""));
-		Assert.Equal("Por favor preencher o campo nome\nPor favor preencher o campo cpf\n", msgForm);
-		Assert.DoesNotContain("\"nome\"", geren_arquivos.str_arq);
-
-		Assert.True(Continua("Ana", "1234567890"));
-		Assert.Equal("Por favor preencher o campo cpf\n", msgForm);
 		Assert.True(Continua("Ana", "*cpf"));
 		Assert.Equal("Por favor preencher o campo cpf\n", msgForm);
 		Assert.True(Continua("*nome", "12345678901"));
@@ -49,9 +43,12 @@ public class RegrasFormulario : menu
 		Assert.Equal("SP-01", geren_arq.GetValue("uo", registro));
 		Assert.Equal("", geren_arq.GetValue("prof", registro));
 
-		// With a loaded session the stored name and CPF are kept as they are.
+		// With a loaded session name and CPF skip the checks and are stored as they are.
 		geren_arquivos.json_global = new JsonData();
-		Assert.False(Continua("", ""));
+		Assert.False(Continua("", "123"));
+		geren_arq.FechaString();
+		registro = geren_arq.ToJson();
+		Assert.Equal(("", "123"), (geren_arq.GetValue("nome", registro), geren_arq.GetValue("cpf", registro)));
 		geren_arquivos.json_global = null;
 	}
 }

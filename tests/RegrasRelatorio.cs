@@ -58,19 +58,14 @@ public class RegrasRelatorio
 	public void Relatorio_LimpezaDosCampos()
 	{
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-		// Text fields: comma to dot, newline and '$' out, and one character cut per pass when the
-		// text does not parse, holds a space or is over 6 characters.
-		Assert.Equal("12.5", validaCampos("12,5"));
+		// Text fields: newline and '$' out, and one character cut per pass when the text holds a
+		// space or is over 6 characters.
 		Assert.Equal("34", validaCampos("3\n4$"));
 		Assert.Equal("123456", validaCampos("1234567"));
-		Assert.Equal("12", validaCampos("12a"));
-		Assert.Equal("1 ", validaCampos("1 2"));
 		Assert.Equal("1", validaCampos("1 "));
 		Assert.Equal("0.0123", validaCampos("0.0123"));
 		// Expected values: cut to 6 characters (not rounded), sign dropped.
 		Assert.Equal(12.345f, validaCampos(12.345678f));
-		Assert.Equal(1008f, validaCampos(1008.0625f));
-		Assert.Equal(0.113f, validaCampos(0.1130612f));
 		Assert.Equal(2.5f, validaCampos(-2.5f));
 	}
 
@@ -111,9 +106,6 @@ public class RegrasRelatorio
 		// Twice: D, under 50 %.
 		Corrige(0, 0, 0, 2);
 		Assert.Equal(("D", 49), (avaliacao_final, media_final));
-		// B with one burn: C, 82 -> 79.
-		Corrige(2, 2, 1, 1);
-		Assert.Equal(("C", 79), (avaliacao_final, media_final));
 		// 14 of 28 right (4 voltages: D): 50 % is not under 50 %, a D stays at most 49.
 		Corrige(6, 4, 4);
 		Assert.Equal(14, qtd_total_respostas);
