@@ -145,9 +145,10 @@ static public void Update () {
             drag_bancada=true;
             gui.mostra_jan_pecas=false;
             gui.mostra_mesa=true;
-            // A click on an empty slot leaves peca unchanged, which is why the release path checks
-            // peca for null.
+            // A click on an empty slot clears peca, which is why the release path checks peca for
+            // null.
             if(num_itens>mouse_item_param) peca=(peca_base)vet_itens[mouse_item_param];
+            else peca=null;
         }
         else if(mouse_item==jan_bancada_ui_itens.PECA) {
             pos_peca=AchaPos(pos_peca_aux);

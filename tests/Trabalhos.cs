@@ -422,6 +422,9 @@ public class Trabalhos
 		Assert.Equal(new[] { "RESISTENCIA 100 W 220 V" }, bancada.vet_itens.Cast<peca_base>().Select(p => p.to_str()));
 		Assert.Contains("-Removeu a peça RESISTENCIA que estava na posição pos_resistencia_2\n", level_main.relatorio);
 		Assert.Equal(new[] { 0, 0, 1 }, new[] { 1, 2, 3 }.Select(k => GameObject.Find("pos_resistencia_" + k).transform.childCount));
+		// A drag from an empty bench slot installs nothing.
+		s.Roda("down 183 703;move 210 320;up 210 320;frames 3");
+		Assert.Equal(0, GameObject.Find("pos_resistencia_1").transform.childCount);
 		s.Tela();
 	}
 
