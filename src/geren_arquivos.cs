@@ -50,8 +50,8 @@ public class geren_arquivos
         //name : "value"
         string antigo = GetValue(nome, false);
         // An empty old value is ambiguous, so the key search decides between appending and
-        // replacing; the search also matches the name where it appears as a value.
-        if ( (antigo == "") && (str_arq.IndexOf("\""+nome+"\"") < 0) ) //so insere se nao tem
+        // replacing; the search looks for the name followed by a colon, so a value does not match.
+        if ( (antigo == "") && (str_arq.IndexOf("\""+nome+"\":") < 0) ) //so insere se nao tem
             {
             // A record already closed by FechaString takes the new pair inside its braces.
             bool fechada = str_arq.EndsWith("}");
@@ -91,10 +91,10 @@ public class geren_arquivos
     public virtual string GetValue(string nome, bool isVet)
     {
         //name : "value"
-        if (str_arq.IndexOf("\""+nome+"\"") < 0 )
+        if (str_arq.IndexOf("\""+nome+ (isVet?"\":[":"\":\"")) < 0 )
             return "";
         string pre = "\""+nome+ (isVet?"\":[":"\":\"");
-        // Relies on the first exact name occurrence being the key; values are read up to the next
+        // Only the name as a key of the kind asked for is found; values are read up to the next
         // quote or bracket, so they cannot contain those characters.
         int start = str_arq.IndexOf(pre) + pre.Length;
         int end = str_arq.IndexOf(isVet?"]":"\"", start);

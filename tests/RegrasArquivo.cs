@@ -51,4 +51,14 @@ public class RegrasArquivo : IDisposable
 		Assert.Equal(1, relatorio_medicao.vet_medicoes.length);
 		Assert.Equal(13.02f, (float)relatorio_medicao.vet_medicoes[0]);
 	}
+
+	[Fact]
+	public void Arquivo_ChaveQueJaApareceComoValor()
+	{
+		// The form's Curso typed as "uo", then the UO field.
+		geren_arq.Reinicia();
+		geren_arq.SetValue("curso", "uo");
+		geren_arq.SetValue("uo", "UO-1");
+		Assert.Equal("UO-1", geren_arq.GetValue("uo", false));
+	}
 }
