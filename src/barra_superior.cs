@@ -107,9 +107,9 @@ static public enum_ui_itens calc_mouse_item () {
                 return enum_ui_itens.BORNE_PECA;
             }
             else if((level_main.mouse_hit.transform.name.IndexOf("obj")==0)) {
-                // The part is looked up only on the first frame of hovering and is cached until
-                // the hover ends.
-                if(peca==null) peca=simulacao.AchaPeca(simulacao.AchaPai(level_main.mouse_hit.transform));
+                // The part is looked up when the hover starts or moves onto another part, and is
+                // cached until then.
+                if(peca==null || peca.id!=simulacao.AchaPai(level_main.mouse_hit.transform)) peca=simulacao.AchaPeca(simulacao.AchaPai(level_main.mouse_hit.transform));
                 if(!bancada.drag_bancada && !bancada.drag_mesa) level_main.cursor_obj=true;
                 return enum_ui_itens.PECA;
                 }

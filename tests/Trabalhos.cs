@@ -205,6 +205,9 @@ public class Trabalhos
 		Assert.StartsWith("== level_main (camera_main)", s.Tela());
 		s.Roda("click estufa_superior;frames 15;click zoom_resistencias;frames 1");
 		Assert.StartsWith("== level_main (camera_estufa)", s.Tela());
+		// The pointer straight from R1 (obj2) onto R2 (obj3): the part under it follows.
+		s.Roda("move 200 270;move 400 270");
+		Assert.Equal(3, barra_superior.peca.id);
 		s.Roda("click img/bt_zoom_on;frames 1;click tomada;frames 1");
 		Assert.StartsWith("== level_main (camera_tomada)", s.Tela());
 		// A voltmeter across R3: R3's share of the supply in series and mixed, all of it in parallel.
