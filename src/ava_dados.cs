@@ -68,7 +68,7 @@ public class ava_dados : MonoBehaviour
             // setters below receive their values asynchronously, not during this call.
             Application.ExternalEval("GetUnity().SendMessage('/camera_main','setRelIsHtml',relIsHtml)");
 
-            Application.ExternalEval("GetUnity().SendMessage('/cameraMain','setRelHasLinebreaks',relHasLinebreaks)");
+            Application.ExternalEval("GetUnity().SendMessage('/camera_main','setRelHasLinebreaks',relHasLinebreaks)");
 
             // The platform session is opened here, before the student id, name and objective
             // lookups that follow.

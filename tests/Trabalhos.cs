@@ -361,6 +361,7 @@ public class Trabalhos
 		string t = s.Tela();
 		Assert.StartsWith("== level_main", t);
 		Assert.Contains("log: ExternalCall api.LMSInitialize(\"\")", t);
+		Assert.Contains("log: ExternalEval GetUnity().SendMessage('/camera_main','setRelHasLinebreaks'", t);
 		Assert.Contains("=='estufa_1'", t);
 		Assert.Contains("Label \"Bem Vindo ao simulador de Eletrotécnica!\"", t);
 		// Two right answers (the series current and the supply) of 28: 7 %, under the mastery of 80.
