@@ -102,9 +102,10 @@ public class menu : UnityEngine.MonoBehaviour
     }
 
     /// <summary>
-    /// The first instance survives scene loads and any later copy destroys its own GameObject. The
-    /// statics below are still reset by every Awake, including the copy being destroyed, so
-    /// reloading the menu scene replaces geren_arq and sends the UI back to the main menu.
+    /// The first instance survives scene loads and any later copy destroys its own GameObject. Only
+    /// the first instance creates geren_arq; the flags below are still reset by every Awake,
+    /// including the copy being destroyed, so reloading the menu scene sends the UI back to the main
+    /// menu.
     /// </summary>
     public virtual void Awake()
     {
@@ -117,7 +118,8 @@ public class menu : UnityEngine.MonoBehaviour
         else if (this != _instance)
             UnityEngine.Object.Destroy(this.gameObject);
 
-        menu.geren_arq = new geren_arquivos();
+        if (this == _instance)
+            menu.geren_arq = new geren_arquivos();
 
         menu.show = true;
         menu.showExplorador = false;

@@ -328,8 +328,11 @@ public class Trabalhos
 		using var s = new Sessao(10);
 		s.Roda(CADASTRO + ";" + FECHA + ";click img/bt_finaliza_on;frames 1;click 320 532;type 127");
 		Assert.NotEqual("", geren_arquivos.str_arq);
+		geren_arquivos geren = menu.geren_arq;
 		s.Roda("click img/bt_sair_off;frames 2");
 		Assert.Contains("Button \"Iniciar simulador\"", s.Tela());
+		// The menu scene's second menu object, destroyed at once, leaves the file manager in place.
+		Assert.Same(geren, menu.geren_arq);
 		Assert.Equal("level_load", Application.loadedLevelName);
 		Assert.Equal(("", null, ""), (geren_arquivos.str_arq, geren_arquivos.json_global, relatorio_medicao.tensao));
 		// In the web build the exit icon grades and sends the work instead.
