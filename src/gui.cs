@@ -954,13 +954,15 @@ public class gui
             pivotPoint=new Vector2(multimetro_rect.x+45+58,multimetro_rect.y+135+58);
             // Each dial position turns the selector image by 18°, so position 19 is 342°.
             rotAngle = 18*pos_multimetro;
-            // RotateAroundPivot changes GUI.matrix, which GL.PushMatrix/PopMatrix do not save.
-            // Everything drawn in GUI after this keeps the rotation.
+            // RotateAroundPivot changes GUI.matrix, which GL.PushMatrix/PopMatrix do not save, so
+            // GUI.matrix is kept here and restored after the selector is drawn.
+            Matrix4x4 matriz_gui=GUI.matrix;
             GL.PushMatrix();
             GUIUtility.RotateAroundPivot(rotAngle, pivotPoint);
             GUI.skin.label.normal.textColor=Res.vet_cores[32];
             Res.vet_img[(int)img_enum.IMG_PECA_MULT_SELETOR].Draw((int)(multimetro_rect.x+45),(int)(multimetro_rect.y+135));
             GL.PopMatrix();
+            GUI.matrix=matriz_gui;
 
             Res.mat_ui.SetPass(0);
             GUI.skin.label.normal.textColor=Res.vet_cores[(int)enum_cores.AMARELO_CLARO];

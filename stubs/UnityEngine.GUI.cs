@@ -18,6 +18,7 @@ namespace UnityEngine
         static string focusedName = "", nextName = "", typed = "";
 
         public static GUISkin skin { get { return currentSkin; } set { currentSkin = value ?? new GUISkin(); } }
+        public static Matrix4x4 matrix { get; set; }
 
         public static void Label(Rect position, string text) { Record("Label", text, position); }
         public static void Label(Rect position, GUIContent content) { Record("Label", content?.text, position); }

@@ -34,6 +34,11 @@ namespace UnityEngine
         public static Quaternion identity { get { return new Quaternion { w = 1 }; } }
     }
 
+    // Stored only; the GUI draws nothing.
+    public struct Matrix4x4
+    {
+    }
+
     public struct Color
     {
         public float r, g, b, a;
