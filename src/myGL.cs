@@ -146,12 +146,12 @@ public class myGL
 		}
 		else
 		{
-			// Central column inset by the radius; the side strips below fill the space between the
-			// rounded corners.
-			GL.Vertex3(x + raio_canto		, y, 0);
-			GL.Vertex3(x + w - raio_canto	, y, 0);
-			GL.Vertex3(x + w - raio_canto	, y + h, 0);
-			GL.Vertex3(x + raio_canto		, y + h, 0);
+			// Central column inset by the radius on each rounded side; the side strips below fill
+			// the space between the rounded corners.
+			GL.Vertex3(x + (lado == 2 ? 0 : raio_canto)		, y, 0);
+			GL.Vertex3(x + w - (lado == 1 ? 0 : raio_canto)	, y, 0);
+			GL.Vertex3(x + w - (lado == 1 ? 0 : raio_canto)	, y + h, 0);
+			GL.Vertex3(x + (lado == 2 ? 0 : raio_canto)		, y + h, 0);
 		}
 			
 		if(lado == 0 || lado == 1)
@@ -240,10 +240,10 @@ public class myGL
 		}
 		else
 		{
-			GL.Vertex3(x + raio_canto		, y, 0);
-			GL.Vertex3(x + w - raio_canto	, y, 0);
-			GL.Vertex3(x + w - raio_canto	, y + h, 0);
-			GL.Vertex3(x + raio_canto		, y + h, 0);
+			GL.Vertex3(x + (lado == 2 ? 0 : raio_canto)		, y, 0);
+			GL.Vertex3(x + w - (lado == 1 ? 0 : raio_canto)	, y, 0);
+			GL.Vertex3(x + w - (lado == 1 ? 0 : raio_canto)	, y + h, 0);
+			GL.Vertex3(x + (lado == 2 ? 0 : raio_canto)		, y + h, 0);
 		}
 			
 		if(lado == 0 || lado == 1)
