@@ -114,7 +114,7 @@ static public void desenha_hint () {
         Vector2 offset=new Vector2();
         Vector2 loc=new Vector2();
         offset=new Vector2(12,16);
-        loc=new Vector2(100+mouse_item_param*(jan_pecas.ico_w+15),Screen.height-jan_pecas.ico_h-85);
+        loc=new Vector2(100+(mouse_item_param-item_esq)*(jan_pecas.ico_w+15),Screen.height-jan_pecas.ico_h-85);
         if(hint!="") {
             Res.mat_ui.SetPass(0);
             GUI.skin.label.fontSize=14;

@@ -180,8 +180,8 @@ public class gui
 
         // This only marks the mouse as over the GUI when it is above the multimeter cover. It
         // returns nothing, so the checks below still run.
-        if ((mostra_multimetro)&&(level_main.mouse_y>=multimetro_rect.y-23)&&(level_main.mouse_y<=multimetro_rect.y-23+Res.vet_img[(int)img_enum.IMG_PECA_MULT_CAPA1].h))
-            if ((Input.mousePosition.x>=multimetro_rect.x-50)&&(Input.mousePosition.x<=multimetro_rect.x+Res.vet_img[(int)img_enum.IMG_PECA_MULT_CAPA1].w))
+        if ((mostra_multimetro)&&(level_main.mouse_y>=multimetro_rect.y-50)&&(level_main.mouse_y<=multimetro_rect.y-50+Res.vet_img[(int)img_enum.IMG_PECA_MULT_CAPA1].h))
+            if ((Input.mousePosition.x>=multimetro_rect.x-23)&&(Input.mousePosition.x<=multimetro_rect.x+Res.vet_img[(int)img_enum.IMG_PECA_MULT_CAPA1].w))
                 level_main.mouse_gui=true;
                 
         // The parts icon (bag) exists only in exercise 2. In other exercises AtualizaRect moves
