@@ -153,6 +153,7 @@ public class peca_multimetro : peca_base
 		}
 		int noAtual = 0;
 		int noAnterior = 0;
+		int passos = 0;
 		bool chegouBateria = false;
 		if (voltimetro)
 		{
@@ -178,8 +179,9 @@ public class peca_multimetro : peca_base
 				i = 0;
 				// Follows elements from the current node to a neighbour other than the one just
 				// left, restarting the scan after each step. The reading counts only when this
-				// chain reaches the battery node.
-				while (i < oCircuito.nodos.length)
+				// chain reaches the battery node; a chain that takes more steps than there are
+				// elements goes round a loop and gives up.
+				while (i < oCircuito.nodos.length && passos <= oCircuito.nodos.length)
 				{
 					nodo elemento = oCircuito.nodos[i] as nodo;
 					if (noAtual == noBateria)
@@ -192,12 +194,14 @@ public class peca_multimetro : peca_base
 						noAtual = elemento.no2;
 						noAnterior = elemento.no1;
 						i = 0;
+						passos++;
 					}
 					else if (noAtual == elemento.no2 && noAnterior != elemento.no1)
 					{
 						noAtual = elemento.no1;
 						noAnterior = elemento.no2;
 						i = 0;
+						passos++;
 					}
 					if (noAtual == noBateria)
 					{
@@ -252,6 +256,7 @@ public class peca_multimetro : peca_base
 		int noAnterior = 0;
 		peca_base peca = null;
 		bool chegouBateria = false;
+		int passos = 0;
 		nodo elemento = null;
 		i = 0;
 		while (i < simulacao.vet_pecas.length)
@@ -296,7 +301,7 @@ public class peca_multimetro : peca_base
 			if (noAtual != -1)
 			{
 				i = 0;
-				while (i < oCircuito.nodos.length)
+				while (i < oCircuito.nodos.length && passos <= oCircuito.nodos.length)
 				{
 					elemento = oCircuito.nodos[i] as nodo;
 					if (noAtual == noBateria)
@@ -309,12 +314,14 @@ public class peca_multimetro : peca_base
 						noAtual = elemento.no2;
 						noAnterior = elemento.no1;
 						i = 0;
+						passos++;
 					}
 					else if (noAtual == elemento.no2 && noAnterior != elemento.no1)
 					{
 						noAtual = elemento.no1;
 						noAnterior = elemento.no2;
 						i = 0;
+						passos++;
 					}
 					if (noAtual == noBateria)
 					{
