@@ -948,12 +948,12 @@ public class peca_multimetro : peca_base
 									{
 										// Ohm's law with the injected test voltage. For example, 1
 										// V at 0.002 A gives 500 Ω, and zero or negative current
-										// gives 0.
+										// (an open circuit) reads as infinite.
 										valor = (float) (peca_multimetro.tensao_med_resistencia / corrente);
 									}
 									else
 									{
-										valor = 0;
+										valor = R_INFINITO;
 									}
 									if (!(valor <= this.val_escala()))
 									{

@@ -117,6 +117,9 @@ public class RegrasMultimetro
 		double r12 = (Bancada.R(127, 20) + Bancada.R(127, 80)) / 1000;
 		Assert.Equal((Math.Floor(r12 * 1000) / 1000).ToString("0.000", CultureInfo.InvariantCulture), Mede(O, 1, 0, 1, R1, 1, R2, 0));
 		Assert.Equal("1   .", Mede(O, 0, 0, 1, R1, 1, R2, 0));
+		// R2 lifted: no current through the gap R3-R1 is an open circuit, not 0 Ω.
+		Desliga(R2, 0);
+		Assert.Equal("1   .", Mede(O, 4, 0, 1, R3, 0, R1, 1));
 		Assert.False(M.verificaQueimado());
 	}
 
