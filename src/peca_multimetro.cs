@@ -875,9 +875,9 @@ public class peca_multimetro : peca_base
 											if (posicao == 0)
 											{
 												this.lcd = string.Empty + valor;
-												// A short result gets one zero appended, so "150"
-												// becomes "1500" on the display.
-												this.lcd = this.lcd + ((this.lcd.Length < 5) ? "0" : string.Empty);
+												// A short result gets one zero appended, after a point
+												// if it has none: "89.6" shows "89.60", "150" "150.0".
+												this.lcd = this.lcd + ((this.lcd.Length < 5) ? (this.lcd.Contains(".") ? "0" : ".0") : string.Empty);
 											}
 											else
 											{
@@ -965,7 +965,7 @@ public class peca_multimetro : peca_base
 										if (posicao == 0)
 										{
 											this.lcd = string.Empty + valor;
-											this.lcd = this.lcd + ((this.lcd.Length < 5) ? "0" : string.Empty);
+											this.lcd = this.lcd + ((this.lcd.Length < 5) ? (this.lcd.Contains(".") ? "0" : ".0") : string.Empty);
 										}
 										else
 										{
@@ -1073,7 +1073,7 @@ public class peca_multimetro : peca_base
 	{
 		res /= 1000;
 		this.lcd = string.Empty + res;
-		this.lcd = this.lcd + ((this.lcd.Length < 5) ? "0" : string.Empty);
+		this.lcd = this.lcd + ((this.lcd.Length < 5) ? (this.lcd.Contains(".") ? "0" : ".0") : string.Empty);
 		if (posicao == 1)
 		{
 			this.lcd = this.lcd.Substring(0, (this.lcd.Length > 5) ? 5 : this.lcd.Length);
@@ -1092,9 +1092,9 @@ public class peca_multimetro : peca_base
 		else if (posicao == 4)
 		{
 			this.lcd = this.lcd.Substring(0, (this.lcd.Length > 5) ? 5 : this.lcd.Length);
-			// Position 4 drops four characters, so the text must be at least four long. One
-			// appended zero guarantees this only when the value text has three or more characters.
-			this.lcd = this.lcd.Substring(0, this.lcd.Length - 4);
+			// Position 4 drops four characters but keeps the first, so a short text such as "2.0"
+			// shows "2".
+			this.lcd = this.lcd.Substring(0, Math.Max(this.lcd.Length - 4, 1));
 		}
 	}
 }
