@@ -661,13 +661,13 @@ public class peca_multimetro : peca_base
 										// match the range forces the other limit and skips the
 										// display.
 										limite = (this.val_escala() != 10) ? 0.25f : 10f;
-										if (this.plug_preto_pos == 1 || this.plug_verm_pos == 1 && limite == 10)
+										if ((this.plug_preto_pos == 1 || this.plug_verm_pos == 1) && limite == 10)
 										{
 											this.lcd = "0.00";
 											limite = 0.25f;
 											escalaCorreta = false;
 										}
-										else if (this.plug_preto_pos == 2 || this.plug_verm_pos == 2 && limite != 10)
+										else if ((this.plug_preto_pos == 2 || this.plug_verm_pos == 2) && limite != 10)
 										{
 											this.lcd = "0.00";
 											limite = 10;

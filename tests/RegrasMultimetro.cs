@@ -87,6 +87,9 @@ public class RegrasMultimetro
 		Assert.Matches(@"^0\.\d\d$", lcd);
 		Perto(i, lcd, 0.011);
 		Assert.True(peca_multimetro.teste_corrente);
+		// Plugs the other way round, black in the 10 A or mA jack and red in COM: a reading.
+		Assert.Equal(lcd, Mede(A, 4, 2, 0, R2, 0, R3, 1));
+		Perto(1000 * i, Mede(A, 3, 1, 0, R2, 0, R3, 1), 1);
 		// Above the 20 mA range: overrange.
 		Assert.Equal("1   .", Mede(A, 2, 0, 1, R2, 0, R3, 1));
 		// 10 A range with the red plug in the mA jack, mA range in the 10 A jack: no reading.
