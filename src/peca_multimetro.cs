@@ -673,10 +673,10 @@ public class peca_multimetro : peca_base
 											limite = 10;
 											escalaCorreta = false;
 										}
-										// This overload check runs even when the jack does not
-										// match the range, so a wrong jack can still damage the
-										// meter.
-										if (!(corrente <= limite))
+										// This overload check is for a jack that does not match
+										// the range, so a wrong jack can still damage the meter;
+										// the matching jack is checked below.
+										if (!(corrente <= limite) && !escalaCorreta)
 										{
 											peca_multimetro.teste_corrente = false;
 											this.lcd = string.Empty;
