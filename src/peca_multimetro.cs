@@ -15,7 +15,7 @@ public class peca_multimetro : peca_base
 	public enum_seletor_tipo seletor_tipo;
 	public int seletor_pos;
 	[NonSerialized]
-	public static object[] seletor_valor = new object[]{new int[1], new float[]{0.2f, 2f, 20f, 200f, 1000f}, new int[]{750, 200}, new float[]{0.0002f, 0.00002f, 0.02f, 0.2f, 10f}, new int[]{200, 2000, 20000, 200000, 2000000}};
+	public static object[] seletor_valor = new object[]{new int[1], new float[]{0.2f, 2f, 20f, 200f, 1000f}, new int[]{750, 200}, new float[]{0.0002f, 0.002f, 0.02f, 0.2f, 10f}, new int[]{200, 2000, 20000, 200000, 2000000}};
 	[NonSerialized]
 	public static bool teste_corrente;
 	[NonSerialized]
@@ -709,7 +709,7 @@ public class peca_multimetro : peca_base
 													// leading 1 followed by blanks.
 													this.lcd = "1   .";
 												}
-												else if (!(corrente <= 0.001f))
+												else if (!(corrente <= this.val_escala() / 10000))
 												{
 													posicao = this.seletor_pos;
 													texto = string.Empty;
@@ -717,7 +717,8 @@ public class peca_multimetro : peca_base
 													// to fit the display. Position 3 uses mA with one
 													// decimal, so 0.0123 A becomes "12.3". Positions 0
 													// and 1 use µA, so 0.00005 A at position 1 becomes
-													// "50".
+													// "50". Currents up to a ten-thousandth of the range
+													// (1 mA on 10 A) keep "0.00".
 													if (posicao == 4)
 													{
 														texto = string.Empty + corrente;
