@@ -79,6 +79,8 @@ public class peca_resistencia : peca_base
     {
         tipo = peca.tipo;
         val = peca.val;
+        tensao = peca.tensao;
+        almoxarifado = peca.almoxarifado;
         val_resistencia = peca.val_resistencia;
         obj_3d = peca.obj_3d;
     }
