@@ -38,6 +38,7 @@ public class peca_fio : peca_base
     private int borneCurto;
     private int borne_old;
     private int no_old;
+    private int no_peca_old;
     private int pos_vet_old;
     private bool curto;
 
@@ -89,9 +90,14 @@ public class peca_fio : peca_base
 
         tipo = peca.tipo;
         no = peca.no;
-        // The copy does not carry curto, so a copied wire never counts as currently shorted.
+        // The copy does not carry curto, so a copied wire never counts as currently shorted, but
+        // it carries the saved state that setaCurto(false) puts back.
         setouCurto = peca.setouCurto;
         borneCurto = peca.borneCurto;
+        peca_old = peca.peca_old;
+        borne_old = peca.borne_old;
+        no_old = peca.no_old;
+        no_peca_old = peca.no_peca_old;
     }                          //Fim do construtor
 
     //--------------------------------------------------------
@@ -189,9 +195,10 @@ public class peca_fio : peca_base
 
                 //salva as informações antigas da peça e do no antigo nela.
                 peca_old = vet_pecas[borne];
-                // Restore later depends on peca_old and borne_old, so they must be saved before
-                // the ends are rewired.
+                // Restore later depends on peca_old, borne_old and the old part's node there, so
+                // they must be saved before that node is overwritten and the ends are rewired.
                 borne_old = vet_bornes[borneCurto];
+                no_peca_old = peca_old.vet_nos[borne_old];
 
                 //Parte teste
                 peca_old.vet_nos[borne_old] = vet_pecas[1].vet_nos[vet_bornes[borneCurto]];                
@@ -216,7 +223,7 @@ public class peca_fio : peca_base
             vet_bornes[borneCurto] = borne_old;
             no = no_old;
 
-            vet_pecas[borneCurto].vet_nos[vet_bornes[borneCurto]] = peca_old.vet_nos[borne_old];            
+            vet_pecas[borneCurto].vet_nos[vet_bornes[borneCurto]] = no_peca_old;            
         }
 
         //Seta valores para valores corretos na simulação.
