@@ -129,8 +129,8 @@ public class peca_fusivel : peca_base
         // The rating comes from the simulation copy's value, not from this object's.
         int valor_simulacao = (int)((peca_fusivel)peca_simulacao).val_fusivel;
 
-        //Verifica se os valores de corrente estão acima do permitido pelo fusível.
-        if ((correnteAcima > vet_valor_fusivel[valor_simulacao]) && peca_simulacao.verificaQueimado() == false)
+        //Verifica se os valores de corrente (em módulo) estão acima do permitido pelo fusível.
+        if ((Math.Abs(correnteAcima) > vet_valor_fusivel[valor_simulacao]) && peca_simulacao.verificaQueimado() == false)
         {
             //Cria fumaça em cima do fusível (este objeto é um filho do fusível).
             UnityEngine.Transform fume = (UnityEngine.Object.Instantiate(fumaca,
