@@ -15,7 +15,7 @@ public class peca_multimetro : peca_base
 	public enum_seletor_tipo seletor_tipo;
 	public int seletor_pos;
 	[NonSerialized]
-	public static object[] seletor_valor = new object[]{new int[1], new float[]{0.2f, 2f, 20f, 200f, 1000f}, new int[]{750, 200}, new float[]{0.0002f, 0.00002f, 0.02f, 0.2f, 10f}, new int[]{200, 2000, 20000, 200000, 2000000}};
+	public static object[] seletor_valor = new object[]{new int[1], new float[]{0.2f, 2f, 20f, 200f, 1000f}, new int[]{750, 200}, new float[]{0.0002f, 0.002f, 0.02f, 0.2f, 10f}, new int[]{200, 2000, 20000, 200000, 2000000}};
 	[NonSerialized]
 	public static bool teste_corrente;
 	[NonSerialized]
@@ -153,6 +153,7 @@ public class peca_multimetro : peca_base
 		}
 		int noAtual = 0;
 		int noAnterior = 0;
+		int passos = 0;
 		bool chegouBateria = false;
 		if (voltimetro)
 		{
@@ -178,8 +179,9 @@ public class peca_multimetro : peca_base
 				i = 0;
 				// Follows elements from the current node to a neighbour other than the one just
 				// left, restarting the scan after each step. The reading counts only when this
-				// chain reaches the battery node.
-				while (i < oCircuito.nodos.length)
+				// chain reaches the battery node; a chain that takes more steps than there are
+				// elements goes round a loop and gives up.
+				while (i < oCircuito.nodos.length && passos <= oCircuito.nodos.length)
 				{
 					nodo elemento = oCircuito.nodos[i] as nodo;
 					if (noAtual == noBateria)
@@ -192,12 +194,14 @@ public class peca_multimetro : peca_base
 						noAtual = elemento.no2;
 						noAnterior = elemento.no1;
 						i = 0;
+						passos++;
 					}
 					else if (noAtual == elemento.no2 && noAnterior != elemento.no1)
 					{
 						noAtual = elemento.no1;
 						noAnterior = elemento.no2;
 						i = 0;
+						passos++;
 					}
 					if (noAtual == noBateria)
 					{
@@ -252,6 +256,7 @@ public class peca_multimetro : peca_base
 		int noAnterior = 0;
 		peca_base peca = null;
 		bool chegouBateria = false;
+		int passos = 0;
 		nodo elemento = null;
 		i = 0;
 		while (i < simulacao.vet_pecas.length)
@@ -296,7 +301,7 @@ public class peca_multimetro : peca_base
 			if (noAtual != -1)
 			{
 				i = 0;
-				while (i < oCircuito.nodos.length)
+				while (i < oCircuito.nodos.length && passos <= oCircuito.nodos.length)
 				{
 					elemento = oCircuito.nodos[i] as nodo;
 					if (noAtual == noBateria)
@@ -309,12 +314,14 @@ public class peca_multimetro : peca_base
 						noAtual = elemento.no2;
 						noAnterior = elemento.no1;
 						i = 0;
+						passos++;
 					}
 					else if (noAtual == elemento.no2 && noAnterior != elemento.no1)
 					{
 						noAtual = elemento.no1;
 						noAnterior = elemento.no2;
 						i = 0;
+						passos++;
 					}
 					if (noAtual == noBateria)
 					{
@@ -654,22 +661,22 @@ public class peca_multimetro : peca_base
 										// match the range forces the other limit and skips the
 										// display.
 										limite = (this.val_escala() != 10) ? 0.25f : 10f;
-										if (this.plug_preto_pos == 1 || this.plug_verm_pos == 1 && limite == 10)
+										if ((this.plug_preto_pos == 1 || this.plug_verm_pos == 1) && limite == 10)
 										{
 											this.lcd = "0.00";
 											limite = 0.25f;
 											escalaCorreta = false;
 										}
-										else if (this.plug_preto_pos == 2 || this.plug_verm_pos == 2 && limite != 10)
+										else if ((this.plug_preto_pos == 2 || this.plug_verm_pos == 2) && limite != 10)
 										{
 											this.lcd = "0.00";
 											limite = 10;
 											escalaCorreta = false;
 										}
-										// This overload check runs even when the jack does not
-										// match the range, so a wrong jack can still damage the
-										// meter.
-										if (!(corrente <= limite))
+										// This overload check is for a jack that does not match
+										// the range, so a wrong jack can still damage the meter;
+										// the matching jack is checked below.
+										if (!(corrente <= limite) && !escalaCorreta)
 										{
 											peca_multimetro.teste_corrente = false;
 											this.lcd = string.Empty;
@@ -702,7 +709,7 @@ public class peca_multimetro : peca_base
 													// leading 1 followed by blanks.
 													this.lcd = "1   .";
 												}
-												else if (!(corrente <= 0.001f))
+												else if (!(corrente <= this.val_escala() / 10000))
 												{
 													posicao = this.seletor_pos;
 													texto = string.Empty;
@@ -710,7 +717,8 @@ public class peca_multimetro : peca_base
 													// to fit the display. Position 3 uses mA with one
 													// decimal, so 0.0123 A becomes "12.3". Positions 0
 													// and 1 use µA, so 0.00005 A at position 1 becomes
-													// "50".
+													// "50". Currents up to a ten-thousandth of the range
+													// (1 mA on 10 A) keep "0.00".
 													if (posicao == 4)
 													{
 														texto = string.Empty + corrente;
@@ -868,9 +876,9 @@ public class peca_multimetro : peca_base
 											if (posicao == 0)
 											{
 												this.lcd = string.Empty + valor;
-												// A short result gets one zero appended, so "150"
-												// becomes "1500" on the display.
-												this.lcd = this.lcd + ((this.lcd.Length < 5) ? "0" : string.Empty);
+												// A short result gets one zero appended, after a point
+												// if it has none: "89.6" shows "89.60", "150" "150.0".
+												this.lcd = this.lcd + ((this.lcd.Length < 5) ? (this.lcd.Contains(".") ? "0" : ".0") : string.Empty);
 											}
 											else
 											{
@@ -941,12 +949,12 @@ public class peca_multimetro : peca_base
 									{
 										// Ohm's law with the injected test voltage. For example, 1
 										// V at 0.002 A gives 500 Ω, and zero or negative current
-										// gives 0.
+										// (an open circuit) reads as infinite.
 										valor = (float) (peca_multimetro.tensao_med_resistencia / corrente);
 									}
 									else
 									{
-										valor = 0;
+										valor = R_INFINITO;
 									}
 									if (!(valor <= this.val_escala()))
 									{
@@ -958,7 +966,7 @@ public class peca_multimetro : peca_base
 										if (posicao == 0)
 										{
 											this.lcd = string.Empty + valor;
-											this.lcd = this.lcd + ((this.lcd.Length < 5) ? "0" : string.Empty);
+											this.lcd = this.lcd + ((this.lcd.Length < 5) ? (this.lcd.Contains(".") ? "0" : ".0") : string.Empty);
 										}
 										else
 										{
@@ -1066,7 +1074,7 @@ public class peca_multimetro : peca_base
 	{
 		res /= 1000;
 		this.lcd = string.Empty + res;
-		this.lcd = this.lcd + ((this.lcd.Length < 5) ? "0" : string.Empty);
+		this.lcd = this.lcd + ((this.lcd.Length < 5) ? (this.lcd.Contains(".") ? "0" : ".0") : string.Empty);
 		if (posicao == 1)
 		{
 			this.lcd = this.lcd.Substring(0, (this.lcd.Length > 5) ? 5 : this.lcd.Length);
@@ -1085,9 +1093,9 @@ public class peca_multimetro : peca_base
 		else if (posicao == 4)
 		{
 			this.lcd = this.lcd.Substring(0, (this.lcd.Length > 5) ? 5 : this.lcd.Length);
-			// Position 4 drops four characters, so the text must be at least four long. One
-			// appended zero guarantees this only when the value text has three or more characters.
-			this.lcd = this.lcd.Substring(0, this.lcd.Length - 4);
+			// Position 4 drops four characters but keeps the first, so a short text such as "2.0"
+			// shows "2".
+			this.lcd = this.lcd.Substring(0, Math.Max(this.lcd.Length - 4, 1));
 		}
 	}
 }
