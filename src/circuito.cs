@@ -319,10 +319,10 @@ public class correntes
 				}
 			}
 		i = 0;
-		// The loop runs only while i is 0 and toBreak is 0. Removing a source resets toBreak, so
-		// index 0 is tried again. When neither end of the first source is free, i moves past 0 or
-		// toBreak stays 1, and the loop ends.
-		while (src.length > 0 && ((i==(0)) && (toBreak==(0))))
+		// Each pass starts at index 0 with toBreak set to 1. Removing a source resets i and
+		// toBreak, so a new pass starts; a pass that places no source wraps i back to 0 with
+		// toBreak still 1, and the loop ends.
+		while (src.length > 0 && ((i!=(0)) || (toBreak==(0))))
 			{
 			if (i == 0 && toBreak == 0)
 				{
@@ -334,6 +334,7 @@ public class correntes
 				orderedV.Push(new nodo((nodo)src[i]));
 				src.Splice(i,1,new object[]{});
 				toBreak = 0;
+				i = 0;
 				}
 			else
 				{
@@ -344,6 +345,7 @@ public class correntes
 					orderedV.Push(new nodo(((nodo)src[i]).elemento,((nodo)src[i]).numeracao,((nodo)src[i]).no2,((nodo)src[i]).no1,-((nodo)src[i]).valor));
 					src.Splice(i,1,new object[]{});
 					toBreak = 0;
+					i = 0;
 					}
 				else
 					{

@@ -86,6 +86,13 @@ public class RegrasCircuito
 		Corrente("R1", 0.001, 1, 0);
 		Corrente("R3", 0.001, 0, 2);
 		Corrente("V2", 0.001, 2, 1);
+
+		// Sources in series, the first listed in the middle of the chain: 20 mA through each.
+		Resolve("V 1 1 2 5\nV 2 0 1 10\nV 3 2 3 5\nR 4 3 0 1k");
+		Tensoes(0, -10, -15, -20);
+		Corrente("V1", 0.02, 2, 1);
+		Corrente("V2", 0.02, 1, 0);
+		Corrente("V3", 0.02, 3, 2);
 	}
 
 	[Fact]
