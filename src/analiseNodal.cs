@@ -29,6 +29,7 @@ public class analiseNodal
 		int a;
 		int b;
 		int j;
+		int linha;
 		Array jj;
 		Array last;
 		nodo node;
@@ -147,15 +148,20 @@ public class analiseNodal
 			for (b = 0; b < AsArray(fSNList[a]).length; b++)
 			{
 				node = AsNode(AsArray(fSNList[a])[b]);
+				// Row no1 takes the place of row no2 when a grounded source already holds no2.
+				linha = node.no2;
+				for (j = 0; j < aNList.length; j++)
+					if (AsNode(aNList[j]).no2 == node.no2)
+						linha = node.no1;
 				for (j = 0; j < aMatrix.length; j++)
 				{
-					// Each source in a ground-tied floating group turns row no2 into v[no1] −
+					// Each source in a ground-tied floating group turns that row into v[no1] −
 					// v[no2] = valor.
-					AsArray(aMatrix[node.no2 - 1])[j] = 0f;
+					AsArray(aMatrix[linha - 1])[j] = 0f;
 				}
-				AsArray(aMatrix[node.no2 - 1])[node.no1 - 1] = 1f;
-				AsArray(aMatrix[node.no2 - 1])[node.no2 - 1] = -1f;
-				bVector[node.no2 - 1] = node.valor;
+				AsArray(aMatrix[linha - 1])[node.no1 - 1] = 1f;
+				AsArray(aMatrix[linha - 1])[node.no2 - 1] = -1f;
+				bVector[linha - 1] = node.valor;
 			}
 		}
 		thirdUpdate();

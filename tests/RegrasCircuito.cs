@@ -93,6 +93,10 @@ public class RegrasCircuito
 		Corrente("V1", 0.02, 2, 1);
 		Corrente("V2", 0.02, 1, 0);
 		Corrente("V3", 0.02, 3, 2);
+
+		// A floating source whose - end is the grounded source's - end: v2 = -10, v1 = v2 + 5.
+		Resolve("V 1 0 2 10\nV 2 1 2 5\nR 3 1 0 1k");
+		Tensoes(0, -5, -10);
 	}
 
 	[Fact]
