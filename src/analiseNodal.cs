@@ -366,15 +366,19 @@ public class analiseNodal
 
     /// <summary>
     /// Groups floating (neither end at ground) voltage sources. A source starts a new group only
-    /// when neither of its nodes has been seen before. Otherwise it is appended to the most recent
-    /// group, whichever group its nodes belong to.
+    /// when neither of its nodes has been seen before. Otherwise it is appended to the group of
+    /// the node it shares.
     /// </summary>
     public virtual void setSNList()
     {
         int a;
 
+        int g;
+
         Array b = new Array();
         Array j = new Array();
+        // grupos[k] is the group of node j[k].
+        Array grupos = new Array();
 
         sNList = new Array();
         for (a = 0; a < nodos.length; a++)
@@ -388,14 +392,22 @@ public class analiseNodal
             AsArray(sNList[sNList.length - 1]).Push(b[0]);
             j.Push(AsNode(b[0]).no1);
             j.Push(AsNode(b[0]).no2);
+            grupos.Push(0);
+            grupos.Push(0);
         }
         for (a = 1; a < b.length; a++)
         {
             if (FuncoesLANRERIA.indexOf(j, AsNode(b[a]).no1) < 0 && FuncoesLANRERIA.indexOf(j, AsNode(b[a]).no2) < 0)
                 sNList.Push(new Array());
-            AsArray(sNList[sNList.length - 1]).Push(new nodo(AsNode(b[a])));
+            g = FuncoesLANRERIA.indexOf(j, AsNode(b[a]).no1);
+            if (g < 0)
+                g = FuncoesLANRERIA.indexOf(j, AsNode(b[a]).no2);
+            g = (g < 0) ? sNList.length - 1 : ToInt(grupos[g]);
+            AsArray(sNList[g]).Push(new nodo(AsNode(b[a])));
             j.Push(AsNode(b[a]).no1);
             j.Push(AsNode(b[a]).no2);
+            grupos.Push(g);
+            grupos.Push(g);
         }
     }
 

@@ -97,6 +97,11 @@ public class RegrasCircuito
 		// A floating source whose - end is the grounded source's - end: v2 = -10, v1 = v2 + 5.
 		Resolve("V 1 0 2 10\nV 2 1 2 5\nR 3 1 0 1k");
 		Tensoes(0, -5, -10);
+
+		// Two supernodes, the third source joining the first: v1 = v2 + 1, v5 = v2 - 3, v1 + v5 = 0;
+		// v3 = v4 + 2, v4 = 0.
+		Resolve("V 1 1 2 1\nV 2 3 4 2\nV 3 2 5 3\nR 4 1 0 1k\nR 5 5 0 1k\nR 6 4 0 1k");
+		Tensoes(0, 2, 1, 2, 0, -2);
 	}
 
 	[Fact]
