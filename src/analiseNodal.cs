@@ -340,11 +340,10 @@ public class analiseNodal
                         // supernode sum.
                         if (w >= 0 && x >= 0)
                             continue;
-                        // The value only changes while b[first] is still zero, so once it becomes
-                        // nonzero no later source in the group changes it.
-                        if (w >= 0 && ToFloat(bVector[first]) == 0f)
+                        // Every source with one end in the group adds its current to b[first].
+                        if (w >= 0)
                             bVector[first] = ToFloat(bVector[first]) - node.valor;
-                        else if (x >= 0 && ToFloat(bVector[first]) == 0f)
+                        else if (x >= 0)
                             bVector[first] = ToFloat(bVector[first]) + node.valor;
                     }
                 }

@@ -102,6 +102,10 @@ public class RegrasCircuito
 		// v3 = v4 + 2, v4 = 0.
 		Resolve("V 1 1 2 1\nV 2 3 4 2\nV 3 2 5 3\nR 4 1 0 1k\nR 5 5 0 1k\nR 6 4 0 1k");
 		Tensoes(0, 2, 1, 2, 0, -2);
+
+		// Two current sources feed one supernode: v1 = v2 + 5 and (v1 + v2) / 1k = 1 mA + 2 mA.
+		Resolve("V 1 1 2 5\nI 2 0 1 1m\nI 3 0 2 2m\nR 4 1 0 1k\nR 5 2 0 1k");
+		Tensoes(0, 4, -1);
 	}
 
 	[Fact]
