@@ -193,12 +193,14 @@ public class decomposicaoLUP : System.Object
 			for (j = i + 1; j < matriz_A.length; j++)
 			{
 				// linha 7
+				// A zero pivot gives 0 multipliers, so the counters l and ic still advance.
 				if (elemento(matriz_U, i, i) == 0f)
 				{
-					break;
+					m = 0f;
 				}
+				else
 				// linha 9
-				m = -(elemento(matriz_U, j, i) / elemento(matriz_U, i, i));
+					m = -(elemento(matriz_U, j, i) / elemento(matriz_U, i, i));
 				// Stores the positive ratio U[j][i]/U[i][i]. m itself is negated so that the row
 				// update below is an addition.
 				defineElemento(matriz_L, l, ic, -m);

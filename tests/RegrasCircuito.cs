@@ -72,6 +72,11 @@ public class RegrasCircuito
 		Corrente("I1", 0.002, 0, 1);
 		Corrente("R2", 0.002, 1, 0);
 
+		// A resistor left loose (nodes 1 and 2 float) leaves the rest as it is: 6 mA through 1k + 1k.
+		Resolve("R 1 1 2 1k\nI 2 0 3 6m\nR 3 3 4 1k\nR 4 4 0 1k");
+		Perto(12, v[3], "V3");
+		Perto(6, v[4], "V4");
+
 		// A floating source stacked on a grounded one: v1 = -10, v2 = v1 - 5 = -15, 15 mA in the loop.
 		Resolve("V 1 0 1 10\nV 2 1 2 5\nR 3 2 0 1k");
 		Tensoes(0, -10, -15);
