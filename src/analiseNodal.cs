@@ -30,6 +30,7 @@ public class analiseNodal
 		int b;
 		int j;
 		int linha;
+		Array linhas;
 		Array jj;
 		Array last;
 		nodo node;
@@ -145,14 +146,18 @@ public class analiseNodal
 
 		for (a = 0; a < fSNList.length; a++)
 		{
+			// linhas holds the nodes whose row already has an equation, the grounded sources' no2
+			// first. A source with one end there takes the row of its other end.
+			linhas = new Array();
+			for (b = 0; b < aNList.length; b++)
+				linhas.Push(AsNode(aNList[b]).no2);
 			for (b = 0; b < AsArray(fSNList[a]).length; b++)
 			{
 				node = AsNode(AsArray(fSNList[a])[b]);
-				// Row no1 takes the place of row no2 when a grounded source already holds no2.
-				linha = node.no2;
-				for (j = 0; j < aNList.length; j++)
-					if (AsNode(aNList[j]).no2 == node.no2)
-						linha = node.no1;
+				linha = (FuncoesLANRERIA.indexOf(linhas, node.no1) >= 0) ? node.no2 : node.no1;
+				if (FuncoesLANRERIA.indexOf(linhas, linha) >= 0 || FuncoesLANRERIA.indexOf(linhas, node.no1 + node.no2 - linha) < 0)
+					continue;
+				linhas.Push(linha);
 				for (j = 0; j < aMatrix.length; j++)
 				{
 					// Each source in a ground-tied floating group turns that row into v[no1] −
@@ -162,6 +167,8 @@ public class analiseNodal
 				AsArray(aMatrix[linha - 1])[node.no1 - 1] = 1f;
 				AsArray(aMatrix[linha - 1])[node.no2 - 1] = -1f;
 				bVector[linha - 1] = node.valor;
+				// The scan starts over, so a source passed over before may now have an end placed.
+				b = -1;
 			}
 		}
 		thirdUpdate();
@@ -277,6 +284,10 @@ public class analiseNodal
 
         int first;
 
+        int linha;
+
+        Array linhas;
+
         nodo node;
 
         for (a = 0; a < sNList.length; a++)
@@ -349,16 +360,25 @@ public class analiseNodal
                 }
             }
 
-            // The constraint rows are written after the KCL row, so that row stays intact unless a
-            // source's no2 is the group's lowest node.
+            // The constraint rows are written after the KCL row. linhas holds the nodes whose row
+            // already has an equation, the lowest node first; a source with one end there takes the
+            // row of its other end, so no row is written twice.
+            linhas = new Array();
+            linhas.Push(ToInt(j[0]));
             for (b = 0; b < AsArray(sNList[a]).length; b++)
             {
                 node = AsNode(AsArray(sNList[a])[b]);
+                linha = (FuncoesLANRERIA.indexOf(linhas, node.no1) >= 0) ? node.no2 : node.no1;
+                if (FuncoesLANRERIA.indexOf(linhas, linha) >= 0 || FuncoesLANRERIA.indexOf(linhas, node.no1 + node.no2 - linha) < 0)
+                    continue;
+                linhas.Push(linha);
                 for (c = 0; c < aMatrix.length; c++)
-                    AsArray(aMatrix[node.no2 - 1])[c] = 0f;
-                AsArray(aMatrix[node.no2 - 1])[node.no1 - 1] = 1f;
-                AsArray(aMatrix[node.no2 - 1])[node.no2 - 1] = -1f;
-                bVector[node.no2 - 1] = node.valor;
+                    AsArray(aMatrix[linha - 1])[c] = 0f;
+                AsArray(aMatrix[linha - 1])[node.no1 - 1] = 1f;
+                AsArray(aMatrix[linha - 1])[node.no2 - 1] = -1f;
+                bVector[linha - 1] = node.valor;
+                // The scan starts over, so a source passed over before may now have an end placed.
+                b = -1;
             }
         }
     }
