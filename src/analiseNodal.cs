@@ -123,8 +123,9 @@ public class analiseNodal
 			node = AsNode(nodos[a]);
 			if (node.elemento == "V")
 			{
-				// These grounded sources are stored as copies, and setFSNList reads this list.
-				if (node.no1 == 0 || node.no2 == 0)
+				// These grounded sources are stored as copies, and setFSNList reads this list. A
+				// source with both ends at ground gives no equation and is left out.
+				if ((node.no1 == 0 || node.no2 == 0) && node.no1 != node.no2)
 					aNList.Push(new nodo(node));
 			}
 		}

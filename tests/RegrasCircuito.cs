@@ -110,10 +110,12 @@ public class RegrasCircuito
 		Resolve("V 1 2 3 5\nV 2 1 3 5\nR 3 1 0 1k\nR 4 2 0 1k\nR 5 3 0 1k");
 		Tensoes(0, 5 / 3.0, 5 / 3.0, -10 / 3.0);
 		// A source with both ends on one node (the ohmmeter's probes together) leaves that node's
-		// KCL: 1 mA through 1k + 1k.
+		// KCL: 1 mA through 1k + 1k; at ground, 1 mA through 1k.
 		Resolve("V 1 2 2 5\nR 2 1 2 1k\nR 3 2 0 1k\nI 4 0 1 1m");
 		Perto(2, v[1], "V1");
 		Perto(1, v[2], "V2");
+		Resolve("R 1 1 0 1k\nI 2 0 1 1m\nV 3 0 0 5");
+		Tensoes(0, 1);
 
 		// Two supernodes, the third source joining the first: v1 = v2 + 1, v5 = v2 - 3, v1 + v5 = 0;
 		// v3 = v4 + 2, v4 = 0.
