@@ -980,12 +980,13 @@ public class simulacao : MonoBehaviour
         } else
             simulacao.oCircuito.add(new nodo("V", 0, 0, 1, 12f));
 
-        // A failing solve is only logged. The result arrays below are then read from whatever the
-        // circuit object holds.
+        // A failing solve is logged and ends the validation here, so no stale result is read,
+        // marked as validated or shown on the meter.
         try {
             simulacao.oCircuito.executa();
         } catch (System.Exception e) {
             UnityEngine.Debug.LogWarning("Oh mY God if I catch you: " + e);
+            return;
         }
         simulacao.rCorrentes = simulacao.oCircuito.c.rCorrentes;
         simulacao.iCorrentes = simulacao.oCircuito.c.iCorrentes;
