@@ -387,13 +387,17 @@ public class analiseNodal
     /// <summary>
     /// Groups floating (neither end at ground) voltage sources. A source starts a new group only
     /// when neither of its nodes has been seen before. Otherwise it is appended to the group of
-    /// the node it shares.
+    /// the node it shares, and one that shares nodes with two groups joins them.
     /// </summary>
     public virtual void setSNList()
     {
         int a;
 
         int g;
+
+        int h;
+
+        int k;
 
         Array b = new Array();
         Array j = new Array();
@@ -423,12 +427,29 @@ public class analiseNodal
             if (g < 0)
                 g = FuncoesLANRERIA.indexOf(j, AsNode(b[a]).no2);
             g = (g < 0) ? sNList.length - 1 : ToInt(grupos[g]);
+            h = FuncoesLANRERIA.indexOf(j, AsNode(b[a]).no2);
+            h = (h < 0) ? g : ToInt(grupos[h]);
+            if (h != g)
+            {
+                // A source joining two groups moves the group of its no2 into the group of its
+                // no1, and leaves that one empty.
+                for (k = 0; k < AsArray(sNList[h]).length; k++)
+                    AsArray(sNList[g]).Push(AsArray(sNList[h])[k]);
+                sNList[h] = new Array();
+                for (k = 0; k < grupos.length; k++)
+                    if (ToInt(grupos[k]) == h)
+                        grupos[k] = g;
+            }
             AsArray(sNList[g]).Push(new nodo(AsNode(b[a])));
             j.Push(AsNode(b[a]).no1);
             j.Push(AsNode(b[a]).no2);
             grupos.Push(g);
             grupos.Push(g);
         }
+        // The groups left empty by a join are dropped.
+        for (a = sNList.length - 1; a >= 0; a--)
+            if (AsArray(sNList[a]).length == 0)
+                sNList.splice(a, 1);
     }
 
     /// <summary>

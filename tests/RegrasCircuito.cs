@@ -121,6 +121,9 @@ public class RegrasCircuito
 		// v3 = v4 + 2, v4 = 0.
 		Resolve("V 1 1 2 1\nV 2 3 4 2\nV 3 2 5 3\nR 4 1 0 1k\nR 5 5 0 1k\nR 6 4 0 1k");
 		Tensoes(0, 2, 1, 2, 0, -2);
+		// A third source joining both: v1 = v2 + 1 = v3 + 4 = v4 + 6, v1 + v4 = 0.
+		Resolve("V 1 1 2 1\nV 2 3 4 2\nV 3 2 3 3\nR 4 1 0 1k\nR 5 4 0 1k");
+		Tensoes(0, 3, 2, -1, -3);
 
 		// Two current sources feed one supernode: v1 = v2 + 5 and (v1 + v2) / 1k = 1 mA + 2 mA.
 		Resolve("V 1 1 2 5\nI 2 0 1 1m\nI 3 0 2 2m\nR 4 1 0 1k\nR 5 2 0 1k");
