@@ -42,7 +42,9 @@ public class analiseNodal
 		{
 			// Appends a third slot to each adjacency entry that holds the summed conductance of
 			// every resistor touching that node. For example, 2 Ω and 4 Ω resistors give 0.5 +
-			// 0.25 = 0.75. Entry 0 is skipped here and never gets this slot.
+			// 0.25 = 0.75. A resistor with both ends on the node counts twice, and its two
+			// off-diagonal terms below, both on the diagonal, take it off again. Entry 0 is
+			// skipped here and never gets this slot.
 			AsArray(adjMatrix[a]).Push(new Array());
 			last = AsArray(AsArray(adjMatrix[a])[AsArray(adjMatrix[a]).length - 1]);
 			last.Push(0f);
@@ -51,7 +53,9 @@ public class analiseNodal
 				node = AsNode(nodos[b]);
 				if (node.elemento == "R")
 				{
-					if (node.no1 == ToInt(AsArray(AsArray(adjMatrix[a])[0])[0]) || node.no2 == ToInt(AsArray(AsArray(adjMatrix[a])[0])[0]))
+					if (node.no1 == ToInt(AsArray(AsArray(adjMatrix[a])[0])[0]))
+						last[last.length - 1] = ToFloat(last[last.length - 1]) + 1f / node.valor;
+					if (node.no2 == ToInt(AsArray(AsArray(adjMatrix[a])[0])[0]))
 						last[last.length - 1] = ToFloat(last[last.length - 1]) + 1f / node.valor;
 				}
 			}
