@@ -182,8 +182,9 @@ public class analiseNodal
 	/// <summary>
 	/// Each adjacency entry is [[node], [neighbours]]. Neighbours are deduplicated, and the entries
 	/// and neighbour lists are sorted at the end. At least one element is needed because nodos[0]
-	/// is read directly. The first element seeds two entries without checking whether no1 equals
-	/// no2.
+	/// is read directly. The first element seeds an entry for each of its nodes, so only one when
+	/// no1 equals no2, unless it is the only element (the simulation's lone 0.01 resistor on node
+	/// 1), which seeds two so that the system keeps one row.
 	/// </summary>
 	public virtual void setAdjacentNodesList()
 	{
@@ -203,11 +204,14 @@ public class analiseNodal
 		AsArray(adjMatrix[0]).Push(new Array());
 		AsArray(AsArray(adjMatrix[0])[1]).Push(AsNode(nodos[0]).no2);
 
-		adjMatrix.Push(new Array());
-		AsArray(adjMatrix[1]).Push(new Array());
-		AsArray(AsArray(adjMatrix[1])[0]).Push(AsNode(nodos[0]).no2);
-		AsArray(adjMatrix[1]).Push(new Array());
-		AsArray(AsArray(adjMatrix[1])[1]).Push(AsNode(nodos[0]).no1);
+		if (AsNode(nodos[0]).no2 != AsNode(nodos[0]).no1 || nodos.length == 1)
+		{
+			adjMatrix.Push(new Array());
+			AsArray(adjMatrix[1]).Push(new Array());
+			AsArray(AsArray(adjMatrix[1])[0]).Push(AsNode(nodos[0]).no2);
+			AsArray(adjMatrix[1]).Push(new Array());
+			AsArray(AsArray(adjMatrix[1])[1]).Push(AsNode(nodos[0]).no1);
+		}
 
 		// For each later element, its no1 and its no2 are looked up separately, so each end either
 		// extends an existing entry's neighbours or creates a new entry.

@@ -76,8 +76,9 @@ public class RegrasCircuito
 		Resolve("R 1 1 2 1k\nI 2 0 3 6m\nR 3 3 4 1k\nR 4 4 0 1k");
 		Perto(12, v[3], "V3");
 		Perto(6, v[4], "V4");
-		// A resistor shorted by a wire (both ends on node 2) carries nothing: 10 V over 1k + 1k.
-		Resolve("V 1 0 1 10\nR 2 1 2 1k\nR 3 2 0 1k\nR 4 2 2 1k");
+		// A resistor shorted by a wire (both ends on node 2), listed first, carries nothing: 10 V
+		// over 1k + 1k.
+		Resolve("R 1 2 2 1k\nV 2 0 1 10\nR 3 1 2 1k\nR 4 2 0 1k");
 		Tensoes(0, -10, -5);
 
 		// A floating source stacked on a grounded one: v1 = -10, v2 = v1 - 5 = -15, 15 mA in the loop.
