@@ -116,8 +116,7 @@ public class RegrasCircuito
 		// A source with both ends on one node (the ohmmeter's probes together) leaves that node's
 		// KCL: 1 mA through 1k + 1k; at ground, 1 mA through 1k.
 		Resolve("V 1 2 2 5\nR 2 1 2 1k\nR 3 2 0 1k\nI 4 0 1 1m");
-		Perto(2, v[1], "V1");
-		Perto(1, v[2], "V2");
+		Tensoes(0, 2, 1);
 		Resolve("R 1 1 0 1k\nI 2 0 1 1m\nV 3 0 0 5");
 		Tensoes(0, 1);
 
