@@ -29,6 +29,8 @@ public class analiseNodal
 		int a;
 		int b;
 		int j;
+		int linha;
+		Array linhas;
 		Array jj;
 		Array last;
 		nodo node;
@@ -40,7 +42,9 @@ public class analiseNodal
 		{
 			// Appends a third slot to each adjacency entry that holds the summed conductance of
 			// every resistor touching that node. For example, 2 Ω and 4 Ω resistors give 0.5 +
-			// 0.25 = 0.75. Entry 0 is skipped here and never gets this slot.
+			// 0.25 = 0.75. A resistor with both ends on the node counts twice, and its two
+			// off-diagonal terms below, both on the diagonal, take it off again. Entry 0 is
+			// skipped here and never gets this slot.
 			AsArray(adjMatrix[a]).Push(new Array());
 			last = AsArray(AsArray(adjMatrix[a])[AsArray(adjMatrix[a]).length - 1]);
 			last.Push(0f);
@@ -49,7 +53,9 @@ public class analiseNodal
 				node = AsNode(nodos[b]);
 				if (node.elemento == "R")
 				{
-					if (node.no1 == ToInt(AsArray(AsArray(adjMatrix[a])[0])[0]) || node.no2 == ToInt(AsArray(AsArray(adjMatrix[a])[0])[0]))
+					if (node.no1 == ToInt(AsArray(AsArray(adjMatrix[a])[0])[0]))
+						last[last.length - 1] = ToFloat(last[last.length - 1]) + 1f / node.valor;
+					if (node.no2 == ToInt(AsArray(AsArray(adjMatrix[a])[0])[0]))
 						last[last.length - 1] = ToFloat(last[last.length - 1]) + 1f / node.valor;
 				}
 			}
@@ -121,8 +127,9 @@ public class analiseNodal
 			node = AsNode(nodos[a]);
 			if (node.elemento == "V")
 			{
-				// These grounded sources are stored as copies, and setFSNList reads this list.
-				if (node.no1 == 0 || node.no2 == 0)
+				// These grounded sources are stored as copies, and setFSNList reads this list. A
+				// source with both ends at ground gives no equation and is left out.
+				if ((node.no1 == 0 || node.no2 == 0) && node.no1 != node.no2)
 					aNList.Push(new nodo(node));
 			}
 		}
@@ -144,18 +151,29 @@ public class analiseNodal
 
 		for (a = 0; a < fSNList.length; a++)
 		{
+			// linhas holds the nodes whose row already has an equation, the grounded sources' no2
+			// first. A source with one end there takes the row of its other end.
+			linhas = new Array();
+			for (b = 0; b < aNList.length; b++)
+				linhas.Push(AsNode(aNList[b]).no2);
 			for (b = 0; b < AsArray(fSNList[a]).length; b++)
 			{
 				node = AsNode(AsArray(fSNList[a])[b]);
+				linha = (FuncoesLANRERIA.indexOf(linhas, node.no1) >= 0) ? node.no2 : node.no1;
+				if (FuncoesLANRERIA.indexOf(linhas, linha) >= 0 || FuncoesLANRERIA.indexOf(linhas, node.no1 + node.no2 - linha) < 0)
+					continue;
+				linhas.Push(linha);
 				for (j = 0; j < aMatrix.length; j++)
 				{
-					// Each source in a ground-tied floating group turns row no2 into v[no1] −
+					// Each source in a ground-tied floating group turns that row into v[no1] −
 					// v[no2] = valor.
-					AsArray(aMatrix[node.no2 - 1])[j] = 0f;
+					AsArray(aMatrix[linha - 1])[j] = 0f;
 				}
-				AsArray(aMatrix[node.no2 - 1])[node.no1 - 1] = 1f;
-				AsArray(aMatrix[node.no2 - 1])[node.no2 - 1] = -1f;
-				bVector[node.no2 - 1] = node.valor;
+				AsArray(aMatrix[linha - 1])[node.no1 - 1] = 1f;
+				AsArray(aMatrix[linha - 1])[node.no2 - 1] = -1f;
+				bVector[linha - 1] = node.valor;
+				// The scan starts over, so a source passed over before may now have an end placed.
+				b = -1;
 			}
 		}
 		thirdUpdate();
@@ -164,8 +182,9 @@ public class analiseNodal
 	/// <summary>
 	/// Each adjacency entry is [[node], [neighbours]]. Neighbours are deduplicated, and the entries
 	/// and neighbour lists are sorted at the end. At least one element is needed because nodos[0]
-	/// is read directly. The first element seeds two entries without checking whether no1 equals
-	/// no2.
+	/// is read directly. The first element seeds an entry for each of its nodes, so only one when
+	/// no1 equals no2, unless it is the only element (the simulation's lone 0.01 resistor on node
+	/// 1), which seeds two so that the system keeps one row.
 	/// </summary>
 	public virtual void setAdjacentNodesList()
 	{
@@ -185,11 +204,14 @@ public class analiseNodal
 		AsArray(adjMatrix[0]).Push(new Array());
 		AsArray(AsArray(adjMatrix[0])[1]).Push(AsNode(nodos[0]).no2);
 
-		adjMatrix.Push(new Array());
-		AsArray(adjMatrix[1]).Push(new Array());
-		AsArray(AsArray(adjMatrix[1])[0]).Push(AsNode(nodos[0]).no2);
-		AsArray(adjMatrix[1]).Push(new Array());
-		AsArray(AsArray(adjMatrix[1])[1]).Push(AsNode(nodos[0]).no1);
+		if (AsNode(nodos[0]).no2 != AsNode(nodos[0]).no1 || nodos.length == 1)
+		{
+			adjMatrix.Push(new Array());
+			AsArray(adjMatrix[1]).Push(new Array());
+			AsArray(AsArray(adjMatrix[1])[0]).Push(AsNode(nodos[0]).no2);
+			AsArray(adjMatrix[1]).Push(new Array());
+			AsArray(AsArray(adjMatrix[1])[1]).Push(AsNode(nodos[0]).no1);
+		}
 
 		// For each later element, its no1 and its no2 are looked up separately, so each end either
 		// extends an existing entry's neighbours or creates a new entry.
@@ -271,6 +293,10 @@ public class analiseNodal
 
         int first;
 
+        int linha;
+
+        Array linhas;
+
         nodo node;
 
         for (a = 0; a < sNList.length; a++)
@@ -334,41 +360,57 @@ public class analiseNodal
                         // supernode sum.
                         if (w >= 0 && x >= 0)
                             continue;
-                        // The value only changes while b[first] is still zero, so once it becomes
-                        // nonzero no later source in the group changes it.
-                        if (w >= 0 && ToFloat(bVector[first]) == 0f)
+                        // Every source with one end in the group adds its current to b[first].
+                        if (w >= 0)
                             bVector[first] = ToFloat(bVector[first]) - node.valor;
-                        else if (x >= 0 && ToFloat(bVector[first]) == 0f)
+                        else if (x >= 0)
                             bVector[first] = ToFloat(bVector[first]) + node.valor;
                     }
                 }
             }
 
-            // The constraint rows are written after the KCL row, so that row stays intact unless a
-            // source's no2 is the group's lowest node.
+            // The constraint rows are written after the KCL row. linhas holds the nodes whose row
+            // already has an equation, the lowest node first; a source with one end there takes the
+            // row of its other end, so no row is written twice.
+            linhas = new Array();
+            linhas.Push(ToInt(j[0]));
             for (b = 0; b < AsArray(sNList[a]).length; b++)
             {
                 node = AsNode(AsArray(sNList[a])[b]);
+                linha = (FuncoesLANRERIA.indexOf(linhas, node.no1) >= 0) ? node.no2 : node.no1;
+                if (FuncoesLANRERIA.indexOf(linhas, linha) >= 0 || FuncoesLANRERIA.indexOf(linhas, node.no1 + node.no2 - linha) < 0)
+                    continue;
+                linhas.Push(linha);
                 for (c = 0; c < aMatrix.length; c++)
-                    AsArray(aMatrix[node.no2 - 1])[c] = 0f;
-                AsArray(aMatrix[node.no2 - 1])[node.no1 - 1] = 1f;
-                AsArray(aMatrix[node.no2 - 1])[node.no2 - 1] = -1f;
-                bVector[node.no2 - 1] = node.valor;
+                    AsArray(aMatrix[linha - 1])[c] = 0f;
+                AsArray(aMatrix[linha - 1])[node.no1 - 1] = 1f;
+                AsArray(aMatrix[linha - 1])[node.no2 - 1] = -1f;
+                bVector[linha - 1] = node.valor;
+                // The scan starts over, so a source passed over before may now have an end placed.
+                b = -1;
             }
         }
     }
 
     /// <summary>
     /// Groups floating (neither end at ground) voltage sources. A source starts a new group only
-    /// when neither of its nodes has been seen before. Otherwise it is appended to the most recent
-    /// group, whichever group its nodes belong to.
+    /// when neither of its nodes has been seen before. Otherwise it is appended to the group of
+    /// the node it shares, and one that shares nodes with two groups joins them.
     /// </summary>
     public virtual void setSNList()
     {
         int a;
 
+        int g;
+
+        int h;
+
+        int k;
+
         Array b = new Array();
         Array j = new Array();
+        // grupos[k] is the group of node j[k].
+        Array grupos = new Array();
 
         sNList = new Array();
         for (a = 0; a < nodos.length; a++)
@@ -382,15 +424,40 @@ public class analiseNodal
             AsArray(sNList[sNList.length - 1]).Push(b[0]);
             j.Push(AsNode(b[0]).no1);
             j.Push(AsNode(b[0]).no2);
+            grupos.Push(0);
+            grupos.Push(0);
         }
         for (a = 1; a < b.length; a++)
         {
             if (FuncoesLANRERIA.indexOf(j, AsNode(b[a]).no1) < 0 && FuncoesLANRERIA.indexOf(j, AsNode(b[a]).no2) < 0)
                 sNList.Push(new Array());
-            AsArray(sNList[sNList.length - 1]).Push(new nodo(AsNode(b[a])));
+            g = FuncoesLANRERIA.indexOf(j, AsNode(b[a]).no1);
+            if (g < 0)
+                g = FuncoesLANRERIA.indexOf(j, AsNode(b[a]).no2);
+            g = (g < 0) ? sNList.length - 1 : ToInt(grupos[g]);
+            h = FuncoesLANRERIA.indexOf(j, AsNode(b[a]).no2);
+            h = (h < 0) ? g : ToInt(grupos[h]);
+            if (h != g)
+            {
+                // A source joining two groups moves the group of its no2 into the group of its
+                // no1, and leaves that one empty.
+                for (k = 0; k < AsArray(sNList[h]).length; k++)
+                    AsArray(sNList[g]).Push(AsArray(sNList[h])[k]);
+                sNList[h] = new Array();
+                for (k = 0; k < grupos.length; k++)
+                    if (ToInt(grupos[k]) == h)
+                        grupos[k] = g;
+            }
+            AsArray(sNList[g]).Push(new nodo(AsNode(b[a])));
             j.Push(AsNode(b[a]).no1);
             j.Push(AsNode(b[a]).no2);
+            grupos.Push(g);
+            grupos.Push(g);
         }
+        // The groups left empty by a join are dropped.
+        for (a = sNList.length - 1; a >= 0; a--)
+            if (AsArray(sNList[a]).length == 0)
+                sNList.splice(a, 1);
     }
 
     /// <summary>

@@ -72,6 +72,15 @@ public class RegrasCircuito
 		Corrente("I1", 0.002, 0, 1);
 		Corrente("R2", 0.002, 1, 0);
 
+		// A resistor left loose (nodes 1 and 2 float) leaves the rest as it is: 6 mA through 1k + 1k.
+		Resolve("R 1 1 2 1k\nI 2 0 3 6m\nR 3 3 4 1k\nR 4 4 0 1k");
+		Perto(12, v[3], "V3");
+		Perto(6, v[4], "V4");
+		// A resistor shorted by a wire (both ends on node 2), listed first, carries nothing: 10 V
+		// over 1k + 1k.
+		Resolve("R 1 2 2 1k\nV 2 0 1 10\nR 3 1 2 1k\nR 4 2 0 1k");
+		Tensoes(0, -10, -5);
+
 		// A floating source stacked on a grounded one: v1 = -10, v2 = v1 - 5 = -15, 15 mA in the loop.
 		Resolve("V 1 0 1 10\nV 2 1 2 5\nR 3 2 0 1k");
 		Tensoes(0, -10, -15);
@@ -86,6 +95,42 @@ public class RegrasCircuito
 		Corrente("R1", 0.001, 1, 0);
 		Corrente("R3", 0.001, 0, 2);
 		Corrente("V2", 0.001, 2, 1);
+
+		// Sources in series, the first listed in the middle of the chain: 20 mA through each.
+		Resolve("V 1 1 2 5\nV 2 0 1 10\nV 3 2 3 5\nR 4 3 0 1k");
+		Tensoes(0, -10, -15, -20);
+		Corrente("V1", 0.02, 2, 1);
+		Corrente("V2", 0.02, 1, 0);
+		Corrente("V3", 0.02, 3, 2);
+
+		// A floating source whose - end is the grounded source's - end: v2 = -10, v1 = v2 + 5.
+		Resolve("V 1 0 2 10\nV 2 1 2 5\nR 3 1 0 1k");
+		Tensoes(0, -5, -10);
+		// The same with the grounded source at the far end of a chain: v3 = -10, v2 = -6, v1 = -1.
+		Resolve("V 1 0 3 10\nV 2 1 2 5\nV 3 2 3 4\nR 4 1 0 1k");
+		Tensoes(0, -1, -6, -10);
+
+		// Two floating sources meeting at their - end: v1 = v2 = v3 + 5, v1 + v2 + v3 = 0.
+		Resolve("V 1 2 3 5\nV 2 1 3 5\nR 3 1 0 1k\nR 4 2 0 1k\nR 5 3 0 1k");
+		Tensoes(0, 5 / 3.0, 5 / 3.0, -10 / 3.0);
+		// A source with both ends on one node (the ohmmeter's probes together) leaves that node's
+		// KCL: 1 mA through 1k + 1k; at ground, 1 mA through 1k.
+		Resolve("V 1 2 2 5\nR 2 1 2 1k\nR 3 2 0 1k\nI 4 0 1 1m");
+		Tensoes(0, 2, 1);
+		Resolve("R 1 1 0 1k\nI 2 0 1 1m\nV 3 0 0 5");
+		Tensoes(0, 1);
+
+		// Two supernodes, the third source joining the first: v1 = v2 + 1, v5 = v2 - 3, v1 + v5 = 0;
+		// v3 = v4 + 2, v4 = 0.
+		Resolve("V 1 1 2 1\nV 2 3 4 2\nV 3 2 5 3\nR 4 1 0 1k\nR 5 5 0 1k\nR 6 4 0 1k");
+		Tensoes(0, 2, 1, 2, 0, -2);
+		// A third source joining both: v1 = v2 + 1 = v3 + 4 = v4 + 6, v1 + v4 = 0.
+		Resolve("V 1 1 2 1\nV 2 3 4 2\nV 3 2 3 3\nR 4 1 0 1k\nR 5 4 0 1k");
+		Tensoes(0, 3, 2, -1, -3);
+
+		// Two current sources feed one supernode: v1 = v2 + 5 and (v1 + v2) / 1k = 1 mA + 2 mA.
+		Resolve("V 1 1 2 5\nI 2 0 1 1m\nI 3 0 2 2m\nR 4 1 0 1k\nR 5 2 0 1k");
+		Tensoes(0, 4, -1);
 	}
 
 	[Fact]
