@@ -91,9 +91,9 @@ public class geren_arquivos
     public virtual string GetValue(string nome, bool isVet)
     {
         //name : "value"
-        if (str_arq.IndexOf("\""+nome+ (isVet?"\":[":"\":\"")) < 0 )
-            return "";
         string pre = "\""+nome+ (isVet?"\":[":"\":\"");
+        if (str_arq.IndexOf(pre) < 0 )
+            return "";
         // Only the name as a key of the kind asked for is found; values are read up to the next
         // quote or bracket, so they cannot contain those characters.
         int start = str_arq.IndexOf(pre) + pre.Length;
