@@ -268,7 +268,7 @@ public class relatorio_medicao
 
 		// The supply voltage is passed through the same 6-character truncation as the answers, so
 		// an exact comparison can succeed.
-		simulacao.bateria.tensao = (int)validaCampos((float)simulacao.bateria.tensao);
+		simulacao.bateria.tensao = (int)validaCampos(simulacao.bateria.tensao);
 		
 		if(val == simulacao.bateria.tensao)
 		{
@@ -929,9 +929,9 @@ public class relatorio_medicao
 			{
 				peca_resistencia res = (peca_resistencia)reses[i];
 				
-				resistencias_teste[(int)(res.pos_resistencia - 1)] = (float)res.setaResistencia (false);
-				tensao_resistencias[(int)(res.pos_resistencia - 1)] = (float)res.tensao;
-				potencia_resistencias[(int)(res.pos_resistencia - 1)] = (float)peca_resistencia.vet_almoxarifado[res.tipo][res.val <= (peca_resistencia.vet_almoxarifado[res.tipo].Length - 1) ? res.val : (peca_resistencia.vet_almoxarifado[res.tipo].Length - 1)];
+				resistencias_teste[res.pos_resistencia - 1] = res.setaResistencia (false);
+				tensao_resistencias[res.pos_resistencia - 1] = res.tensao;
+				potencia_resistencias[res.pos_resistencia - 1] = peca_resistencia.vet_almoxarifado[res.tipo][res.val <= (peca_resistencia.vet_almoxarifado[res.tipo].Length - 1) ? res.val : (peca_resistencia.vet_almoxarifado[res.tipo].Length - 1)];
 			}
 		}
 	}
