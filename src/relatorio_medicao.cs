@@ -1125,19 +1125,19 @@ public class relatorio_medicao
 		{
 			if (mouse_item == enum_ui_itens.NIVEL)
 			{
-				Camera.main.audio.PlayOneShot(Res.vet_som[3]);
+				Camera.main.audio.PlayOneShot(Res.vet_som[(int)som_enum.SOM_CLICK]);
 				id = id_aux;
 			}
 			
 			if (mouse_item == enum_ui_itens.FECHAR)
 			{
-				Camera.main.audio.PlayOneShot(Res.vet_som[3]);
+				Camera.main.audio.PlayOneShot(Res.vet_som[(int)som_enum.SOM_CLICK]);
 				gui.mostra_relatorio = false;
 			}
 			
 			if (mouse_item == enum_ui_itens.ENVIAR)
 			{
-				Camera.main.audio.PlayOneShot(Res.vet_som[3]);
+				Camera.main.audio.PlayOneShot(Res.vet_som[(int)som_enum.SOM_CLICK]);
 				if (level_main.id_exercicio == 1)
 					FinalizarOs1();
 				else
@@ -1372,14 +1372,14 @@ public class relatorio_medicao
 		
 		myGL.desenhaQuad (0,0, Screen.width, Screen.height, 3, Res.vet_cores[15]);
 		
-		Res.vet_img[5].Draw((int)btn_close_jan_rc.x, (int)btn_close_jan_rc.y);
+		Res.vet_img[(int)img_enum.BTN_CLOSE].Draw((int)btn_close_jan_rc.x, (int)btn_close_jan_rc.y);
 		myGL.desenhaJanela(jan_rc.x, jan_rc.y, jan_rc.width, jan_rc.height);
 		
 		GUI.skin.label.fontStyle = FontStyle.Bold;
 		GUI.skin.label.fontSize = 18;
 		GUI.skin.label.normal.textColor = Res.vet_cores[7];
 		
-		Res.vet_img[21].Draw((int)(sx + 25), (int)(sy + 15));
+		Res.vet_img[(int)img_enum.ORDEM_SERV_ICO_JAN].Draw((int)(sx + 25), (int)(sy + 15));
 
 		if (level_main.id_exercicio == 1)
 			GUI.Label (new Rect(sx + 60, sy + 10, 500, 50), "RELATÓRIO DE MEDIÇÃO DA ESTUFA");
