@@ -66,12 +66,12 @@ public class relatorio_medicao
 	{
 		AtualizaRect ();
 		styleTxtField.fontSize = 15;
-		styleTxtField.normal.textColor = Res.vet_cores[12];
+		styleTxtField.normal.textColor = Res.vet_cores[(int)cor_enum.PRETO];
 		styleTxtField.border =  new RectOffset(1, 1, 1, 1);
 		styleTxtField.stretchWidth = true;
 		styleTxtField.alignment = TextAnchor.MiddleCenter;
 		styleTxtField.fontStyle = FontStyle.Bold;
-		styleTxtField.focused.textColor = Res.vet_cores[12];
+		styleTxtField.focused.textColor = Res.vet_cores[(int)cor_enum.PRETO];
 	}
 
 	/// <summary>
@@ -1377,7 +1377,7 @@ public class relatorio_medicao
 		
 		GUI.skin.label.fontStyle = FontStyle.Bold;
 		GUI.skin.label.fontSize = 18;
-		GUI.skin.label.normal.textColor = Res.vet_cores[7];
+		GUI.skin.label.normal.textColor = Res.vet_cores[(int)cor_enum.BRANCO];
 		
 		Res.vet_img[(int)img_enum.ORDEM_SERV_ICO_JAN].Draw((int)(sx + 25), (int)(sy + 15));
 
@@ -1386,7 +1386,7 @@ public class relatorio_medicao
 		else
 			GUI.Label (new Rect(sx + 60, sy + 10, 500, 50), "ENTREGA DO PROJETO");
 
-		myGL.desenhaQuad (sx, sy + 45, jan_rc.width, 1, 3, Res.vet_cores[7]);
+		myGL.desenhaQuad (sx, sy + 45, jan_rc.width, 1, 3, Res.vet_cores[(int)cor_enum.BRANCO]);
 
 		if (level_main.id_exercicio == 1)
 		{
@@ -1395,39 +1395,39 @@ public class relatorio_medicao
 			// The selected level's tab and panel get that level's colour, and the others get the
 			// neutral colour.
 			if (id == 0)
-				myGL.desenhaQuad (sx + 265, sy + 70, 120, 50, 0, Res.vet_cores[19]);
+				myGL.desenhaQuad (sx + 265, sy + 70, 120, 50, 0, Res.vet_cores[(int)cor_enum.VERMELHO]);
 			
 			if (id == 1)
-				myGL.desenhaQuad (sx + 390, sy + 70, 120, 50, 0, Res.vet_cores[31]);
+				myGL.desenhaQuad (sx + 390, sy + 70, 120, 50, 0, Res.vet_cores[(int)cor_enum.VERDE_MEIO]);
 			
 			if (id == 2)
-				myGL.desenhaQuad (sx + 515, sy + 70, 120, 50, 0, Res.vet_cores[0]);
+				myGL.desenhaQuad (sx + 515, sy + 70, 120, 50, 0, Res.vet_cores[(int)cor_enum.AZUL]);
 			
-			if (id != 0) myGL.desenhaQuad (sx + 265, sy + 70, 120, 50, 0, Res.vet_cores[14]);
-			if (id != 1) myGL.desenhaQuad (sx + 390, sy + 70, 120, 50, 0, Res.vet_cores[14]);
-			if (id != 2) myGL.desenhaQuad (sx + 515, sy + 70, 120, 50, 0, Res.vet_cores[14]);
+			if (id != 0) myGL.desenhaQuad (sx + 265, sy + 70, 120, 50, 0, Res.vet_cores[(int)cor_enum.PRETO_A50]);
+			if (id != 1) myGL.desenhaQuad (sx + 390, sy + 70, 120, 50, 0, Res.vet_cores[(int)cor_enum.PRETO_A50]);
+			if (id != 2) myGL.desenhaQuad (sx + 515, sy + 70, 120, 50, 0, Res.vet_cores[(int)cor_enum.PRETO_A50]);
 			
 			Res.mat_ui.SetPass(0);
 			
 			// PARTE MAÍS LARGA
-			myGL.desenhaQuad (sx + 30, sy + 100, jan_rc.width - 60, jan_rc.height - 260, 0, Res.vet_cores[19]);
+			myGL.desenhaQuad (sx + 30, sy + 100, jan_rc.width - 60, jan_rc.height - 260, 0, Res.vet_cores[(int)cor_enum.VERMELHO]);
 			
 			if (id == 0)
-				myGL.desenhaQuad (sx + 30, sy + 100, jan_rc.width - 60, jan_rc.height - 260, 0, Res.vet_cores[19]);
+				myGL.desenhaQuad (sx + 30, sy + 100, jan_rc.width - 60, jan_rc.height - 260, 0, Res.vet_cores[(int)cor_enum.VERMELHO]);
 			
 			if (id == 1)
-				myGL.desenhaQuad (sx + 30, sy + 100, jan_rc.width - 60, jan_rc.height - 260, 0, Res.vet_cores[31]);
+				myGL.desenhaQuad (sx + 30, sy + 100, jan_rc.width - 60, jan_rc.height - 260, 0, Res.vet_cores[(int)cor_enum.VERDE_MEIO]);
 			
 			if (id == 2)
-				myGL.desenhaQuad (sx + 30, sy + 100, jan_rc.width - 60, jan_rc.height - 260, 0, Res.vet_cores[0]);
+				myGL.desenhaQuad (sx + 30, sy + 100, jan_rc.width - 60, jan_rc.height - 260, 0, Res.vet_cores[(int)cor_enum.AZUL]);
 			
-			myGL.desenhaQuad(sx + 30, sy + 140, jan_rc.width - 60, 1, 3, Res.vet_cores[7]);
-			myGL.desenhaQuad(sx + 30, sy + 180, jan_rc.width - 60, 1, 3, Res.vet_cores[7]);
-			myGL.desenhaQuad(sx + 30, sy + 220, jan_rc.width - 60, 1, 3, Res.vet_cores[7]);
+			myGL.desenhaQuad(sx + 30, sy + 140, jan_rc.width - 60, 1, 3, Res.vet_cores[(int)cor_enum.BRANCO]);
+			myGL.desenhaQuad(sx + 30, sy + 180, jan_rc.width - 60, 1, 3, Res.vet_cores[(int)cor_enum.BRANCO]);
+			myGL.desenhaQuad(sx + 30, sy + 220, jan_rc.width - 60, 1, 3, Res.vet_cores[(int)cor_enum.BRANCO]);
 			
-			myGL.desenhaQuad (sx + 263, sy + 100, 1, jan_rc.height - 357, 3, Res.vet_cores[7]);
-			myGL.desenhaQuad (sx + 387, sy + 100, 1, jan_rc.height - 357, 3, Res.vet_cores[7]);
-			myGL.desenhaQuad (sx + 513, sy + 100, 1, jan_rc.height - 357, 3, Res.vet_cores[7]);
+			myGL.desenhaQuad (sx + 263, sy + 100, 1, jan_rc.height - 357, 3, Res.vet_cores[(int)cor_enum.BRANCO]);
+			myGL.desenhaQuad (sx + 387, sy + 100, 1, jan_rc.height - 357, 3, Res.vet_cores[(int)cor_enum.BRANCO]);
+			myGL.desenhaQuad (sx + 513, sy + 100, 1, jan_rc.height - 357, 3, Res.vet_cores[(int)cor_enum.BRANCO]);
 			
 			GUI.skin.label.fontSize = 13;
 			
@@ -1445,10 +1445,10 @@ public class relatorio_medicao
 			
 			GUI.Label (new Rect(sx + 130, sy + 150, 500, 50), "I(A)");
 			
-			GUI.skin.settings.cursorColor = Res.vet_cores[12];
+			GUI.skin.settings.cursorColor = Res.vet_cores[(int)cor_enum.PRETO];
 			
 			Res.mat_ui.SetPass(0);
-			myGL.desenhaQuad (sx + 275, sy + 150, 100, 25, 3, Res.vet_cores[7]);
+			myGL.desenhaQuad (sx + 275, sy + 150, 100, 25, 3, Res.vet_cores[(int)cor_enum.BRANCO]);
 			// Text fields edit the entries of the selected level id. Each is cleaned right after
 			// input, so stored answers are always at most about 6 characters.
 			r1_i[id] = GUI.TextField (new Rect(sx + 275, sy + 150, 100, 25), r1_i[id], 25, styleTxtField);
@@ -1458,43 +1458,43 @@ public class relatorio_medicao
 			Res.mat_ui.SetPass(0);
 			GUI.SetNextControlName(r2_i[id]);
 			
-			myGL.desenhaQuad (sx + 395, sy + 150, 100, 25, 3, Res.vet_cores[7]);
+			myGL.desenhaQuad (sx + 395, sy + 150, 100, 25, 3, Res.vet_cores[(int)cor_enum.BRANCO]);
 			r2_i[id] = GUI.TextField (new Rect(sx + 395, sy + 150, 100, 25), r2_i[id], 25, styleTxtField);
 			r2_i[id] = validaCampos (r2_i[id]);
 			
 			Res.mat_ui.SetPass(0);
-			myGL.desenhaQuad (sx + 535, sy + 150, 100, 25, 3, Res.vet_cores[7]);
+			myGL.desenhaQuad (sx + 535, sy + 150, 100, 25, 3, Res.vet_cores[(int)cor_enum.BRANCO]);
 			r3_i[id] = GUI.TextField (new Rect(sx + 535, sy + 150, 100, 25), r3_i[id], 25, styleTxtField);
 			r3_i[id] = validaCampos (r3_i[id]);
 			
 			GUI.Label (new Rect(sx + 130, sy + 190, 500, 50), "U(V)");
 			
 			Res.mat_ui.SetPass(0);
-			myGL.desenhaQuad (sx + 275, sy + 190, 100, 25, 3, Res.vet_cores[7]);
+			myGL.desenhaQuad (sx + 275, sy + 190, 100, 25, 3, Res.vet_cores[(int)cor_enum.BRANCO]);
 			r1_v[id] = GUI.TextField (new Rect(sx + 275, sy + 190, 100, 25), r1_v[id], 25, styleTxtField);
 			r1_v[id] = validaCampos (r1_v[id]);
 			
 			Res.mat_ui.SetPass(0);
-			myGL.desenhaQuad (sx + 395, sy + 190, 100, 25, 3, Res.vet_cores[7]);
+			myGL.desenhaQuad (sx + 395, sy + 190, 100, 25, 3, Res.vet_cores[(int)cor_enum.BRANCO]);
 			r2_v[id] = GUI.TextField (new Rect(sx + 395, sy + 190, 100, 25), r2_v[id], 25, styleTxtField);
 			r2_v[id] = validaCampos (r2_v[id]);
 			
 			Res.mat_ui.SetPass(0);
-			myGL.desenhaQuad (sx + 535, sy + 190, 100, 25, 3, Res.vet_cores[7]);
+			myGL.desenhaQuad (sx + 535, sy + 190, 100, 25, 3, Res.vet_cores[(int)cor_enum.BRANCO]);
 			r3_v[id] = GUI.TextField (new Rect(sx + 535, sy + 190, 100, 25), r3_v[id], 25, styleTxtField);
 			r3_v[id] = validaCampos (r3_v[id]);
 			
 			GUI.Label (new Rect(sx + 60, sy + 240, 500, 50), "Resistência equivalente no circuito (ohms):");
 			
 			Res.mat_ui.SetPass(0);
-			myGL.desenhaQuad (sx + 350, sy + 240, 100, 25, 3, Res.vet_cores[7]);
+			myGL.desenhaQuad (sx + 350, sy + 240, 100, 25, 3, Res.vet_cores[(int)cor_enum.BRANCO]);
 			r_eq[id] = GUI.TextField (new Rect(sx + 350, sy + 240, 100, 25), r_eq[id], 25, styleTxtField);
 			r_eq[id] = validaCampos (r_eq[id]);
 			
 			GUI.Label (new Rect(sx + 60, sy + 280, 500, 50), "Corrente equivalente no circuito (A):");
 			
 			Res.mat_ui.SetPass(0);
-			myGL.desenhaQuad (sx + 310, sy + 280, 100, 25, 3, Res.vet_cores[7]);
+			myGL.desenhaQuad (sx + 310, sy + 280, 100, 25, 3, Res.vet_cores[(int)cor_enum.BRANCO]);
 			i_eq[id] = GUI.TextField (new Rect(sx + 310, sy + 280, 100, 25), i_eq[id], 25, styleTxtField);
 			i_eq[id] = validaCampos (i_eq[id]);
 			
@@ -1503,28 +1503,28 @@ public class relatorio_medicao
 			GUI.Label (new Rect(sx + 30, sy + 355, 500, 50), "R de " + potencia_individual[0] + " W:");
 			
 			Res.mat_ui.SetPass(0);
-			myGL.desenhaQuad (sx + 120, sy + 355, 100, 25, 3, Res.vet_cores[7]);
+			myGL.desenhaQuad (sx + 120, sy + 355, 100, 25, 3, Res.vet_cores[(int)cor_enum.BRANCO]);
 			resistencias[0] = GUI.TextField (new Rect(sx + 120, sy + 355, 100, 25), resistencias[0], 25, styleTxtField);
 			resistencias[0] = validaCampos (resistencias[0]);
 			
 			GUI.Label (new Rect(sx + 240, sy + 355, 500, 50), "R de " + potencia_individual[1] + " W:");
 			
 			Res.mat_ui.SetPass(0);
-			myGL.desenhaQuad (sx + 330, sy + 355, 100, 25, 3, Res.vet_cores[7]);
+			myGL.desenhaQuad (sx + 330, sy + 355, 100, 25, 3, Res.vet_cores[(int)cor_enum.BRANCO]);
 			resistencias[1] = GUI.TextField (new Rect(sx + 330, sy + 355, 100, 25), resistencias[1], 25, styleTxtField);
 			resistencias[1] = validaCampos (resistencias[1]);
 			
 			GUI.Label (new Rect(sx + 460, sy + 355, 500, 50), "R de " + potencia_individual[2] + " W:");
 			
 			Res.mat_ui.SetPass(0);
-			myGL.desenhaQuad (sx + 550, sy + 355, 100, 25, 3, Res.vet_cores[7]);
+			myGL.desenhaQuad (sx + 550, sy + 355, 100, 25, 3, Res.vet_cores[(int)cor_enum.BRANCO]);
 			resistencias[2] = GUI.TextField (new Rect(sx + 550, sy + 355, 100, 25), resistencias[2], 25, styleTxtField);
 			resistencias[2] = validaCampos (resistencias[2]);
 			
 			GUI.Label (new Rect(sx + 30, sy + 390, 500, 50), "Tensão aplicada no sistema (V):");
 			
 			Res.mat_ui.SetPass(0);
-			myGL.desenhaQuad (sx + 250, sy + 390, 100, 25, 3, Res.vet_cores[7]);
+			myGL.desenhaQuad (sx + 250, sy + 390, 100, 25, 3, Res.vet_cores[(int)cor_enum.BRANCO]);
 			tensao = GUI.TextField (new Rect(sx + 250, sy + 390, 100, 25), tensao, 25, styleTxtField);
 			tensao = validaCampos (tensao);
 		}
@@ -1554,7 +1554,7 @@ public class relatorio_medicao
 		// SalvarRelatorio.
 		if (Application.isWebPlayer)
 		{
-			myGL.desenhaQuad(enviaRect.x, enviaRect.y, enviaRect.width, enviaRect.height, 0, Res.vet_cores[19]);
+			myGL.desenhaQuad(enviaRect.x, enviaRect.y, enviaRect.width, enviaRect.height, 0, Res.vet_cores[(int)cor_enum.VERMELHO]);
 			GUI.skin.label.fontSize = 15;
 			GUI.skin.label.alignment = TextAnchor.MiddleCenter;
 			
