@@ -218,7 +218,7 @@ public class relatorio_medicao
 	public static void FinalizarOs1()
 	{
 		float val = 0;
-		bool v_correta = false;
+		bool usou_medicao = false;
 		
 		float u = 0;
 		float v = 0;
@@ -276,11 +276,11 @@ public class relatorio_medicao
 			qtd_corretas_tensao++;
 		}
 		
-		v_correta = verificaMedicao(val);
+		usou_medicao = verificaMedicao(val);
 		
 		str_resp += "- Rede: " + simulacao.bateria.tensao + " V \n";
 		str_correc += "- Rede: " + (val <= -1 ? "Nulo -" : (val + " V -")) + (corrige_tensao ? " Acertou" : " Errou");
-		str_correc += " (" + (v_correta ? "Utilizou" : "Não utilizou") + ")\n";
+		str_correc += " (" + (usou_medicao ? "Utilizou" : "Não utilizou") + ")\n";
 		
 		// Resistência 1
 		
@@ -308,11 +308,11 @@ public class relatorio_medicao
 			qtd_corretas_resistencia++;
 		}
 		
-		v_correta = verificaMedicao(val);
+		usou_medicao = verificaMedicao(val);
 		
 		str_resp += "R1 " + peca_resistencia.vet_val[simulacao.resistencia_1.tipo][simulacao.resistencia_1.val] + "W :" + va + " ohms.\n";
 		str_correc += "R1 " + peca_resistencia.vet_val[simulacao.resistencia_1.tipo][simulacao.resistencia_1.val] + "W :" + (val <= -1 ? "Nulo -" : (val + " ohms -")) + (corrige_resistencias[0] ? " Acertou" : " Errou");
-		str_correc += " (" + (v_correta ? "Utilizou" : "Não utilizou") + ")\n";
+		str_correc += " (" + (usou_medicao ? "Utilizou" : "Não utilizou") + ")\n";
 		
 		// Resistência 2
 		
@@ -338,11 +338,11 @@ public class relatorio_medicao
 			qtd_corretas_resistencia++;
 		}
 		
-		v_correta = verificaMedicao(val);
+		usou_medicao = verificaMedicao(val);
 		
 		str_resp += "R2 " + peca_resistencia.vet_val[simulacao.resistencia_2.tipo][simulacao.resistencia_2.val] + "W :" + va + " ohms.\n";
 		str_correc += "R2 " + peca_resistencia.vet_val[simulacao.resistencia_2.tipo][simulacao.resistencia_2.val] + "W :" + (val <= -1 ? "Nulo -" : (val + " ohms -")) + (corrige_resistencias[1] ? " Acertou" : " Errou");
-		str_correc += " (" + (v_correta ? "Utilizou" : "Não utilizou") + ")\n";
+		str_correc += " (" + (usou_medicao ? "Utilizou" : "Não utilizou") + ")\n";
 		
 		// Resistência 3
 		
@@ -368,11 +368,11 @@ public class relatorio_medicao
 			qtd_corretas_resistencia++;
 		}
 		
-		v_correta = verificaMedicao(val);
+		usou_medicao = verificaMedicao(val);
 		
 		str_resp += "R3 " + peca_resistencia.vet_val[simulacao.resistencia_3.tipo][simulacao.resistencia_3.val] + "W :" + va + " ohms.\n";
 		str_correc += "R3 " + peca_resistencia.vet_val[simulacao.resistencia_3.tipo][simulacao.resistencia_3.val] + "W :" + (val <= -1 ? "Nulo -" : (val + " ohms -")) + (corrige_resistencias[2] ? " Acertou" : " Errou");
-		str_correc += " (" + (v_correta ? "Utilizou" : "Não utilizou") + ")\n";
+		str_correc += " (" + (usou_medicao ? "Utilizou" : "Não utilizou") + ")\n";
 		
 		// Resistência Equivalente / Corrente Equivalente
 		
@@ -407,11 +407,11 @@ public class relatorio_medicao
 				qtd_corretas_resistencia++;
 			}
 			
-			v_correta = verificaMedicao(val);
+			usou_medicao = verificaMedicao(val);
 			
 			corr_circ += "Resistência Equivalente: " + resistencia_eq[j] + " ohms \n";
 			resp_circ += "Resistência Equivalente: " + (val <= -1 ? "Nulo -" : (val + " ohms -")) + (corrige_r_eq[j] ? " Acertou" : " Errou");
-			resp_circ += " (" + (v_correta ? "Utilizou" : "Não utilizou") + ")\n";
+			resp_circ += " (" + (usou_medicao ? "Utilizou" : "Não utilizou") + ")\n";
 			
 			// Corrente Equivalente 
 			
@@ -439,11 +439,11 @@ public class relatorio_medicao
 				qtd_corretas_corrente++;
 			}
 			
-			v_correta = verificaMedicao(val);
+			usou_medicao = verificaMedicao(val);
 			
 			corr_circ += "Corrente Equivalente: " + i + " A \n";
 			resp_circ += "Corrente Equivalente: " + (val <= -1 ? "Nulo -" : (val + " A -")) + (corrige_i_eq[j] ? " Acertou" : " Errou");
-			resp_circ += " (" + (v_correta ? "Utilizou" : "Não utilizou") + ")\n";
+			resp_circ += " (" + (usou_medicao ? "Utilizou" : "Não utilizou") + ")\n";
 			
 			if (j == 0)
 			{
@@ -528,10 +528,10 @@ public class relatorio_medicao
 			
 			corr_circ += "R1: " + u + " V\n";
 			
-			v_correta = verificaMedicao(val);
+			usou_medicao = verificaMedicao(val);
 			
 			resp_circ += "R1: " + (val <= -1 ? "Nulo -" : (val + " V -")) + (corrige_r1_v[j] ? " Acertou" : " Errou");
-			resp_circ += " (" + (v_correta ? "Utilizou" : "Não utilizou") + ")\n";
+			resp_circ += " (" + (usou_medicao ? "Utilizou" : "Não utilizou") + ")\n";
 			
 			if (r2_v[j] != string.Empty)
 			{
@@ -558,10 +558,10 @@ public class relatorio_medicao
 			
 			corr_circ += "R2: " + v + " V\n";
 			
-			v_correta = verificaMedicao(val);
+			usou_medicao = verificaMedicao(val);
 			
 			resp_circ += "R2: " + (val <= -1 ? "Nulo -" : (val + " V -")) + (corrige_r2_v[j] ? " Acertou" : " Errou");
-			resp_circ += " (" + (v_correta ? "Utilizou" : "Não utilizou") + ")\n";
+			resp_circ += " (" + (usou_medicao ? "Utilizou" : "Não utilizou") + ")\n";
 			
 			if (r3_v[j] != string.Empty)
 			{
@@ -588,10 +588,10 @@ public class relatorio_medicao
 			
 			corr_circ += "R3: " + i + " V\n";
 			
-			v_correta = verificaMedicao(val);
+			usou_medicao = verificaMedicao(val);
 			
 			resp_circ += "R3: " + (val <= -1 ? "Nulo -" : (val + " V -")) + (corrige_r3_v[j] ? " Acertou" : " Errou");
-			resp_circ += " (" + (v_correta ? "Utilizou" : "Não utilizou") + ")\n";
+			resp_circ += " (" + (usou_medicao ? "Utilizou" : "Não utilizou") + ")\n";
 			
 			if (j == 0)
 			{
@@ -677,10 +677,10 @@ public class relatorio_medicao
 			
 			corr_circ += "R1: " + u + " A\n";
 			
-			v_correta = verificaMedicao(val);
+			usou_medicao = verificaMedicao(val);
 			
 			resp_circ += "R1: " + (val <= -1 ? "Nulo -" : (val + " A -")) + (corrige_r1_i[j] ? " Acertou" : " Errou");
-			resp_circ += " (" + (v_correta ? "Utilizou" : "Não utilizou") + ")\n";
+			resp_circ += " (" + (usou_medicao ? "Utilizou" : "Não utilizou") + ")\n";
 			
 			if (r2_i[j] != string.Empty)
 			{
@@ -709,10 +709,10 @@ public class relatorio_medicao
 			
 			corr_circ += "R2: " + v + " A\n";
 			
-			v_correta = verificaMedicao(val);
+			usou_medicao = verificaMedicao(val);
 			
 			resp_circ += "R2: " + (val <= -1 ? "Nulo -" : (val + " A -")) + (corrige_r2_i[j] ? " Acertou" : " Errou");
-			resp_circ += " (" + (v_correta ? "Utilizou" : "Não utilizou") + ")\n";
+			resp_circ += " (" + (usou_medicao ? "Utilizou" : "Não utilizou") + ")\n";
 			
 			if (r3_i[j] != string.Empty)
 			{
@@ -741,10 +741,10 @@ public class relatorio_medicao
 			
 			corr_circ += "R3:" + i + " A\n";
 			
-			v_correta = verificaMedicao(val);
+			usou_medicao = verificaMedicao(val);
 			
 			resp_circ += "R3: " + (val <= -1 ? "Nulo -" : (val + " A -")) + (corrige_r3_i[j] ? " Acertou" : " Errou");
-			resp_circ += " (" + (v_correta ? "Utilizou" : "Não utilizou") + ")\n";
+			resp_circ += " (" + (usou_medicao ? "Utilizou" : "Não utilizou") + ")\n";
 			
 			if (j == 0)
 			{
