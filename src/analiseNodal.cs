@@ -31,7 +31,7 @@ public class analiseNodal
 		int j;
 		int linha;
 		Array linhas;
-		Array jj;
+		Array novaLinha;
 		Array last;
 		nodo node;
 		this.nodos = nodos;
@@ -64,15 +64,15 @@ public class analiseNodal
 		aMatrix = new Array();
 		for (a = 0; a < adjMatrix.length - 1; a++)
 		{
-			jj = new Array();
+			novaLinha = new Array();
 			for (j = 0; j < adjMatrix.length - 1; j++)
 			{
-				jj.Push(0f);
+				novaLinha.Push(0f);
 			}
 			// Row a takes its diagonal from adjacency entry a + 1, so entry 0 supplies no row.
 			last = AsArray(AsArray(adjMatrix[a + 1])[AsArray(adjMatrix[a + 1]).length - 1]);
-			jj[a] = last[last.length - 1];
-			aMatrix.Push(jj);
+			novaLinha[a] = last[last.length - 1];
+			aMatrix.Push(novaLinha);
 		}
 
 		for (b = 0; b < nodos.length; b++)
@@ -192,9 +192,9 @@ public class analiseNodal
 
 		int b;
 
-		bool c;
+		bool achou;
 
-		int x = 0;
+		int pos = 0;
 
 		adjMatrix = new Array();
 
@@ -217,21 +217,21 @@ public class analiseNodal
 		// extends an existing entry's neighbours or creates a new entry.
 		for (a = 1; a < nodos.length; a++)
 		{
-			c = false;
+			achou = false;
 			for (b = 0; b < adjMatrix.length; b++)
 			{
 				if (ToInt(AsArray(AsArray(adjMatrix[b])[0])[0]) == AsNode(nodos[a]).no1)
 				{
-					c = true;
-					x = b;
+					achou = true;
+					pos = b;
 					break;
 				}
 			}
-            if (c)
+            if (achou)
             {
-                c = false;
-                if (FuncoesLANRERIA.indexOf(AsArray(AsArray(adjMatrix[x])[1]), AsNode(nodos[a]).no2) < 0)
-                    AsArray(AsArray(adjMatrix[x])[1]).Push(AsNode(nodos[a]).no2);
+                achou = false;
+                if (FuncoesLANRERIA.indexOf(AsArray(AsArray(adjMatrix[pos])[1]), AsNode(nodos[a]).no2) < 0)
+                    AsArray(AsArray(adjMatrix[pos])[1]).Push(AsNode(nodos[a]).no2);
             }
             else
             {
@@ -246,15 +246,15 @@ public class analiseNodal
             {
                 if (ToInt(AsArray(AsArray(adjMatrix[b])[0])[0]) == AsNode(nodos[a]).no2)
                 {
-                    c = true;
-                    x = b;
+                    achou = true;
+                    pos = b;
                     break;
                 }
             }
-            if (c)
+            if (achou)
             {
-                if (FuncoesLANRERIA.indexOf(AsArray(AsArray(adjMatrix[x])[1]), AsNode(nodos[a]).no1) < 0)
-                    AsArray(AsArray(adjMatrix[x])[1]).Push(AsNode(nodos[a]).no1);
+                if (FuncoesLANRERIA.indexOf(AsArray(AsArray(adjMatrix[pos])[1]), AsNode(nodos[a]).no1) < 0)
+                    AsArray(AsArray(adjMatrix[pos])[1]).Push(AsNode(nodos[a]).no1);
             }
             else
             {
@@ -285,11 +285,11 @@ public class analiseNodal
 
         int c;
 
-        Array j;
+        Array nosGrupo;
 
-        int w;
+        int pos1;
 
-        int x;
+        int pos2;
 
         int first;
 
@@ -301,30 +301,30 @@ public class analiseNodal
 
         for (a = 0; a < sNList.length; a++)
         {
-            j = new Array();
+            nosGrupo = new Array();
             for (b = 0; b < AsArray(sNList[a]).length; b++)
             {
                 node = AsNode(AsArray(sNList[a])[b]);
-                if (FuncoesLANRERIA.indexOf(j, node.no1) < 0)
-                    j.Push(node.no1);
-                if (FuncoesLANRERIA.indexOf(j, node.no2) < 0)
-                    j.Push(node.no2);
+                if (FuncoesLANRERIA.indexOf(nosGrupo, node.no1) < 0)
+                    nosGrupo.Push(node.no1);
+                if (FuncoesLANRERIA.indexOf(nosGrupo, node.no2) < 0)
+                    nosGrupo.Push(node.no2);
             }
-            j.Sort();
-            // j holds the distinct nodes of the group, and it is sorted so the row of the lowest
-            // node carries the combined equation.
-            first = ToInt(j[0]) - 1;
-            for (b = 0; b < j.length; b++)
+            nosGrupo.Sort();
+            // nosGrupo holds the distinct nodes of the group, and it is sorted so the row of the
+            // lowest node carries the combined equation.
+            first = ToInt(nosGrupo[0]) - 1;
+            for (b = 0; b < nosGrupo.length; b++)
             {
                 // All the group's b entries are cleared, and only the first row is rebuilt.
-                bVector[ToInt(j[b]) - 1] = 0f;
+                bVector[ToInt(nosGrupo[b]) - 1] = 0f;
             }
             for (b = 0; b < aMatrix.length; b++)
             {
                 AsArray(aMatrix[first])[b] = 0f;
             }
 
-            for (b = 0; b < j.length; b++)
+            for (b = 0; b < nosGrupo.length; b++)
             {
                 for (c = 0; c < nodos.length; c++)
                 {
@@ -334,36 +334,36 @@ public class analiseNodal
                         // Each node adds the conductance of every resistor touching it in its own
                         // column. For example, 1 Ω and 2 Ω resistors at node 3 put 1.5 in column
                         // 3.
-                        if (node.no1 == ToInt(j[b])) AsArray(aMatrix[first])[ToInt(j[b]) - 1] = ToFloat(AsArray(aMatrix[first])[ToInt(j[b]) - 1]) + 1f / node.valor;
-                        if (node.no2 == ToInt(j[b])) AsArray(aMatrix[first])[ToInt(j[b]) - 1] = ToFloat(AsArray(aMatrix[first])[ToInt(j[b]) - 1]) + 1f / node.valor;
+                        if (node.no1 == ToInt(nosGrupo[b])) AsArray(aMatrix[first])[ToInt(nosGrupo[b]) - 1] = ToFloat(AsArray(aMatrix[first])[ToInt(nosGrupo[b]) - 1]) + 1f / node.valor;
+                        if (node.no2 == ToInt(nosGrupo[b])) AsArray(aMatrix[first])[ToInt(nosGrupo[b]) - 1] = ToFloat(AsArray(aMatrix[first])[ToInt(nosGrupo[b]) - 1]) + 1f / node.valor;
                     }
                 }
             }
 
-            if (ToInt(j[0]) > 0 && ToInt(j[0]) <= aMatrix.length)
+            if (ToInt(nosGrupo[0]) > 0 && ToInt(nosGrupo[0]) <= aMatrix.length)
             {
                 for (b = 0; b < nodos.length; b++)
                 {
                     node = AsNode(nodos[b]);
-                    w = FuncoesLANRERIA.indexOf(j, node.no1);
-                    x = FuncoesLANRERIA.indexOf(j, node.no2);
+                    pos1 = FuncoesLANRERIA.indexOf(nosGrupo, node.no1);
+                    pos2 = FuncoesLANRERIA.indexOf(nosGrupo, node.no2);
                     if (node.elemento == "R" && node.no1 != 0)
                     {
-                        if (w >= 0 && node.no2 > 0 && node.no2 <= aMatrix.length)
+                        if (pos1 >= 0 && node.no2 > 0 && node.no2 <= aMatrix.length)
                             AsArray(aMatrix[first])[node.no2 - 1] = ToFloat(AsArray(aMatrix[first])[node.no2 - 1]) - 1f / node.valor;
-                        if (x >= 0 && node.no1 <= aMatrix.length)
+                        if (pos2 >= 0 && node.no1 <= aMatrix.length)
                             AsArray(aMatrix[first])[node.no1 - 1] = ToFloat(AsArray(aMatrix[first])[node.no1 - 1]) - 1f / node.valor;
                     }
                     if (node.elemento == "I")
                     {
                         // A current source with both ends inside the group cancels out of the
                         // supernode sum.
-                        if (w >= 0 && x >= 0)
+                        if (pos1 >= 0 && pos2 >= 0)
                             continue;
                         // Every source with one end in the group adds its current to b[first].
-                        if (w >= 0)
+                        if (pos1 >= 0)
                             bVector[first] = ToFloat(bVector[first]) - node.valor;
-                        else if (x >= 0)
+                        else if (pos2 >= 0)
                             bVector[first] = ToFloat(bVector[first]) + node.valor;
                     }
                 }
@@ -373,7 +373,7 @@ public class analiseNodal
             // already has an equation, the lowest node first; a source with one end there takes the
             // row of its other end, so no row is written twice.
             linhas = new Array();
-            linhas.Push(ToInt(j[0]));
+            linhas.Push(ToInt(nosGrupo[0]));
             for (b = 0; b < AsArray(sNList[a]).length; b++)
             {
                 node = AsNode(AsArray(sNList[a])[b]);
@@ -401,58 +401,58 @@ public class analiseNodal
     {
         int a;
 
-        int g;
+        int grupo;
 
-        int h;
+        int grupoNo2;
 
         int k;
 
-        Array b = new Array();
-        Array j = new Array();
-        // grupos[k] is the group of node j[k].
+        Array fontes = new Array();
+        Array nos = new Array();
+        // grupos[k] is the group of node nos[k].
         Array grupos = new Array();
 
         sNList = new Array();
         for (a = 0; a < nodos.length; a++)
         {
             if (AsNode(nodos[a]).elemento == "V" && AsNode(nodos[a]).no1 != 0 && AsNode(nodos[a]).no2 != 0)
-                b.Push(new nodo(AsNode(nodos[a])));
+                fontes.Push(new nodo(AsNode(nodos[a])));
         }
-        if (b.length > 0)
+        if (fontes.length > 0)
         {
             sNList.Push(new Array());
-            AsArray(sNList[sNList.length - 1]).Push(b[0]);
-            j.Push(AsNode(b[0]).no1);
-            j.Push(AsNode(b[0]).no2);
+            AsArray(sNList[sNList.length - 1]).Push(fontes[0]);
+            nos.Push(AsNode(fontes[0]).no1);
+            nos.Push(AsNode(fontes[0]).no2);
             grupos.Push(0);
             grupos.Push(0);
         }
-        for (a = 1; a < b.length; a++)
+        for (a = 1; a < fontes.length; a++)
         {
-            if (FuncoesLANRERIA.indexOf(j, AsNode(b[a]).no1) < 0 && FuncoesLANRERIA.indexOf(j, AsNode(b[a]).no2) < 0)
+            if (FuncoesLANRERIA.indexOf(nos, AsNode(fontes[a]).no1) < 0 && FuncoesLANRERIA.indexOf(nos, AsNode(fontes[a]).no2) < 0)
                 sNList.Push(new Array());
-            g = FuncoesLANRERIA.indexOf(j, AsNode(b[a]).no1);
-            if (g < 0)
-                g = FuncoesLANRERIA.indexOf(j, AsNode(b[a]).no2);
-            g = (g < 0) ? sNList.length - 1 : ToInt(grupos[g]);
-            h = FuncoesLANRERIA.indexOf(j, AsNode(b[a]).no2);
-            h = (h < 0) ? g : ToInt(grupos[h]);
-            if (h != g)
+            grupo = FuncoesLANRERIA.indexOf(nos, AsNode(fontes[a]).no1);
+            if (grupo < 0)
+                grupo = FuncoesLANRERIA.indexOf(nos, AsNode(fontes[a]).no2);
+            grupo = (grupo < 0) ? sNList.length - 1 : ToInt(grupos[grupo]);
+            grupoNo2 = FuncoesLANRERIA.indexOf(nos, AsNode(fontes[a]).no2);
+            grupoNo2 = (grupoNo2 < 0) ? grupo : ToInt(grupos[grupoNo2]);
+            if (grupoNo2 != grupo)
             {
                 // A source joining two groups moves the group of its no2 into the group of its
                 // no1, and leaves that one empty.
-                for (k = 0; k < AsArray(sNList[h]).length; k++)
-                    AsArray(sNList[g]).Push(AsArray(sNList[h])[k]);
-                sNList[h] = new Array();
+                for (k = 0; k < AsArray(sNList[grupoNo2]).length; k++)
+                    AsArray(sNList[grupo]).Push(AsArray(sNList[grupoNo2])[k]);
+                sNList[grupoNo2] = new Array();
                 for (k = 0; k < grupos.length; k++)
-                    if (ToInt(grupos[k]) == h)
-                        grupos[k] = g;
+                    if (ToInt(grupos[k]) == grupoNo2)
+                        grupos[k] = grupo;
             }
-            AsArray(sNList[g]).Push(new nodo(AsNode(b[a])));
-            j.Push(AsNode(b[a]).no1);
-            j.Push(AsNode(b[a]).no2);
-            grupos.Push(g);
-            grupos.Push(g);
+            AsArray(sNList[grupo]).Push(new nodo(AsNode(fontes[a])));
+            nos.Push(AsNode(fontes[a]).no1);
+            nos.Push(AsNode(fontes[a]).no2);
+            grupos.Push(grupo);
+            grupos.Push(grupo);
         }
         // The groups left empty by a join are dropped.
         for (a = sNList.length - 1; a >= 0; a--)
@@ -472,11 +472,11 @@ public class analiseNodal
 
         int c;
 
-        Array j;
+        Array nos;
 
         Array indexes = new Array();
 
-        Array indexes2 = new Array();
+        Array restantes = new Array();
 
         fSNList = new Array();
 
@@ -487,15 +487,15 @@ public class analiseNodal
 
         for (a = 0; a < sNList.length; a++)
         {
-            j = new Array();
+            nos = new Array();
             for (b = 0; b < AsArray(sNList[a]).length; b++)
             {
-                j.Push(AsNode(AsArray(sNList[a])[b]).no1);
-                j.Push(AsNode(AsArray(sNList[a])[b]).no2);
+                nos.Push(AsNode(AsArray(sNList[a])[b]).no1);
+                nos.Push(AsNode(AsArray(sNList[a])[b]).no2);
             }
             for (b = 0; b < aNList.length; b++)
             {
-                if (FuncoesLANRERIA.indexOf(j, AsNode(aNList[b]).no2) >= 0)
+                if (FuncoesLANRERIA.indexOf(nos, AsNode(aNList[b]).no2) >= 0)
                 {
                     c = FuncoesLANRERIA.indexOf(indexes, a);
                     // Removing the index makes later matches for the same group a no-op here, but
@@ -509,11 +509,11 @@ public class analiseNodal
         }
         for (a = 0; a < indexes.length; a++)
         {
-            indexes2[a] = new Array();
+            restantes[a] = new Array();
             for (b = 0; b < AsArray(sNList[ToInt(indexes[a])]).length; b++)
-                AsArray(indexes2[a]).Push(new nodo(AsNode(AsArray(sNList[ToInt(indexes[a])])[b])));
+                AsArray(restantes[a]).Push(new nodo(AsNode(AsArray(sNList[ToInt(indexes[a])])[b])));
         }
-        sNList = indexes2;
+        sNList = restantes;
     }
 
     private static Array AsArray(object value)
