@@ -131,7 +131,7 @@ public class correntes
 	public UnityScript.Lang.Array rCorrentes;
 	public UnityScript.Lang.Array iCorrentes;
 	public UnityScript.Lang.Array vCorrentes;
-	public correntes(UnityScript.Lang.Array oCircuito, UnityScript.Lang.Array voltagens)
+	public correntes(UnityScript.Lang.Array nodos, UnityScript.Lang.Array voltagens)
 		{
 		int i;
 		i = default(int);
@@ -143,9 +143,9 @@ public class correntes
 		this.rCorrentes = new UnityScript.Lang.Array();
 		this.iCorrentes = new UnityScript.Lang.Array();
 		i = 0;
-		for (; i < oCircuito.length; i++)
+		for (; i < nodos.length; i++)
 			{
-			nodo atual = (nodo)oCircuito[i];
+			nodo atual = (nodo)nodos[i];
 			if (atual.elemento==("R"))
 				{
 				// Resistors with a node outside the solved voltage vector are skipped.
@@ -185,7 +185,7 @@ public class correntes
 				}
 			}
 		this.vCorrentes = new UnityScript.Lang.Array();
-		orderedV = this.setVOrder(oCircuito);
+		orderedV = this.setVOrder(nodos);
 		i = 0;
 		for (; i < orderedV.length; i++)
 			{
@@ -278,20 +278,20 @@ public class correntes
 			}
 		return text + "\n";
 		}
-	public virtual bool temFonteTensaoAdjacente(object list, object counter, object node)
+	public virtual bool temFonteTensaoAdjacente(object list, object counter, object extremidade)
 		{
 		int i;
 		i = default(int);
 		UnityScript.Lang.Array items = (UnityScript.Lang.Array)list;
 		int index = Convert.ToInt32(counter);
-		// node equal to 1 selects no1 as the end to test; any other value selects no2.
-		int otherNode = ((!object.Equals(node,1))) ? (((nodo)items[index]).no2) : (((nodo)items[index]).no1);
+		// extremidade equal to 1 selects no1 as the end to test; any other value selects no2.
+		int noExtremidade = ((!object.Equals(extremidade,1))) ? (((nodo)items[index]).no2) : (((nodo)items[index]).no1);
 		i = 0;
 		for (; i < items.length; i++)
 			{
 			if (i!=(index))
 				{
-				if (((nodo)items[i]).no1==(otherNode) || ((nodo)items[i]).no2==(otherNode))
+				if (((nodo)items[i]).no1==(noExtremidade) || ((nodo)items[i]).no2==(noExtremidade))
 					{
 					return true;
 					}
@@ -299,7 +299,7 @@ public class correntes
 			}
 		return false;
 		}
-	public virtual UnityScript.Lang.Array setVOrder(object oCircuito)
+	public virtual UnityScript.Lang.Array setVOrder(object nodos)
 		{
 		int i;
 		i = default(int);
@@ -309,7 +309,7 @@ public class correntes
 		src = new UnityScript.Lang.Array();
 		UnityScript.Lang.Array orderedV;
 		orderedV = new UnityScript.Lang.Array();
-		UnityScript.Lang.Array circuitoNodos = (UnityScript.Lang.Array)oCircuito;
+		UnityScript.Lang.Array circuitoNodos = (UnityScript.Lang.Array)nodos;
 		i = 0;
 		for (; i < circuitoNodos.length; i++)
 			{
