@@ -48,7 +48,7 @@ public class nodo
 	public nodo(string str)		// recebe string no formato r 3 0 1 4.7k
 	{
 		int i;
-		string str2 = null;
+		string str_valor = null;
 		char c;
 		// Splits on single spaces, so runs of spaces leave empty entries that the loop below
 		// removes.
@@ -78,18 +78,18 @@ public class nodo
 		numeracao = int.Parse(str_vet[1]);
 		no1 = int.Parse(str_vet[2]);
 		no2 = int.Parse(str_vet[3]);
-		str2 = str_vet[4];
+		str_valor = str_vet[4];
 		
 		// Only the last character is tested as a prefix. Any other trailing letter stays in the
 		// text, and float.Parse then throws.
-		c = str2[str2.Length - 1];
+		c = str_valor[str_valor.Length - 1];
 		i = dict_str.IndexOf(c);
 
 		if(i < 0)
-			valor = float.Parse(str2, CultureInfo.InvariantCulture);
+			valor = float.Parse(str_valor, CultureInfo.InvariantCulture);
 		else
 		{
-			valor = float.Parse(str2.Substring(0, str2.Length - 1), CultureInfo.InvariantCulture);
+			valor = float.Parse(str_valor.Substring(0, str_valor.Length - 1), CultureInfo.InvariantCulture);
 			valor *= Mathf.Pow(10, dict_val[i]);
 		}
 		
