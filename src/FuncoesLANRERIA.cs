@@ -30,7 +30,7 @@ public class FuncoesLANRERIA : object
         // as many entries as the longest row.
         for (i = 0; i < mat.length; i++)
             {
-            res.Push((float)0);
+            res.Push(0f);
             IList linha = (IList)mat[i];
             for (j = 0; j < linha.Count; j++)
                 res[i] = System.Convert.ToSingle(res[i]) + System.Convert.ToSingle(linha[j]) * System.Convert.ToSingle(vet[j]);
