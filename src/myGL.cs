@@ -13,12 +13,12 @@ public class myGL
 	{
 		// Each arc opens and closes its own GL batch before the quads begin, because GL.Begin
 		// calls cannot be nested.
-		desenhaArco(x + raio_canto, y + raio_canto, raio_canto, 180, 270, 6, true, Res.vet_cores[14]);
-		desenhaArco(x + w - raio_canto, y + h - raio_canto, raio_canto, 0, 90, 6, true, Res.vet_cores[14]);
-		desenhaArco(x + raio_canto, y + h - raio_canto, raio_canto, 90, 180, 6, true, Res.vet_cores[14]);
+		desenhaArco(x + raio_canto, y + raio_canto, raio_canto, 180, 270, 6, true, Res.vet_cores[(int)cor_enum.PRETO_A50]);
+		desenhaArco(x + w - raio_canto, y + h - raio_canto, raio_canto, 0, 90, 6, true, Res.vet_cores[(int)cor_enum.PRETO_A50]);
+		desenhaArco(x + raio_canto, y + h - raio_canto, raio_canto, 90, 180, 6, true, Res.vet_cores[(int)cor_enum.PRETO_A50]);
 		
 		GL.Begin(GL.QUADS);
-		GL.Color(Res.vet_cores[14]);
+		GL.Color(Res.vet_cores[(int)cor_enum.PRETO_A50]);
 			GL.Vertex3(x + raio_canto		, y				, 0);
 			GL.Vertex3(x + raio_canto		, y + 27		, 0);
 			GL.Vertex3(x + w				, y + 27		, 0);
