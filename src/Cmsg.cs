@@ -33,7 +33,7 @@ static public void AddCheck (img_enum ico ,string msg ) {
             }
 static public void desenha () {
                 int i=0;int y=4;
-                GUI.skin.label.fontStyle=0;
+                GUI.skin.label.fontStyle=FontStyle.Normal;
                 GUI.skin.label.fontSize=14;
                 if(msgs_h<0 && vet_msgs.length>0) {
                     // Total height is 26 pixels per message for icon and spacing plus each wrapped
@@ -44,11 +44,11 @@ static public void desenha () {
                         msgs_h=msgs_h+((Cmsg)vet_msgs[i]).h;
                     }
                 }
-                myGL.desenhaQuad(Screen.width-msgs_w-8,Screen.height-134,msgs_w+3,115,0,Res.vet_cores[14]);
+                myGL.desenhaQuad(Screen.width-msgs_w-8,Screen.height-134,msgs_w+3,115,0,Res.vet_cores[(int)cor_enum.PRETO_A50]);
                 scrollPos=GUI.BeginScrollView(new Rect(Screen.width-msgs_w-5,Screen.height-134,msgs_w,115), scrollPos, new Rect(0, 0,msgs_w-19,msgs_h));
                 for (i = 0; i < vet_msgs.length; i++) {
                     Res.vet_img[(int)((Cmsg)vet_msgs[i]).ico].Draw(3,y+2);
-                    GUI.skin.label.normal.textColor=Res.vet_cores[(vet_msgs[i] as Cmsg).ico!=img_enum.SETA_DICA ? 21:6];
+                    GUI.skin.label.normal.textColor=Res.vet_cores[(vet_msgs[i] as Cmsg).ico!=img_enum.SETA_DICA ? (int)cor_enum.VERMELHO_2:(int)cor_enum.AZUL_2];
                     GUI.Label(new Rect(3,y+18,msgs_w-22,((Cmsg)vet_msgs[i]).h),((Cmsg)vet_msgs[i]).msg);
                     y=y+26+((Cmsg)vet_msgs[i]).h;
                 }
