@@ -79,11 +79,11 @@ public class testa_colisao_animacao : MonoBehaviour
         }
     }
 
-    public virtual void TestaAnimacao(Transform animacao)
+    public virtual void TestaAnimacao(Transform peca)
     {
-        Transform component = simulacao.AchaAnimacao(animacao);
+        Transform obj_animado = simulacao.AchaAnimacao(peca);
         {
-            System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(component.animation);
+            System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(obj_animado.animation);
             while (enumerator.MoveNext())
             {
                 object current = enumerator.Current;
