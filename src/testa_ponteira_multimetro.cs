@@ -54,7 +54,7 @@ public class testa_ponteira_multimetro : MonoBehaviour
         if (simulacao.trocouCkt && (bool)posicao)
         {
             transform.position = gui.pos_original;
-            UnityRuntimeServices.Invoke(barra_superior.vet_cameras[0].GetComponent("level_main"), "RetiraPonteira", new object[] { transform, posicao }, typeof(MonoBehaviour));
+            UnityRuntimeServices.Invoke(barra_superior.vet_cameras[(int)enum_cameras.MAIN].GetComponent("level_main"), "RetiraPonteira", new object[] { transform, posicao }, typeof(MonoBehaviour));
         }
     }
 }
