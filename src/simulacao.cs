@@ -13,7 +13,7 @@ public class simulacao : MonoBehaviour
     /// </summary>
     public static void Load()
     {
-        int index = 0;
+        int rede = 0;
         simulacao.fios_ckt_serie = GameObject.FindGameObjectsWithTag("serie");
         simulacao.fios_ckt_paralelo = GameObject.FindGameObjectsWithTag("paralelo");
         simulacao.fios_ckt_misto = GameObject.FindGameObjectsWithTag("misto");
@@ -29,23 +29,22 @@ public class simulacao : MonoBehaviour
 
         if (level_main.id_exercicio == 2)
         {
-            GameObject[] array = GameObject.FindGameObjectsWithTag("resistencia");
-            GameObject[] array2 = array;
-            for (int i = 0; i < array2.Length; i++)
-                UnityEngine.Object.Destroy(array2[i]);
+            GameObject[] resistencias = GameObject.FindGameObjectsWithTag("resistencia");
+            for (int i = 0; i < resistencias.Length; i++)
+                UnityEngine.Object.Destroy(resistencias[i]);
         }
 
-        // Random.Range with ints excludes the upper bound: index is 0 or 1, and only the web
+        // Random.Range with ints excludes the upper bound: rede is 0 or 1, and only the web
         // player can draw 1.
-        if (Application.isWebPlayer) index = UnityEngine.Random.Range(0, 2);
-        else index = 0;
+        if (Application.isWebPlayer) rede = UnityEngine.Random.Range(0, 2);
+        else rede = 0;
 
         // Saved values win over new draws, so a reloaded session shows the same circuit.
         if (!ReferenceEquals(geren_arquivos.json_global, null)) simulacao.CarregarDados();
         else
         {
-            // The voltage is 120 to 126 for index 0, otherwise 215 to 219 (upper bound excluded).
-            if (index == 0) simulacao.val_tensao = UnityEngine.Random.Range(120, 127);
+            // The voltage is 120 to 126 for rede 0, otherwise 215 to 219 (upper bound excluded).
+            if (rede == 0) simulacao.val_tensao = UnityEngine.Random.Range(120, 127);
             else simulacao.val_tensao = UnityEngine.Random.Range(215, 220);
 
             // The draws are 0 or 1 for R1 and R2, and 0 to 2 for R3. They are saved at once so the
