@@ -145,20 +145,20 @@ public class simulacao : MonoBehaviour
     /// </summary>
     public static void cktSerie(bool salvaRespostas)
     {
-        UnityScript.Lang.Array array = null;
-        UnityScript.Lang.Array array2 = null;
+        UnityScript.Lang.Array resistencias = null;
+        UnityScript.Lang.Array objsResistencias = null;
         // In exercise 2 the resistors are placed by the user. They are collected before vet_pecas
         // is cleared so they can be given new ids and added again after the fixed pieces.
         if (level_main.id_exercicio == 2) {
-            array = new UnityScript.Lang.Array();
-            array2 = new UnityScript.Lang.Array();
-            array.Clear();
+            resistencias = new UnityScript.Lang.Array();
+            objsResistencias = new UnityScript.Lang.Array();
+            resistencias.Clear();
 
-            array = simulacao.VerificaResistencias(false);
+            resistencias = simulacao.VerificaResistencias(false);
             if (!level_main.iniciando_simulador)
             {
-                for (int i = 0; i < array.length; i++)
-                    array2.Push(GameObject.Find((string)UnityRuntimeServices.GetProperty(array[i], "nome")));
+                for (int i = 0; i < resistencias.length; i++)
+                    objsResistencias.Push(GameObject.Find((string)UnityRuntimeServices.GetProperty(resistencias[i], "nome")));
             }
         }
 
@@ -266,25 +266,25 @@ public class simulacao : MonoBehaviour
         simulacao.VerificaConectores();
 
         if (level_main.id_exercicio == 2 && !level_main.iniciando_simulador) {
-            for (int j = 0; j < array.length; j++) {
-                if (!ReferenceEquals(array2[j], null)) {
+            for (int j = 0; j < resistencias.length; j++) {
+                if (!ReferenceEquals(objsResistencias[j], null)) {
                     // User resistors take ids after the last wire. Both the scene object and the
                     // component are renamed "obj" plus the new id, which keeps AchaPai able to map
                     // a clicked object back to this piece.
                     simulacao.ID_PROX_PECA++;
-                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(array2[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "nome", "obj" + simulacao.ID_PROX_PECA);
-                    object transformResistencia = UnityRuntimeServices.GetProperty(array2[j], "transform");
+                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(objsResistencias[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "nome", "obj" + simulacao.ID_PROX_PECA);
+                    object transformResistencia = UnityRuntimeServices.GetProperty(objsResistencias[j], "transform");
                     RuntimeServices.SetProperty(transformResistencia, "name", "obj" + simulacao.ID_PROX_PECA);
                     // The transform is a property read through the runtime, so the name change is
                     // written back to the object.
                     UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] {
-					    new UnityRuntimeServices.MemberValueTypeChange(array2[j], "transform", transformResistencia)
+					    new UnityRuntimeServices.MemberValueTypeChange(objsResistencias[j], "transform", transformResistencia)
 				    });
-                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(array2[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "id", simulacao.ID_PROX_PECA);
-                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(array2[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "pos_resistencia", UnityRuntimeServices.GetProperty(array[j], "pos_resistencia"));
-                    RuntimeServices.SetProperty(array[j], "nome", "obj" + simulacao.ID_PROX_PECA);
-                    RuntimeServices.SetProperty(array[j], "id", simulacao.ID_PROX_PECA);
-                    simulacao.vet_pecas.Push(array[j]);
+                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(objsResistencias[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "id", simulacao.ID_PROX_PECA);
+                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(objsResistencias[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "pos_resistencia", UnityRuntimeServices.GetProperty(resistencias[j], "pos_resistencia"));
+                    RuntimeServices.SetProperty(resistencias[j], "nome", "obj" + simulacao.ID_PROX_PECA);
+                    RuntimeServices.SetProperty(resistencias[j], "id", simulacao.ID_PROX_PECA);
+                    simulacao.vet_pecas.Push(resistencias[j]);
                 }
             }
             simulacao.validaCkt(false);
@@ -318,18 +318,18 @@ public class simulacao : MonoBehaviour
     /// </summary>
     public static void cktMisto(bool salvaRespostas)
     {
-        UnityScript.Lang.Array array = null;
-        UnityScript.Lang.Array array2 = null;
+        UnityScript.Lang.Array resistencias = null;
+        UnityScript.Lang.Array objsResistencias = null;
         if (level_main.id_exercicio == 2) {
-            array = new UnityScript.Lang.Array();
-            array2 = new UnityScript.Lang.Array();
-            array.Clear();
+            resistencias = new UnityScript.Lang.Array();
+            objsResistencias = new UnityScript.Lang.Array();
+            resistencias.Clear();
 
-            array = simulacao.VerificaResistencias(false);
+            resistencias = simulacao.VerificaResistencias(false);
             if (!level_main.iniciando_simulador)
             {
-                for (int i = 0; i < array.length; i++)
-                    array2.Push(GameObject.Find((string)UnityRuntimeServices.GetProperty(array[i], "nome")));
+                for (int i = 0; i < resistencias.length; i++)
+                    objsResistencias.Push(GameObject.Find((string)UnityRuntimeServices.GetProperty(resistencias[i], "nome")));
             }
         }
 
@@ -476,20 +476,20 @@ public class simulacao : MonoBehaviour
         simulacao.VerificaConectores();
 
         if (level_main.id_exercicio == 2 && !level_main.iniciando_simulador) {
-            for (int j = 0; j < array.length; j++) {
-                if (!ReferenceEquals(array2[j], null)) {
+            for (int j = 0; j < resistencias.length; j++) {
+                if (!ReferenceEquals(objsResistencias[j], null)) {
                     simulacao.ID_PROX_PECA++;
-                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(array2[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "nome", "obj" + simulacao.ID_PROX_PECA);
-                    object transformResistencia = UnityRuntimeServices.GetProperty(array2[j], "transform");
+                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(objsResistencias[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "nome", "obj" + simulacao.ID_PROX_PECA);
+                    object transformResistencia = UnityRuntimeServices.GetProperty(objsResistencias[j], "transform");
                     RuntimeServices.SetProperty(transformResistencia, "name", "obj" + simulacao.ID_PROX_PECA);
                     UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] {
-					    new UnityRuntimeServices.MemberValueTypeChange(array2[j], "transform", transformResistencia)
+					    new UnityRuntimeServices.MemberValueTypeChange(objsResistencias[j], "transform", transformResistencia)
 				    });
-                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(array2[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "id", simulacao.ID_PROX_PECA);
-                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(array2[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "pos_resistencia", UnityRuntimeServices.GetProperty(array[j], "pos_resistencia"));
-                    RuntimeServices.SetProperty(array[j], "nome", "obj" + simulacao.ID_PROX_PECA);
-                    RuntimeServices.SetProperty(array[j], "id", simulacao.ID_PROX_PECA);
-                    simulacao.vet_pecas.Push(array[j]);
+                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(objsResistencias[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "id", simulacao.ID_PROX_PECA);
+                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(objsResistencias[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "pos_resistencia", UnityRuntimeServices.GetProperty(resistencias[j], "pos_resistencia"));
+                    RuntimeServices.SetProperty(resistencias[j], "nome", "obj" + simulacao.ID_PROX_PECA);
+                    RuntimeServices.SetProperty(resistencias[j], "id", simulacao.ID_PROX_PECA);
+                    simulacao.vet_pecas.Push(resistencias[j]);
                 }
             }
             simulacao.validaCkt(false);
@@ -521,18 +521,18 @@ public class simulacao : MonoBehaviour
     /// </summary>
     public static void cktParalelo(bool salvaRespostas)
     {
-        UnityScript.Lang.Array array = null;
-        UnityScript.Lang.Array array2 = null;
+        UnityScript.Lang.Array resistencias = null;
+        UnityScript.Lang.Array objsResistencias = null;
         if (level_main.id_exercicio == 2) {
-            array = new UnityScript.Lang.Array();
-            array2 = new UnityScript.Lang.Array();
-            array.Clear();
+            resistencias = new UnityScript.Lang.Array();
+            objsResistencias = new UnityScript.Lang.Array();
+            resistencias.Clear();
 
-            array = simulacao.VerificaResistencias(false);
+            resistencias = simulacao.VerificaResistencias(false);
             if (!level_main.iniciando_simulador)
             {
-                for (int i = 0; i < array.length; i++)
-                    array2.Push(GameObject.Find((string)UnityRuntimeServices.GetProperty(array[i], "nome")));
+                for (int i = 0; i < resistencias.length; i++)
+                    objsResistencias.Push(GameObject.Find((string)UnityRuntimeServices.GetProperty(resistencias[i], "nome")));
             }
         }
 
@@ -689,20 +689,20 @@ public class simulacao : MonoBehaviour
         simulacao.VerificaConectores();
 
         if (level_main.id_exercicio == 2 && !level_main.iniciando_simulador) {
-            for (int j = 0; j < array.length; j++) {
-                if (!ReferenceEquals(array2[j], null)) {
+            for (int j = 0; j < resistencias.length; j++) {
+                if (!ReferenceEquals(objsResistencias[j], null)) {
                     simulacao.ID_PROX_PECA++;
-                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(array2[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "nome", "obj" + simulacao.ID_PROX_PECA);
-                    object transformResistencia = UnityRuntimeServices.GetProperty(array2[j], "transform");
+                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(objsResistencias[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "nome", "obj" + simulacao.ID_PROX_PECA);
+                    object transformResistencia = UnityRuntimeServices.GetProperty(objsResistencias[j], "transform");
                     RuntimeServices.SetProperty(transformResistencia, "name", "obj" + simulacao.ID_PROX_PECA);
                     UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] {
-					    new UnityRuntimeServices.MemberValueTypeChange(array2[j], "transform", transformResistencia)
+					    new UnityRuntimeServices.MemberValueTypeChange(objsResistencias[j], "transform", transformResistencia)
 				    });
-                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(array2[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "id", simulacao.ID_PROX_PECA);
-                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(array2[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "pos_resistencia", UnityRuntimeServices.GetProperty(array[j], "pos_resistencia"));
-                    RuntimeServices.SetProperty(array[j], "nome", "obj" + simulacao.ID_PROX_PECA);
-                    RuntimeServices.SetProperty(array[j], "id", simulacao.ID_PROX_PECA);
-                    simulacao.vet_pecas.Push(array[j]);
+                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(objsResistencias[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "id", simulacao.ID_PROX_PECA);
+                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(objsResistencias[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "pos_resistencia", UnityRuntimeServices.GetProperty(resistencias[j], "pos_resistencia"));
+                    RuntimeServices.SetProperty(resistencias[j], "nome", "obj" + simulacao.ID_PROX_PECA);
+                    RuntimeServices.SetProperty(resistencias[j], "id", simulacao.ID_PROX_PECA);
+                    simulacao.vet_pecas.Push(resistencias[j]);
                 }
             }
             simulacao.validaCkt(false);
