@@ -101,21 +101,21 @@ public class simulacao : MonoBehaviour
     /// </summary>
     public static Transform AchaBorne(Transform pai)
     {
-        Transform transform = null;
+        Transform filho = null;
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(pai);
         while (enumerator.MoveNext())
         {
-            transform = (Transform)enumerator.Current;
-            if (transform.gameObject.activeSelf)
+            filho = (Transform)enumerator.Current;
+            if (filho.gameObject.activeSelf)
             {
-                if (transform.name.IndexOf("borne_") == 0) return transform;
+                if (filho.name.IndexOf("borne_") == 0) return filho;
 
-                transform = AchaBorne(transform);
-                UnityRuntimeServices.Update(enumerator, transform);
+                filho = AchaBorne(filho);
+                UnityRuntimeServices.Update(enumerator, filho);
                 break;
             }
         }
-        return transform;
+        return filho;
     }
 
     /// <summary>
@@ -133,9 +133,9 @@ public class simulacao : MonoBehaviour
     /// </summary>
     public static peca_base AchaPeca(int id)
     {
-        int num = simulacao.AchaPecaPos(id);
-        if (num < 0) return null;
-        return simulacao.vet_pecas[num] as peca_base;
+        int pos = simulacao.AchaPecaPos(id);
+        if (pos < 0) return null;
+        return simulacao.vet_pecas[pos] as peca_base;
     }
 
     /// <summary>
@@ -752,15 +752,15 @@ public class simulacao : MonoBehaviour
     /// </summary>
     public static UnityScript.Lang.Array VerificaResistencias(bool testa_conectado)
     {
-        UnityScript.Lang.Array array = new UnityScript.Lang.Array();
-        array.Clear();
+        UnityScript.Lang.Array resistencias = new UnityScript.Lang.Array();
+        resistencias.Clear();
         for (int i = 0; i < simulacao.vet_pecas.length; i++) {
-            peca_base peca_base = simulacao.vet_pecas[i] as peca_base;
-            bool flag = true;
-            if (testa_conectado && peca_base.desconectado) flag = false;
-            if (peca_base.categoria == pecas_categorias.RESISTENCIA && flag) array.Push(peca_base);
+            peca_base peca = simulacao.vet_pecas[i] as peca_base;
+            bool incluir = true;
+            if (testa_conectado && peca.desconectado) incluir = false;
+            if (peca.categoria == pecas_categorias.RESISTENCIA && incluir) resistencias.Push(peca);
         }
-        return array;
+        return resistencias;
     }
 
     public static void Update()
@@ -1003,15 +1003,15 @@ public class simulacao : MonoBehaviour
     /// </summary>
     public static void CarregarDados()
     {
-        string text = null;
-        text = level_main.geren_arq.GetValue("simtensao", geren_arquivos.json_global);
-        simulacao.val_tensao = int.Parse(text);
-        text = level_main.geren_arq.GetValue("simres1", geren_arquivos.json_global);
-        simulacao.val_res_1_sorteio = int.Parse(text);
-        text = level_main.geren_arq.GetValue("simres2", geren_arquivos.json_global);
-        simulacao.val_res_2_sorteio = int.Parse(text);
-        text = level_main.geren_arq.GetValue("simres3", geren_arquivos.json_global);
-        simulacao.val_res_3_sorteio = int.Parse(text);
+        string valor = null;
+        valor = level_main.geren_arq.GetValue("simtensao", geren_arquivos.json_global);
+        simulacao.val_tensao = int.Parse(valor);
+        valor = level_main.geren_arq.GetValue("simres1", geren_arquivos.json_global);
+        simulacao.val_res_1_sorteio = int.Parse(valor);
+        valor = level_main.geren_arq.GetValue("simres2", geren_arquivos.json_global);
+        simulacao.val_res_2_sorteio = int.Parse(valor);
+        valor = level_main.geren_arq.GetValue("simres3", geren_arquivos.json_global);
+        simulacao.val_res_3_sorteio = int.Parse(valor);
     }
 
     /// <summary>
