@@ -778,74 +778,74 @@ public class simulacao : MonoBehaviour
         // Node 0 is kept for battery terminal 0. New nodes are numbered from 1 upward.
         simulacao.ID_NOS = 0;
         for (int i = 0; i < simulacao.vet_fios.length; i++) {
-            peca_base peca_base = simulacao.vet_fios[i] as peca_base;
-            int num = 0;
-            peca_base peca_base2;
-            while (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", num, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(peca_base, "vet_pecas"), "length"))))
+            peca_base fio = simulacao.vet_fios[i] as peca_base;
+            int ponta = 0;
+            peca_base peca;
+            while (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", ponta, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(fio, "vet_pecas"), "length"))))
             {
-                peca_base2 = (RuntimeServices.GetSlice(peca_base, "vet_pecas", new object[] { num }) as peca_base);
+                peca = (RuntimeServices.GetSlice(fio, "vet_pecas", new object[] { ponta }) as peca_base);
                 // Only terminal 0 of the battery sets node 0. A wire on terminal 1 gets its node
                 // from the later passes.
-                if (!ReferenceEquals(peca_base2, null) && peca_base2.categoria == pecas_categorias.BATERIA && RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(peca_base, "vet_bornes", new object[] { num }), 0))
-                    RuntimeServices.SetProperty(peca_base, "no", 0);
-                num++;
+                if (!ReferenceEquals(peca, null) && peca.categoria == pecas_categorias.BATERIA && RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(fio, "vet_bornes", new object[] { ponta }), 0))
+                    RuntimeServices.SetProperty(fio, "no", 0);
+                ponta++;
             }
-            num = 0;
-            while (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", num, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(peca_base, "vet_pecas"), "length"))))
+            ponta = 0;
+            while (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", ponta, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(fio, "vet_pecas"), "length"))))
             {
-                peca_base2 = (RuntimeServices.GetSlice(peca_base, "vet_pecas", new object[] { num }) as peca_base);
-                if (!ReferenceEquals(peca_base2, null) && peca_base2.categoria == pecas_categorias.CONECTOR)
-                    if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThanOrEqual", UnityRuntimeServices.GetProperty(peca_base, "no"), 0)))
-                        RuntimeServices.SetProperty(RuntimeServices.GetSlice(peca_base, "vet_pecas", new object[] {
-							num
-						}), "no", UnityRuntimeServices.GetProperty(peca_base, "no"));
-                    else if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", UnityRuntimeServices.GetProperty(RuntimeServices.GetSlice(peca_base, "vet_pecas", new object[] {
-							num
+                peca = (RuntimeServices.GetSlice(fio, "vet_pecas", new object[] { ponta }) as peca_base);
+                if (!ReferenceEquals(peca, null) && peca.categoria == pecas_categorias.CONECTOR)
+                    if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThanOrEqual", UnityRuntimeServices.GetProperty(fio, "no"), 0)))
+                        RuntimeServices.SetProperty(RuntimeServices.GetSlice(fio, "vet_pecas", new object[] {
+							ponta
+						}), "no", UnityRuntimeServices.GetProperty(fio, "no"));
+                    else if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", UnityRuntimeServices.GetProperty(RuntimeServices.GetSlice(fio, "vet_pecas", new object[] {
+							ponta
 						}), "no"), 0)))
                     {
                         simulacao.ID_NOS++;
-                        RuntimeServices.SetProperty(RuntimeServices.GetSlice(peca_base, "vet_pecas", new object[] {
-							num
+                        RuntimeServices.SetProperty(RuntimeServices.GetSlice(fio, "vet_pecas", new object[] {
+							ponta
 						}), "no", simulacao.ID_NOS);
-                        RuntimeServices.SetProperty(peca_base, "no", simulacao.ID_NOS);
+                        RuntimeServices.SetProperty(fio, "no", simulacao.ID_NOS);
                     }
                     else
-                        RuntimeServices.SetProperty(peca_base, "no", UnityRuntimeServices.GetProperty(RuntimeServices.GetSlice(peca_base, "vet_pecas", new object[] {
-							num
+                        RuntimeServices.SetProperty(fio, "no", UnityRuntimeServices.GetProperty(RuntimeServices.GetSlice(fio, "vet_pecas", new object[] {
+							ponta
 						}), "no"));
-                num++;
+                ponta++;
             }
         }
         for (int i = 0; i < simulacao.vet_fios.length; i++) {
-            peca_base peca_base = simulacao.vet_fios[i] as peca_base;
-            int num = 0;
-            peca_base peca_base3;
-            while (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", num, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(peca_base, "vet_pecas"), "length"))))
+            peca_base fio = simulacao.vet_fios[i] as peca_base;
+            int ponta = 0;
+            peca_base peca;
+            while (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", ponta, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(fio, "vet_pecas"), "length"))))
             {
-                peca_base3 = (RuntimeServices.GetSlice(peca_base, "vet_pecas", new object[] { num }) as peca_base);
+                peca = (RuntimeServices.GetSlice(fio, "vet_pecas", new object[] { ponta }) as peca_base);
                 // Any wire still at a negative node, meaning it touches neither battery terminal 0
                 // nor a numbered connector, gets its own new node.
-                if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", UnityRuntimeServices.GetProperty(peca_base, "no"), 0)))
+                if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", UnityRuntimeServices.GetProperty(fio, "no"), 0)))
                 {
                     simulacao.ID_NOS++;
-                    RuntimeServices.SetProperty(peca_base, "no", simulacao.ID_NOS);
+                    RuntimeServices.SetProperty(fio, "no", simulacao.ID_NOS);
                 }
-                num++;
+                ponta++;
             }
         }
         for (int i = 0; i < simulacao.vet_fios.length; i++) {
-            peca_base peca_base = simulacao.vet_fios[i] as peca_base;
+            peca_base fio = simulacao.vet_fios[i] as peca_base;
             // Either end of a wire may be empty (null). Only a piece that is present gets the node
             // written at the terminal index in vet_bornes.
-            if (!ReferenceEquals(RuntimeServices.GetSlice(peca_base, "vet_pecas", new object[] { 0 }), null))
-                RuntimeServices.SetSlice(RuntimeServices.GetSlice(peca_base, "vet_pecas", new object[] { 0 }), "vet_nos", new object[] {
-					RuntimeServices.GetSlice(peca_base, "vet_bornes", new object[] { 0 }),
-					UnityRuntimeServices.GetProperty(peca_base, "no")
+            if (!ReferenceEquals(RuntimeServices.GetSlice(fio, "vet_pecas", new object[] { 0 }), null))
+                RuntimeServices.SetSlice(RuntimeServices.GetSlice(fio, "vet_pecas", new object[] { 0 }), "vet_nos", new object[] {
+					RuntimeServices.GetSlice(fio, "vet_bornes", new object[] { 0 }),
+					UnityRuntimeServices.GetProperty(fio, "no")
 				});
-            if (!ReferenceEquals(RuntimeServices.GetSlice(peca_base, "vet_pecas", new object[] { 1 }), null))
-                RuntimeServices.SetSlice(RuntimeServices.GetSlice(peca_base, "vet_pecas", new object[] { 1 }), "vet_nos", new object[] {
-					RuntimeServices.GetSlice(peca_base, "vet_bornes", new object[] { 1 }),
-					UnityRuntimeServices.GetProperty(peca_base, "no")
+            if (!ReferenceEquals(RuntimeServices.GetSlice(fio, "vet_pecas", new object[] { 1 }), null))
+                RuntimeServices.SetSlice(RuntimeServices.GetSlice(fio, "vet_pecas", new object[] { 1 }), "vet_nos", new object[] {
+					RuntimeServices.GetSlice(fio, "vet_bornes", new object[] { 1 }),
+					UnityRuntimeServices.GetProperty(fio, "no")
 				});
         }
     }
@@ -857,8 +857,8 @@ public class simulacao : MonoBehaviour
     /// </summary>
     public static void validaCkt(bool multimetroChamou)
     {
-        int num = 0;
-        UnityScript.Lang.Array array = new UnityScript.Lang.Array();
+        int ultimoNo = 0;
+        UnityScript.Lang.Array nosUsados = new UnityScript.Lang.Array();
         simulacao.ID_PECAS = 0;
         // -1 means no node yet. The loop below raises ID_NOS to the highest node used, so new
         // nodes start above every existing one.
@@ -866,94 +866,94 @@ public class simulacao : MonoBehaviour
         simulacao.oCircuito.limpa();
         if (simulacao.vet_fios.length > 0) {
             for (int i = 0; i < simulacao.vet_pecas.length; i++) {
-                peca_base peca_base = simulacao.vet_pecas[i] as peca_base;
-                for (int j = 0; j < peca_base.vet_nos.Length; j++)
-                    if (peca_base.vet_nos[j] > simulacao.ID_NOS) simulacao.ID_NOS = peca_base.vet_nos[j];
+                peca_base peca = simulacao.vet_pecas[i] as peca_base;
+                for (int j = 0; j < peca.vet_nos.Length; j++)
+                    if (peca.vet_nos[j] > simulacao.ID_NOS) simulacao.ID_NOS = peca.vet_nos[j];
             }
             for (int i = 0; i < simulacao.vet_pecas.length; i++) {
-                peca_base peca_base = simulacao.vet_pecas[i] as peca_base;
-                if (peca_base.categoria != pecas_categorias.FIO) {
+                peca_base peca = simulacao.vet_pecas[i] as peca_base;
+                if (peca.categoria != pecas_categorias.FIO) {
                     // The battery's two nodes are remembered so that fresh node numbers given out
                     // below never reuse them.
-                    if (peca_base.categoria == pecas_categorias.BATERIA && peca_base.vet_nos[0] != -1 && peca_base.vet_nos[1] != -1) {
-                        simulacao.vet_nos_bateria[0] = peca_base.vet_nos[0];
-                        simulacao.vet_nos_bateria[1] = peca_base.vet_nos[1];
+                    if (peca.categoria == pecas_categorias.BATERIA && peca.vet_nos[0] != -1 && peca.vet_nos[1] != -1) {
+                        simulacao.vet_nos_bateria[0] = peca.vet_nos[0];
+                        simulacao.vet_nos_bateria[1] = peca.vet_nos[1];
 
                     }
                     // A disconnected multimeter is left out. Every other piece, connected or not,
                     // goes on to the checks.
-                    if ((peca_base.categoria == pecas_categorias.MULTIMETRO && !peca_base.desconectado) || peca_base.categoria != pecas_categorias.MULTIMETRO) {
+                    if ((peca.categoria == pecas_categorias.MULTIMETRO && !peca.desconectado) || peca.categoria != pecas_categorias.MULTIMETRO) {
                         // Once the circuit type has been switched (trocouCkt), the battery is no
                         // longer added here.
-                        if ((peca_base.categoria == pecas_categorias.BATERIA && !simulacao.trocouCkt) || peca_base.categoria != pecas_categorias.BATERIA) {
+                        if ((peca.categoria == pecas_categorias.BATERIA && !simulacao.trocouCkt) || peca.categoria != pecas_categorias.BATERIA) {
                             for (int j = 0; j < simulacao.vet_fios.length; j++) {
-                                peca_base peca_base2 = simulacao.vet_fios[j] as peca_base;
+                                peca_base fio = simulacao.vet_fios[j] as peca_base;
                                 // A burnt wire cuts both of its ends: the node of each end
                                 // terminal becomes -1 and the terminal is marked as not connected,
                                 // so the pieces on either side lose that link before the counts
                                 // below.
-                                if (peca_base2.verificaQueimado()) {
-                                    RuntimeServices.SetSlice(RuntimeServices.GetSlice(peca_base2, "vet_pecas", new object[] { 0 }), "vet_nos", new object[] { RuntimeServices.GetSlice(peca_base2, "vet_bornes", new object[] { 0 }), -1 });
-                                    RuntimeServices.SetSlice(RuntimeServices.GetSlice(peca_base2, "vet_pecas", new object[] { 1 }), "vet_nos", new object[] { RuntimeServices.GetSlice(peca_base2, "vet_bornes", new object[] { 1 }), -1 });
-                                    RuntimeServices.SetSlice(RuntimeServices.GetSlice(peca_base2, "vet_pecas", new object[] { 0 }), "vet_bornes_conectados", new object[] { RuntimeServices.GetSlice(peca_base2, "vet_bornes", new object[] { 0 }), false });
-                                    RuntimeServices.SetSlice(RuntimeServices.GetSlice(peca_base2, "vet_pecas", new object[] { 1 }), "vet_bornes_conectados", new object[] { RuntimeServices.GetSlice(peca_base2, "vet_bornes", new object[] { 1 }), false });
+                                if (fio.verificaQueimado()) {
+                                    RuntimeServices.SetSlice(RuntimeServices.GetSlice(fio, "vet_pecas", new object[] { 0 }), "vet_nos", new object[] { RuntimeServices.GetSlice(fio, "vet_bornes", new object[] { 0 }), -1 });
+                                    RuntimeServices.SetSlice(RuntimeServices.GetSlice(fio, "vet_pecas", new object[] { 1 }), "vet_nos", new object[] { RuntimeServices.GetSlice(fio, "vet_bornes", new object[] { 1 }), -1 });
+                                    RuntimeServices.SetSlice(RuntimeServices.GetSlice(fio, "vet_pecas", new object[] { 0 }), "vet_bornes_conectados", new object[] { RuntimeServices.GetSlice(fio, "vet_bornes", new object[] { 0 }), false });
+                                    RuntimeServices.SetSlice(RuntimeServices.GetSlice(fio, "vet_pecas", new object[] { 1 }), "vet_bornes_conectados", new object[] { RuntimeServices.GetSlice(fio, "vet_bornes", new object[] { 1 }), false });
                                 }
                             }
                             int desconectados = 0;
-                            bool flag = false;
+                            bool semNos = false;
                             int contaNegativo = 0;
 
                             // A piece counts as disconnected only when every terminal is
                             // unconnected. contaNegativo counts terminals that still have no node.
-                            for (int k = 0; k < peca_base.vet_nos.Length; k++) {
-                                if (!peca_base.vet_bornes_conectados[k])
+                            for (int k = 0; k < peca.vet_nos.Length; k++) {
+                                if (!peca.vet_bornes_conectados[k])
                                     desconectados++;
-                                if (peca_base.vet_nos[k] <= -1)
+                                if (peca.vet_nos[k] <= -1)
                                     contaNegativo++;
-                                if (contaNegativo == peca_base.vet_nos.Length)
-                                    flag = true;
+                                if (contaNegativo == peca.vet_nos.Length)
+                                    semNos = true;
                                 else
-                                    flag = false;
+                                    semNos = false;
 
-                                if (!(desconectados == peca_base.vet_nos.Length))
-                                    peca_base.desconectado = false;
+                                if (!(desconectados == peca.vet_nos.Length))
+                                    peca.desconectado = false;
                                 else
-                                    peca_base.desconectado = true;
+                                    peca.desconectado = true;
                             }
 
-                            if (!peca_base.desconectado) {
-                                for (int k = 0; k < peca_base.vet_nos.Length; k++)
-                                    if (peca_base.vet_nos[k] <= -1) {
+                            if (!peca.desconectado) {
+                                for (int k = 0; k < peca.vet_nos.Length; k++)
+                                    if (peca.vet_nos[k] <= -1) {
                                         simulacao.ID_NOS++;
 
                                         if (simulacao.vet_nos_bateria[0] == simulacao.ID_NOS ||
                                             simulacao.vet_nos_bateria[1] == simulacao.ID_NOS)
                                             simulacao.ID_NOS++;
-                                        peca_base.vet_nos[k] = simulacao.ID_NOS;
+                                        peca.vet_nos[k] = simulacao.ID_NOS;
                                     }
                                 // addCircuito receives the next element index and returns true
                                 // only when the piece added itself. Only then does the index
                                 // advance and the piece's nodes enter the list used for gap
                                 // filling.
-                                if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(peca_base, "addCircuito", new object[] { simulacao.ID_PECAS }, typeof(MonoBehaviour)))) {
+                                if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(peca, "addCircuito", new object[] { simulacao.ID_PECAS }, typeof(MonoBehaviour)))) {
                                     simulacao.ID_PECAS++;
-                                    for (int k = 0; k < peca_base.vet_nos.Length; k++)
-                                        array.Push(peca_base.vet_nos[k]);
+                                    for (int k = 0; k < peca.vet_nos.Length; k++)
+                                        nosUsados.Push(peca.vet_nos[k]);
                                 }
                             }
                         }
                     }
                 }
             }
-            if (array.length > 0) {
-                array.Sort();
+            if (nosUsados.length > 0) {
+                nosUsados.Sort();
                 simulacao.vet_nos_off.Clear();
-                for (int i = 0; i < array.length; i++) {
-                    // After sorting, num holds the highest node reached without a gap; a value
-                    // more than one above it means node num + 1 is used by no piece. For example,
-                    // with nodes 0, 1, 3 the gap is node 2.
-                    if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThanOrEqual", num + 1, array[i]))) {
-                        num = RuntimeServices.UnboxInt32(array[i]);
+                for (int i = 0; i < nosUsados.length; i++) {
+                    // After sorting, ultimoNo holds the highest node reached without a gap; a
+                    // value more than one above it means node ultimoNo + 1 is used by no piece. For
+                    // example, with nodes 0, 1, 3 the gap is node 2.
+                    if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThanOrEqual", ultimoNo + 1, nosUsados[i]))) {
+                        ultimoNo = RuntimeServices.UnboxInt32(nosUsados[i]);
                         continue;
                     }
                     simulacao.ID_PECAS++;
@@ -961,13 +961,13 @@ public class simulacao : MonoBehaviour
                     // solver still sees every number up to the highest one. The node is pushed
                     // back into the list and the scan starts over, so one pass can fill several
                     // gaps.
-                    simulacao.oCircuito.add(new nodo("R", simulacao.ID_PECAS, num + 1, num + 1, 0.01f));
-                    simulacao.vet_nos_off.Push(num + 1);
-                    if (array.length == i)
+                    simulacao.oCircuito.add(new nodo("R", simulacao.ID_PECAS, ultimoNo + 1, ultimoNo + 1, 0.01f));
+                    simulacao.vet_nos_off.Push(ultimoNo + 1);
+                    if (nosUsados.length == i)
                         break;
 
-                    array.Push(num + 1);
-                    array.Sort();
+                    nosUsados.Push(ultimoNo + 1);
+                    nosUsados.Sort();
                     i = 0;
                 }
             } else {
