@@ -961,7 +961,7 @@ public class simulacao : MonoBehaviour
                     // solver still sees every number up to the highest one. The node is pushed
                     // back into the list and the scan starts over, so one pass can fill several
                     // gaps.
-                    simulacao.oCircuito.add(new nodo("R", simulacao.ID_PECAS, ultimoNo + 1, ultimoNo + 1, 0.01f));
+                    simulacao.oCircuito.add(new nodo("R", simulacao.ID_PECAS, ultimoNo + 1, ultimoNo + 1, peca_base.R_ZERO));
                     simulacao.vet_nos_off.Push(ultimoNo + 1);
                     if (nosUsados.length == i)
                         break;
@@ -974,7 +974,7 @@ public class simulacao : MonoBehaviour
                 // Some wires exist but no piece was added to the circuit, so a single 0.01
                 // resistor on node 1 is the only element passed to the solver.
                 simulacao.ID_PECAS++;
-                simulacao.oCircuito.add(new nodo("R", simulacao.ID_PECAS, 1, 1, 0.01f));
+                simulacao.oCircuito.add(new nodo("R", simulacao.ID_PECAS, 1, 1, peca_base.R_ZERO));
             }
         } else
             simulacao.oCircuito.add(new nodo("V", 0, 0, 1, 12f));
