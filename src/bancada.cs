@@ -16,42 +16,40 @@ static public jan_bancada_ui_itens mouse_item=jan_bancada_ui_itens.NADA;
 /// "obj"; that leaf gets the new id, name, slot and wire state copied from pecaBase. The prefab is
 /// then instantiated once under pos. Returns null when no "obj" child is found at any depth.
 /// </summary>
-static public Transform InstanciaPeca  (Transform pai, Transform prefab,Transform pos, string nome,peca_base pecaBase) {
-    Transform aux1=null;
-    Transform aux2=null;
-    foreach (Transform aux4 in pai) {
-        aux1=aux4;
-        if(aux1.name.IndexOf("obj")==0) {
-            aux1.name="obj"+(simulacao.ID_PROX_PECA);
-            RuntimeServices.SetProperty(aux1.GetComponent(nome),"id",simulacao.ID_PROX_PECA);
-            RuntimeServices.SetProperty(aux1.GetComponent(nome),"nome","obj"+(simulacao.ID_PROX_PECA));
-            RuntimeServices.SetProperty(aux1.GetComponent(nome),"pos_resistencia",RuntimeServices.GetProperty(pecaBase,"pos_resistencia"));
+static public Transform InstanciaPeca  (Transform pai, Transform prefab,Transform pos, string nome_componente,peca_base pecaBase) {
+    Transform instancia=null;
+    foreach (Transform filho in pai) {
+        if(filho.name.IndexOf("obj")==0) {
+            filho.name="obj"+(simulacao.ID_PROX_PECA);
+            RuntimeServices.SetProperty(filho.GetComponent(nome_componente),"id",simulacao.ID_PROX_PECA);
+            RuntimeServices.SetProperty(filho.GetComponent(nome_componente),"nome","obj"+(simulacao.ID_PROX_PECA));
+            RuntimeServices.SetProperty(filho.GetComponent(nome_componente),"pos_resistencia",RuntimeServices.GetProperty(pecaBase,"pos_resistencia"));
 
             // Both terminals of the leaf follow the part's disconnected flag, so a part installed
             // disconnected starts with neither terminal connected.
             if(pecaBase.desconectado==false) {
-                RuntimeServices.SetProperty(aux1.GetComponent(nome),"desconectado",false);
-                RuntimeServices.SetSlice(aux1.GetComponent(nome),"vet_bornes_conectados",new object[]{0,true});
-                RuntimeServices.SetSlice(aux1.GetComponent(nome),"vet_bornes_conectados",new object[]{1,true});
+                RuntimeServices.SetProperty(filho.GetComponent(nome_componente),"desconectado",false);
+                RuntimeServices.SetSlice(filho.GetComponent(nome_componente),"vet_bornes_conectados",new object[]{0,true});
+                RuntimeServices.SetSlice(filho.GetComponent(nome_componente),"vet_bornes_conectados",new object[]{1,true});
             } else {
-                RuntimeServices.SetProperty(aux1.GetComponent(nome),"desconectado",true);
-                RuntimeServices.SetSlice(aux1.GetComponent(nome),"vet_bornes_conectados",new object[]{0,false});
-                RuntimeServices.SetSlice(aux1.GetComponent(nome),"vet_bornes_conectados",new object[]{1,false});
+                RuntimeServices.SetProperty(filho.GetComponent(nome_componente),"desconectado",true);
+                RuntimeServices.SetSlice(filho.GetComponent(nome_componente),"vet_bornes_conectados",new object[]{0,false});
+                RuntimeServices.SetSlice(filho.GetComponent(nome_componente),"vet_bornes_conectados",new object[]{1,false});
             }
 
             // Instantiation happens after the leaf is edited, so the clone carries the new "objN"
             // name and id rather than the prefab's old ones.
-            aux2=Object.Instantiate(prefab,pos.position,pos.transform.rotation) as Transform;
-            aux2.parent=pos.transform;
+            instancia=Object.Instantiate(prefab,pos.position,pos.transform.rotation) as Transform;
+            instancia.parent=pos.transform;
             // Forces unit scale after parenting, since the new parent's transform would otherwise
             // change the size of the clone.
-            aux2.localScale=Vector3.one;
+            instancia.localScale=Vector3.one;
             break;//Close a busca apos uma folha
         }
         else
-            aux2=InstanciaPeca(aux1,prefab, pos, nome, pecaBase);
+            instancia=InstanciaPeca(filho,prefab, pos, nome_componente, pecaBase);
         }
-        return aux2;
+        return instancia;
     }
 /// <summary>
 /// Climbs parents until a name starts with "pos"; the loop has no root check, so every caller must
