@@ -116,13 +116,13 @@ static public void desenha_hint () {
         if(hint!="") {
             Res.mat_ui.SetPass(0);
             GUI.skin.label.fontSize=14;
-            GUI.skin.label.normal.textColor=Res.vet_cores[12];
-            GUI.skin.label.fontStyle=0;
+            GUI.skin.label.normal.textColor=Res.vet_cores[(int)cor_enum.PRETO];
+            GUI.skin.label.fontStyle=FontStyle.Normal;
             size=GUI.skin.label.CalcSize(new GUIContent(hint));
             if(loc.x+size.x+7>Screen.width) {loc.x=Screen.width-size.x-7; loc.y+=offset.y;}
             if(loc.y+size.y+5>Screen.height) loc.y=Screen.height-size.y-5;
             GL.Begin(GL.QUADS);
-            GL.Color(Res.vet_cores[32]);
+            GL.Color(Res.vet_cores[(int)cor_enum.AMARELO]);
             GL.Vertex3(loc.x-7,loc.y-5,0);
             GL.Vertex3(loc.x+size.x+7,loc.y-5,0);
             GL.Vertex3(loc.x+size.x+7,loc.y+size.y+5,0);
@@ -216,22 +216,22 @@ static public void AtualizaRect () {
 
 static public void Desenha () {
         Res.mat_ui.SetPass(0);
-        myGL.desenhaQuad(quad_principal_rect,0,Res.vet_cores[25]);
+        myGL.desenhaQuad(quad_principal_rect,0,Res.vet_cores[(int)cor_enum.VERMELHO4]);
         //-hud
         GUI.skin.label.fontStyle=FontStyle.Bold;
         GUI.skin.label.fontSize=16;
-        GUI.skin.label.normal.textColor=Res.vet_cores[7];
+        GUI.skin.label.normal.textColor=Res.vet_cores[(int)cor_enum.BRANCO];
         GUI.Label(new Rect(quad_principal_rect.x+10,quad_principal_rect.y+5,200,50),"BANCADA DE PEÇAS:");
         // The scroll range lets the first visible item reach num_itens-num_slots, so 12 items in 9
         // slots allow left indices 0 to 3.
         item_esq=(int)GUI.HorizontalScrollbar(new Rect(quad_principal_rect.x+5,quad_principal_rect.y+quad_principal_rect.height-20,quad_principal_rect.width-10,17),item_esq,1,0,(num_itens<=num_slots)? 1 : num_itens-num_slots+1);
         for (int i = 0; i < num_slots; i++) {
             Res.mat_ui.SetPass(0);
-            myGL.desenhaQuad(quad_itens_rect.x+quad_itens_rect.width*1.1f*i,quad_itens_rect.y,quad_itens_rect.width,quad_itens_rect.height,0,Res.vet_cores[13]);
-            GUI.skin.label.normal.textColor=Res.vet_cores[7];
+            myGL.desenhaQuad(quad_itens_rect.x+quad_itens_rect.width*1.1f*i,quad_itens_rect.y,quad_itens_rect.width,quad_itens_rect.height,0,Res.vet_cores[(int)cor_enum.PRETO_A70]);
+            GUI.skin.label.normal.textColor=Res.vet_cores[(int)cor_enum.BRANCO];
             if((vet_itens.length-1)>=i+item_esq) {
                 Res.mat_ui.SetPass(0);
-                myGL.desenhaQuad(quad_itens_rect.x+quad_itens_rect.width*1.1f*i,quad_itens_rect.y,quad_itens_rect.width,quad_itens_rect.height,0,Res.vet_cores[11]);
+                myGL.desenhaQuad(quad_itens_rect.x+quad_itens_rect.width*1.1f*i,quad_itens_rect.y,quad_itens_rect.width,quad_itens_rect.height,0,Res.vet_cores[(int)cor_enum.CINZA_62]);
                 // The icon enum value indexes Res.vet_img directly.
                 Res.vet_img[(int)((peca_base)vet_itens[i+item_esq]).ico].Draw((int)(quad_itens_rect.x+quad_itens_rect.width*1.1f*i+2),(int)quad_itens_rect.y);
                 if((i+item_esq)==mouse_item_param) {
@@ -248,7 +248,7 @@ static public void Desenha () {
                 Res.mat_ui.SetPass(0);
                 GL.Begin(GL.QUADS);
                 // The drag preview is tinted by whether the current target can accept the drop.
-                GL.Color(Res.vet_cores[(!level_main.cursor_pode)? 19:35]);
+                GL.Color(Res.vet_cores[(int)((!level_main.cursor_pode)? cor_enum.VERMELHO:cor_enum.DESTAQUE)]);
                 GL.Vertex3(x,y,0);
                 GL.Vertex3(x+jan_pecas.ico_w+10,y,0);
                 GL.Vertex3(x+jan_pecas.ico_w+10,y+jan_pecas.ico_h+10,0);
