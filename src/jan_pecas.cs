@@ -141,7 +141,7 @@ static public string descricao () {
 }
 static void desenha_controle (Rect rc, img_enum img, string texto, bool ativo) {
     Res.vet_img[(int)img].Draw((int)rc.x,(int)rc.y+2);
-    GUI.skin.label.normal.textColor=Res.vet_cores[ativo? 32:7];
+    GUI.skin.label.normal.textColor=Res.vet_cores[(int)(ativo? cor_enum.AMARELO:cor_enum.BRANCO)];
     GUI.Label(new Rect(rc.x+36,rc.y,rc.width-36,rc.height),texto);
 }
 static public void Desenha () {
@@ -151,7 +151,7 @@ static public void Desenha () {
     Res.vet_img[(int)img_enum.ICO_JAN_PECA].Draw((int)(jan_rc.x+14),(int)(jan_rc.y+3));
     GUI.skin.label.fontStyle=FontStyle.Bold;
     GUI.skin.label.fontSize=16;
-    GUI.skin.label.normal.textColor=Res.vet_cores[7];
+    GUI.skin.label.normal.textColor=Res.vet_cores[(int)cor_enum.BRANCO];
     GUI.Label(new Rect(jan_rc.x+55,jan_rc.y+3,300,25),"PEÇAS");
     GUI.Label(btn_close_jan_rc,"X");
     //-categorias
@@ -160,20 +160,20 @@ static public void Desenha () {
     GUI.Label(new Rect(menu_rc.x,menu_rc.y+43,menu_rc.width,22),"Resistências");
     if(mostra_itens) {
         Res.mat_ui.SetPass(0);
-        myGL.desenhaQuad(itens_rc,0,Res.vet_cores[14]);
+        myGL.desenhaQuad(itens_rc,0,Res.vet_cores[(int)cor_enum.PRETO_A50]);
         Res.vet_img[(int)img_enum.BG_PECA_DIR_TOP].Draw((int)itens_rc.x,(int)itens_rc.y);
         Res.vet_img[(int)img_enum.BTN_CLOSE].Draw((int)btn_close_itens_rc.x,(int)btn_close_itens_rc.y);
         GUI.Label(btn_close_itens_rc,"Fechar lista");
         //-modelos X1 a X3
         for (int i = 0; i < vet_sub_menu_rc.Length; i++) {
             Res.mat_ui.SetPass(0);
-            myGL.desenhaQuad(vet_sub_menu_rc[i],0,Res.vet_cores[(i==tipo)? 11:13]);
+            myGL.desenhaQuad(vet_sub_menu_rc[i],0,Res.vet_cores[(int)((i==tipo)? cor_enum.CINZA_62:cor_enum.PRETO_A70)]);
             Res.vet_img[(int)vet_ico[i]].Draw((int)vet_sub_menu_rc[i].x,(int)vet_sub_menu_rc[i].y);
-            GUI.skin.label.normal.textColor=Res.vet_cores[7];
+            GUI.skin.label.normal.textColor=Res.vet_cores[(int)cor_enum.BRANCO];
             GUI.Label(new Rect(vet_sub_menu_rc[i].x+ico_w+14,vet_sub_menu_rc[i].y+20,40,22),"X"+(i+1));
         }
         //-tensao e potencia
-        GUI.skin.label.normal.textColor=Res.vet_cores[7];
+        GUI.skin.label.normal.textColor=Res.vet_cores[(int)cor_enum.BRANCO];
         GUI.Label(new Rect(itens_rc.x+14,tensao_down_rc.y,80,22),"Tensão:");
         GUI.Label(new Rect(itens_rc.x+14,potencia_down_rc.y,80,22),"Potência:");
         float[] vet_pot=peca_resistencia.vet_almoxarifado[tipo];
@@ -183,7 +183,7 @@ static public void Desenha () {
         desenha_controle(potencia_up_rc,img_enum.SETA_UP,vet_pot[vet_pot.Length-1]+" W",val==vet_pot.Length-1);
         //-peca escolhida, vista 3D
         GUI.DrawTexture(peca_rc,render_tex_view_3d);
-        GUI.skin.label.normal.textColor=Res.vet_cores[7];
+        GUI.skin.label.normal.textColor=Res.vet_cores[(int)cor_enum.BRANCO];
         GUI.Label(new Rect(peca_rc.x+peca_rc.width+14,peca_rc.y,300,22),"X"+(tipo+1)+": "+descricao());
         GUI.Label(new Rect(peca_rc.x,peca_rc.y+peca_rc.height-22,peca_rc.width,22),"Adicionar à bancada");
     }
@@ -192,7 +192,7 @@ static public void Desenha () {
         float x=Input.mousePosition.x;
         int y=level_main.mouse_y;
         Res.mat_ui.SetPass(0);
-        myGL.desenhaQuad(x,y,ico_w+10,ico_h+10,3,Res.vet_cores[(!level_main.cursor_pode)? 19:35]);
+        myGL.desenhaQuad(x,y,ico_w+10,ico_h+10,3,Res.vet_cores[(int)((!level_main.cursor_pode)? cor_enum.VERMELHO:cor_enum.DESTAQUE)]);
         Res.vet_img[(int)vet_ico[tipo]].Draw((int)x,y);
     }
 }
