@@ -69,10 +69,10 @@ static public void AtualizaRect () {
 /// </summary>
 static public jan_pecas_ui_itens calc_mouse_item () {
     Vector2 pos=new Vector2(Input.mousePosition.x,level_main.mouse_y);
-    jan_pecas_ui_itens tmp_itens=calc_item(pos);
-    if(tmp_itens!=jan_pecas_ui_itens.NADA || mouse_peca) level_main.cursor_gui=true;
+    jan_pecas_ui_itens item=calc_item(pos);
+    if(item!=jan_pecas_ui_itens.NADA || mouse_peca) level_main.cursor_gui=true;
     else if(jan_rc.Contains(pos)) level_main.mouse_gui=true;
-    return tmp_itens;
+    return item;
 }
 /// <summary>
 /// Close buttons are tested before the areas they overlap; the list's controls only while it is
