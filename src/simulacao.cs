@@ -13,7 +13,7 @@ public class simulacao : MonoBehaviour
     /// </summary>
     public static void Load()
     {
-        int index = 0;
+        int rede = 0;
         simulacao.fios_ckt_serie = GameObject.FindGameObjectsWithTag("serie");
         simulacao.fios_ckt_paralelo = GameObject.FindGameObjectsWithTag("paralelo");
         simulacao.fios_ckt_misto = GameObject.FindGameObjectsWithTag("misto");
@@ -29,23 +29,22 @@ public class simulacao : MonoBehaviour
 
         if (level_main.id_exercicio == 2)
         {
-            GameObject[] array = GameObject.FindGameObjectsWithTag("resistencia");
-            GameObject[] array2 = array;
-            for (int i = 0; i < array2.Length; i++)
-                UnityEngine.Object.Destroy(array2[i]);
+            GameObject[] resistencias = GameObject.FindGameObjectsWithTag("resistencia");
+            for (int i = 0; i < resistencias.Length; i++)
+                UnityEngine.Object.Destroy(resistencias[i]);
         }
 
-        // Random.Range with ints excludes the upper bound: index is 0 or 1, and only the web
+        // Random.Range with ints excludes the upper bound: rede is 0 or 1, and only the web
         // player can draw 1.
-        if (Application.isWebPlayer) index = UnityEngine.Random.Range(0, 2);
-        else index = 0;
+        if (Application.isWebPlayer) rede = UnityEngine.Random.Range(0, 2);
+        else rede = 0;
 
         // Saved values win over new draws, so a reloaded session shows the same circuit.
         if (!ReferenceEquals(geren_arquivos.json_global, null)) simulacao.CarregarDados();
         else
         {
-            // The voltage is 120 to 126 for index 0, otherwise 215 to 219 (upper bound excluded).
-            if (index == 0) simulacao.val_tensao = UnityEngine.Random.Range(120, 127);
+            // The voltage is 120 to 126 for rede 0, otherwise 215 to 219 (upper bound excluded).
+            if (rede == 0) simulacao.val_tensao = UnityEngine.Random.Range(120, 127);
             else simulacao.val_tensao = UnityEngine.Random.Range(215, 220);
 
             // The draws are 0 or 1 for R1 and R2, and 0 to 2 for R3. They are saved at once so the
@@ -102,21 +101,21 @@ public class simulacao : MonoBehaviour
     /// </summary>
     public static Transform AchaBorne(Transform pai)
     {
-        Transform transform = null;
+        Transform filho = null;
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(pai);
         while (enumerator.MoveNext())
         {
-            transform = (Transform)enumerator.Current;
-            if (transform.gameObject.activeSelf)
+            filho = (Transform)enumerator.Current;
+            if (filho.gameObject.activeSelf)
             {
-                if (transform.name.IndexOf("borne_") == 0) return transform;
+                if (filho.name.IndexOf("borne_") == 0) return filho;
 
-                transform = AchaBorne(transform);
-                UnityRuntimeServices.Update(enumerator, transform);
+                filho = AchaBorne(filho);
+                UnityRuntimeServices.Update(enumerator, filho);
                 break;
             }
         }
-        return transform;
+        return filho;
     }
 
     /// <summary>
@@ -134,9 +133,9 @@ public class simulacao : MonoBehaviour
     /// </summary>
     public static peca_base AchaPeca(int id)
     {
-        int num = simulacao.AchaPecaPos(id);
-        if (num < 0) return null;
-        return simulacao.vet_pecas[num] as peca_base;
+        int pos = simulacao.AchaPecaPos(id);
+        if (pos < 0) return null;
+        return simulacao.vet_pecas[pos] as peca_base;
     }
 
     /// <summary>
@@ -146,20 +145,20 @@ public class simulacao : MonoBehaviour
     /// </summary>
     public static void cktSerie(bool salvaRespostas)
     {
-        UnityScript.Lang.Array array = null;
-        UnityScript.Lang.Array array2 = null;
+        UnityScript.Lang.Array resistencias = null;
+        UnityScript.Lang.Array objsResistencias = null;
         // In exercise 2 the resistors are placed by the user. They are collected before vet_pecas
         // is cleared so they can be given new ids and added again after the fixed pieces.
         if (level_main.id_exercicio == 2) {
-            array = new UnityScript.Lang.Array();
-            array2 = new UnityScript.Lang.Array();
-            array.Clear();
+            resistencias = new UnityScript.Lang.Array();
+            objsResistencias = new UnityScript.Lang.Array();
+            resistencias.Clear();
 
-            array = simulacao.VerificaResistencias(false);
+            resistencias = simulacao.VerificaResistencias(false);
             if (!level_main.iniciando_simulador)
             {
-                for (int i = 0; i < array.length; i++)
-                    array2.Push(GameObject.Find((string)UnityRuntimeServices.GetProperty(array[i], "nome")));
+                for (int i = 0; i < resistencias.length; i++)
+                    objsResistencias.Push(GameObject.Find((string)UnityRuntimeServices.GetProperty(resistencias[i], "nome")));
             }
         }
 
@@ -267,25 +266,25 @@ public class simulacao : MonoBehaviour
         simulacao.VerificaConectores();
 
         if (level_main.id_exercicio == 2 && !level_main.iniciando_simulador) {
-            for (int j = 0; j < array.length; j++) {
-                if (!ReferenceEquals(array2[j], null)) {
+            for (int j = 0; j < resistencias.length; j++) {
+                if (!ReferenceEquals(objsResistencias[j], null)) {
                     // User resistors take ids after the last wire. Both the scene object and the
                     // component are renamed "obj" plus the new id, which keeps AchaPai able to map
                     // a clicked object back to this piece.
                     simulacao.ID_PROX_PECA++;
-                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(array2[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "nome", "obj" + simulacao.ID_PROX_PECA);
-                    object transformResistencia = UnityRuntimeServices.GetProperty(array2[j], "transform");
+                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(objsResistencias[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "nome", "obj" + simulacao.ID_PROX_PECA);
+                    object transformResistencia = UnityRuntimeServices.GetProperty(objsResistencias[j], "transform");
                     RuntimeServices.SetProperty(transformResistencia, "name", "obj" + simulacao.ID_PROX_PECA);
                     // The transform is a property read through the runtime, so the name change is
                     // written back to the object.
                     UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] {
-					    new UnityRuntimeServices.MemberValueTypeChange(array2[j], "transform", transformResistencia)
+					    new UnityRuntimeServices.MemberValueTypeChange(objsResistencias[j], "transform", transformResistencia)
 				    });
-                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(array2[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "id", simulacao.ID_PROX_PECA);
-                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(array2[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "pos_resistencia", UnityRuntimeServices.GetProperty(array[j], "pos_resistencia"));
-                    RuntimeServices.SetProperty(array[j], "nome", "obj" + simulacao.ID_PROX_PECA);
-                    RuntimeServices.SetProperty(array[j], "id", simulacao.ID_PROX_PECA);
-                    simulacao.vet_pecas.Push(array[j]);
+                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(objsResistencias[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "id", simulacao.ID_PROX_PECA);
+                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(objsResistencias[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "pos_resistencia", UnityRuntimeServices.GetProperty(resistencias[j], "pos_resistencia"));
+                    RuntimeServices.SetProperty(resistencias[j], "nome", "obj" + simulacao.ID_PROX_PECA);
+                    RuntimeServices.SetProperty(resistencias[j], "id", simulacao.ID_PROX_PECA);
+                    simulacao.vet_pecas.Push(resistencias[j]);
                 }
             }
             simulacao.validaCkt(false);
@@ -319,18 +318,18 @@ public class simulacao : MonoBehaviour
     /// </summary>
     public static void cktMisto(bool salvaRespostas)
     {
-        UnityScript.Lang.Array array = null;
-        UnityScript.Lang.Array array2 = null;
+        UnityScript.Lang.Array resistencias = null;
+        UnityScript.Lang.Array objsResistencias = null;
         if (level_main.id_exercicio == 2) {
-            array = new UnityScript.Lang.Array();
-            array2 = new UnityScript.Lang.Array();
-            array.Clear();
+            resistencias = new UnityScript.Lang.Array();
+            objsResistencias = new UnityScript.Lang.Array();
+            resistencias.Clear();
 
-            array = simulacao.VerificaResistencias(false);
+            resistencias = simulacao.VerificaResistencias(false);
             if (!level_main.iniciando_simulador)
             {
-                for (int i = 0; i < array.length; i++)
-                    array2.Push(GameObject.Find((string)UnityRuntimeServices.GetProperty(array[i], "nome")));
+                for (int i = 0; i < resistencias.length; i++)
+                    objsResistencias.Push(GameObject.Find((string)UnityRuntimeServices.GetProperty(resistencias[i], "nome")));
             }
         }
 
@@ -477,20 +476,20 @@ public class simulacao : MonoBehaviour
         simulacao.VerificaConectores();
 
         if (level_main.id_exercicio == 2 && !level_main.iniciando_simulador) {
-            for (int j = 0; j < array.length; j++) {
-                if (!ReferenceEquals(array2[j], null)) {
+            for (int j = 0; j < resistencias.length; j++) {
+                if (!ReferenceEquals(objsResistencias[j], null)) {
                     simulacao.ID_PROX_PECA++;
-                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(array2[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "nome", "obj" + simulacao.ID_PROX_PECA);
-                    object transformResistencia = UnityRuntimeServices.GetProperty(array2[j], "transform");
+                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(objsResistencias[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "nome", "obj" + simulacao.ID_PROX_PECA);
+                    object transformResistencia = UnityRuntimeServices.GetProperty(objsResistencias[j], "transform");
                     RuntimeServices.SetProperty(transformResistencia, "name", "obj" + simulacao.ID_PROX_PECA);
                     UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] {
-					    new UnityRuntimeServices.MemberValueTypeChange(array2[j], "transform", transformResistencia)
+					    new UnityRuntimeServices.MemberValueTypeChange(objsResistencias[j], "transform", transformResistencia)
 				    });
-                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(array2[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "id", simulacao.ID_PROX_PECA);
-                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(array2[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "pos_resistencia", UnityRuntimeServices.GetProperty(array[j], "pos_resistencia"));
-                    RuntimeServices.SetProperty(array[j], "nome", "obj" + simulacao.ID_PROX_PECA);
-                    RuntimeServices.SetProperty(array[j], "id", simulacao.ID_PROX_PECA);
-                    simulacao.vet_pecas.Push(array[j]);
+                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(objsResistencias[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "id", simulacao.ID_PROX_PECA);
+                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(objsResistencias[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "pos_resistencia", UnityRuntimeServices.GetProperty(resistencias[j], "pos_resistencia"));
+                    RuntimeServices.SetProperty(resistencias[j], "nome", "obj" + simulacao.ID_PROX_PECA);
+                    RuntimeServices.SetProperty(resistencias[j], "id", simulacao.ID_PROX_PECA);
+                    simulacao.vet_pecas.Push(resistencias[j]);
                 }
             }
             simulacao.validaCkt(false);
@@ -522,18 +521,18 @@ public class simulacao : MonoBehaviour
     /// </summary>
     public static void cktParalelo(bool salvaRespostas)
     {
-        UnityScript.Lang.Array array = null;
-        UnityScript.Lang.Array array2 = null;
+        UnityScript.Lang.Array resistencias = null;
+        UnityScript.Lang.Array objsResistencias = null;
         if (level_main.id_exercicio == 2) {
-            array = new UnityScript.Lang.Array();
-            array2 = new UnityScript.Lang.Array();
-            array.Clear();
+            resistencias = new UnityScript.Lang.Array();
+            objsResistencias = new UnityScript.Lang.Array();
+            resistencias.Clear();
 
-            array = simulacao.VerificaResistencias(false);
+            resistencias = simulacao.VerificaResistencias(false);
             if (!level_main.iniciando_simulador)
             {
-                for (int i = 0; i < array.length; i++)
-                    array2.Push(GameObject.Find((string)UnityRuntimeServices.GetProperty(array[i], "nome")));
+                for (int i = 0; i < resistencias.length; i++)
+                    objsResistencias.Push(GameObject.Find((string)UnityRuntimeServices.GetProperty(resistencias[i], "nome")));
             }
         }
 
@@ -690,20 +689,20 @@ public class simulacao : MonoBehaviour
         simulacao.VerificaConectores();
 
         if (level_main.id_exercicio == 2 && !level_main.iniciando_simulador) {
-            for (int j = 0; j < array.length; j++) {
-                if (!ReferenceEquals(array2[j], null)) {
+            for (int j = 0; j < resistencias.length; j++) {
+                if (!ReferenceEquals(objsResistencias[j], null)) {
                     simulacao.ID_PROX_PECA++;
-                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(array2[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "nome", "obj" + simulacao.ID_PROX_PECA);
-                    object transformResistencia = UnityRuntimeServices.GetProperty(array2[j], "transform");
+                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(objsResistencias[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "nome", "obj" + simulacao.ID_PROX_PECA);
+                    object transformResistencia = UnityRuntimeServices.GetProperty(objsResistencias[j], "transform");
                     RuntimeServices.SetProperty(transformResistencia, "name", "obj" + simulacao.ID_PROX_PECA);
                     UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] {
-					    new UnityRuntimeServices.MemberValueTypeChange(array2[j], "transform", transformResistencia)
+					    new UnityRuntimeServices.MemberValueTypeChange(objsResistencias[j], "transform", transformResistencia)
 				    });
-                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(array2[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "id", simulacao.ID_PROX_PECA);
-                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(array2[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "pos_resistencia", UnityRuntimeServices.GetProperty(array[j], "pos_resistencia"));
-                    RuntimeServices.SetProperty(array[j], "nome", "obj" + simulacao.ID_PROX_PECA);
-                    RuntimeServices.SetProperty(array[j], "id", simulacao.ID_PROX_PECA);
-                    simulacao.vet_pecas.Push(array[j]);
+                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(objsResistencias[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "id", simulacao.ID_PROX_PECA);
+                    RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(objsResistencias[j], "GetComponent", new object[] { "peca_resistencia" }, typeof(MonoBehaviour)), "pos_resistencia", UnityRuntimeServices.GetProperty(resistencias[j], "pos_resistencia"));
+                    RuntimeServices.SetProperty(resistencias[j], "nome", "obj" + simulacao.ID_PROX_PECA);
+                    RuntimeServices.SetProperty(resistencias[j], "id", simulacao.ID_PROX_PECA);
+                    simulacao.vet_pecas.Push(resistencias[j]);
                 }
             }
             simulacao.validaCkt(false);
@@ -753,15 +752,15 @@ public class simulacao : MonoBehaviour
     /// </summary>
     public static UnityScript.Lang.Array VerificaResistencias(bool testa_conectado)
     {
-        UnityScript.Lang.Array array = new UnityScript.Lang.Array();
-        array.Clear();
+        UnityScript.Lang.Array resistencias = new UnityScript.Lang.Array();
+        resistencias.Clear();
         for (int i = 0; i < simulacao.vet_pecas.length; i++) {
-            peca_base peca_base = simulacao.vet_pecas[i] as peca_base;
-            bool flag = true;
-            if (testa_conectado && peca_base.desconectado) flag = false;
-            if (peca_base.categoria == pecas_categorias.RESISTENCIA && flag) array.Push(peca_base);
+            peca_base peca = simulacao.vet_pecas[i] as peca_base;
+            bool incluir = true;
+            if (testa_conectado && peca.desconectado) incluir = false;
+            if (peca.categoria == pecas_categorias.RESISTENCIA && incluir) resistencias.Push(peca);
         }
-        return array;
+        return resistencias;
     }
 
     public static void Update()
@@ -779,74 +778,74 @@ public class simulacao : MonoBehaviour
         // Node 0 is kept for battery terminal 0. New nodes are numbered from 1 upward.
         simulacao.ID_NOS = 0;
         for (int i = 0; i < simulacao.vet_fios.length; i++) {
-            peca_base peca_base = simulacao.vet_fios[i] as peca_base;
-            int num = 0;
-            peca_base peca_base2;
-            while (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", num, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(peca_base, "vet_pecas"), "length"))))
+            peca_base fio = simulacao.vet_fios[i] as peca_base;
+            int ponta = 0;
+            peca_base peca;
+            while (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", ponta, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(fio, "vet_pecas"), "length"))))
             {
-                peca_base2 = (RuntimeServices.GetSlice(peca_base, "vet_pecas", new object[] { num }) as peca_base);
+                peca = (RuntimeServices.GetSlice(fio, "vet_pecas", new object[] { ponta }) as peca_base);
                 // Only terminal 0 of the battery sets node 0. A wire on terminal 1 gets its node
                 // from the later passes.
-                if (!ReferenceEquals(peca_base2, null) && peca_base2.categoria == pecas_categorias.BATERIA && RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(peca_base, "vet_bornes", new object[] { num }), 0))
-                    RuntimeServices.SetProperty(peca_base, "no", 0);
-                num++;
+                if (!ReferenceEquals(peca, null) && peca.categoria == pecas_categorias.BATERIA && RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(fio, "vet_bornes", new object[] { ponta }), 0))
+                    RuntimeServices.SetProperty(fio, "no", 0);
+                ponta++;
             }
-            num = 0;
-            while (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", num, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(peca_base, "vet_pecas"), "length"))))
+            ponta = 0;
+            while (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", ponta, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(fio, "vet_pecas"), "length"))))
             {
-                peca_base2 = (RuntimeServices.GetSlice(peca_base, "vet_pecas", new object[] { num }) as peca_base);
-                if (!ReferenceEquals(peca_base2, null) && peca_base2.categoria == pecas_categorias.CONECTOR)
-                    if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThanOrEqual", UnityRuntimeServices.GetProperty(peca_base, "no"), 0)))
-                        RuntimeServices.SetProperty(RuntimeServices.GetSlice(peca_base, "vet_pecas", new object[] {
-							num
-						}), "no", UnityRuntimeServices.GetProperty(peca_base, "no"));
-                    else if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", UnityRuntimeServices.GetProperty(RuntimeServices.GetSlice(peca_base, "vet_pecas", new object[] {
-							num
+                peca = (RuntimeServices.GetSlice(fio, "vet_pecas", new object[] { ponta }) as peca_base);
+                if (!ReferenceEquals(peca, null) && peca.categoria == pecas_categorias.CONECTOR)
+                    if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThanOrEqual", UnityRuntimeServices.GetProperty(fio, "no"), 0)))
+                        RuntimeServices.SetProperty(RuntimeServices.GetSlice(fio, "vet_pecas", new object[] {
+							ponta
+						}), "no", UnityRuntimeServices.GetProperty(fio, "no"));
+                    else if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", UnityRuntimeServices.GetProperty(RuntimeServices.GetSlice(fio, "vet_pecas", new object[] {
+							ponta
 						}), "no"), 0)))
                     {
                         simulacao.ID_NOS++;
-                        RuntimeServices.SetProperty(RuntimeServices.GetSlice(peca_base, "vet_pecas", new object[] {
-							num
+                        RuntimeServices.SetProperty(RuntimeServices.GetSlice(fio, "vet_pecas", new object[] {
+							ponta
 						}), "no", simulacao.ID_NOS);
-                        RuntimeServices.SetProperty(peca_base, "no", simulacao.ID_NOS);
+                        RuntimeServices.SetProperty(fio, "no", simulacao.ID_NOS);
                     }
                     else
-                        RuntimeServices.SetProperty(peca_base, "no", UnityRuntimeServices.GetProperty(RuntimeServices.GetSlice(peca_base, "vet_pecas", new object[] {
-							num
+                        RuntimeServices.SetProperty(fio, "no", UnityRuntimeServices.GetProperty(RuntimeServices.GetSlice(fio, "vet_pecas", new object[] {
+							ponta
 						}), "no"));
-                num++;
+                ponta++;
             }
         }
         for (int i = 0; i < simulacao.vet_fios.length; i++) {
-            peca_base peca_base = simulacao.vet_fios[i] as peca_base;
-            int num = 0;
-            peca_base peca_base3;
-            while (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", num, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(peca_base, "vet_pecas"), "length"))))
+            peca_base fio = simulacao.vet_fios[i] as peca_base;
+            int ponta = 0;
+            peca_base peca;
+            while (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", ponta, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(fio, "vet_pecas"), "length"))))
             {
-                peca_base3 = (RuntimeServices.GetSlice(peca_base, "vet_pecas", new object[] { num }) as peca_base);
+                peca = (RuntimeServices.GetSlice(fio, "vet_pecas", new object[] { ponta }) as peca_base);
                 // Any wire still at a negative node, meaning it touches neither battery terminal 0
                 // nor a numbered connector, gets its own new node.
-                if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", UnityRuntimeServices.GetProperty(peca_base, "no"), 0)))
+                if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", UnityRuntimeServices.GetProperty(fio, "no"), 0)))
                 {
                     simulacao.ID_NOS++;
-                    RuntimeServices.SetProperty(peca_base, "no", simulacao.ID_NOS);
+                    RuntimeServices.SetProperty(fio, "no", simulacao.ID_NOS);
                 }
-                num++;
+                ponta++;
             }
         }
         for (int i = 0; i < simulacao.vet_fios.length; i++) {
-            peca_base peca_base = simulacao.vet_fios[i] as peca_base;
+            peca_base fio = simulacao.vet_fios[i] as peca_base;
             // Either end of a wire may be empty (null). Only a piece that is present gets the node
             // written at the terminal index in vet_bornes.
-            if (!ReferenceEquals(RuntimeServices.GetSlice(peca_base, "vet_pecas", new object[] { 0 }), null))
-                RuntimeServices.SetSlice(RuntimeServices.GetSlice(peca_base, "vet_pecas", new object[] { 0 }), "vet_nos", new object[] {
-					RuntimeServices.GetSlice(peca_base, "vet_bornes", new object[] { 0 }),
-					UnityRuntimeServices.GetProperty(peca_base, "no")
+            if (!ReferenceEquals(RuntimeServices.GetSlice(fio, "vet_pecas", new object[] { 0 }), null))
+                RuntimeServices.SetSlice(RuntimeServices.GetSlice(fio, "vet_pecas", new object[] { 0 }), "vet_nos", new object[] {
+					RuntimeServices.GetSlice(fio, "vet_bornes", new object[] { 0 }),
+					UnityRuntimeServices.GetProperty(fio, "no")
 				});
-            if (!ReferenceEquals(RuntimeServices.GetSlice(peca_base, "vet_pecas", new object[] { 1 }), null))
-                RuntimeServices.SetSlice(RuntimeServices.GetSlice(peca_base, "vet_pecas", new object[] { 1 }), "vet_nos", new object[] {
-					RuntimeServices.GetSlice(peca_base, "vet_bornes", new object[] { 1 }),
-					UnityRuntimeServices.GetProperty(peca_base, "no")
+            if (!ReferenceEquals(RuntimeServices.GetSlice(fio, "vet_pecas", new object[] { 1 }), null))
+                RuntimeServices.SetSlice(RuntimeServices.GetSlice(fio, "vet_pecas", new object[] { 1 }), "vet_nos", new object[] {
+					RuntimeServices.GetSlice(fio, "vet_bornes", new object[] { 1 }),
+					UnityRuntimeServices.GetProperty(fio, "no")
 				});
         }
     }
@@ -858,8 +857,8 @@ public class simulacao : MonoBehaviour
     /// </summary>
     public static void validaCkt(bool multimetroChamou)
     {
-        int num = 0;
-        UnityScript.Lang.Array array = new UnityScript.Lang.Array();
+        int ultimoNo = 0;
+        UnityScript.Lang.Array nosUsados = new UnityScript.Lang.Array();
         simulacao.ID_PECAS = 0;
         // -1 means no node yet. The loop below raises ID_NOS to the highest node used, so new
         // nodes start above every existing one.
@@ -867,94 +866,94 @@ public class simulacao : MonoBehaviour
         simulacao.oCircuito.limpa();
         if (simulacao.vet_fios.length > 0) {
             for (int i = 0; i < simulacao.vet_pecas.length; i++) {
-                peca_base peca_base = simulacao.vet_pecas[i] as peca_base;
-                for (int j = 0; j < peca_base.vet_nos.Length; j++)
-                    if (peca_base.vet_nos[j] > simulacao.ID_NOS) simulacao.ID_NOS = peca_base.vet_nos[j];
+                peca_base peca = simulacao.vet_pecas[i] as peca_base;
+                for (int j = 0; j < peca.vet_nos.Length; j++)
+                    if (peca.vet_nos[j] > simulacao.ID_NOS) simulacao.ID_NOS = peca.vet_nos[j];
             }
             for (int i = 0; i < simulacao.vet_pecas.length; i++) {
-                peca_base peca_base = simulacao.vet_pecas[i] as peca_base;
-                if (peca_base.categoria != pecas_categorias.FIO) {
+                peca_base peca = simulacao.vet_pecas[i] as peca_base;
+                if (peca.categoria != pecas_categorias.FIO) {
                     // The battery's two nodes are remembered so that fresh node numbers given out
                     // below never reuse them.
-                    if (peca_base.categoria == pecas_categorias.BATERIA && peca_base.vet_nos[0] != -1 && peca_base.vet_nos[1] != -1) {
-                        simulacao.vet_nos_bateria[0] = peca_base.vet_nos[0];
-                        simulacao.vet_nos_bateria[1] = peca_base.vet_nos[1];
+                    if (peca.categoria == pecas_categorias.BATERIA && peca.vet_nos[0] != -1 && peca.vet_nos[1] != -1) {
+                        simulacao.vet_nos_bateria[0] = peca.vet_nos[0];
+                        simulacao.vet_nos_bateria[1] = peca.vet_nos[1];
 
                     }
                     // A disconnected multimeter is left out. Every other piece, connected or not,
                     // goes on to the checks.
-                    if ((peca_base.categoria == pecas_categorias.MULTIMETRO && !peca_base.desconectado) || peca_base.categoria != pecas_categorias.MULTIMETRO) {
+                    if ((peca.categoria == pecas_categorias.MULTIMETRO && !peca.desconectado) || peca.categoria != pecas_categorias.MULTIMETRO) {
                         // Once the circuit type has been switched (trocouCkt), the battery is no
                         // longer added here.
-                        if ((peca_base.categoria == pecas_categorias.BATERIA && !simulacao.trocouCkt) || peca_base.categoria != pecas_categorias.BATERIA) {
+                        if ((peca.categoria == pecas_categorias.BATERIA && !simulacao.trocouCkt) || peca.categoria != pecas_categorias.BATERIA) {
                             for (int j = 0; j < simulacao.vet_fios.length; j++) {
-                                peca_base peca_base2 = simulacao.vet_fios[j] as peca_base;
+                                peca_base fio = simulacao.vet_fios[j] as peca_base;
                                 // A burnt wire cuts both of its ends: the node of each end
                                 // terminal becomes -1 and the terminal is marked as not connected,
                                 // so the pieces on either side lose that link before the counts
                                 // below.
-                                if (peca_base2.verificaQueimado()) {
-                                    RuntimeServices.SetSlice(RuntimeServices.GetSlice(peca_base2, "vet_pecas", new object[] { 0 }), "vet_nos", new object[] { RuntimeServices.GetSlice(peca_base2, "vet_bornes", new object[] { 0 }), -1 });
-                                    RuntimeServices.SetSlice(RuntimeServices.GetSlice(peca_base2, "vet_pecas", new object[] { 1 }), "vet_nos", new object[] { RuntimeServices.GetSlice(peca_base2, "vet_bornes", new object[] { 1 }), -1 });
-                                    RuntimeServices.SetSlice(RuntimeServices.GetSlice(peca_base2, "vet_pecas", new object[] { 0 }), "vet_bornes_conectados", new object[] { RuntimeServices.GetSlice(peca_base2, "vet_bornes", new object[] { 0 }), false });
-                                    RuntimeServices.SetSlice(RuntimeServices.GetSlice(peca_base2, "vet_pecas", new object[] { 1 }), "vet_bornes_conectados", new object[] { RuntimeServices.GetSlice(peca_base2, "vet_bornes", new object[] { 1 }), false });
+                                if (fio.verificaQueimado()) {
+                                    RuntimeServices.SetSlice(RuntimeServices.GetSlice(fio, "vet_pecas", new object[] { 0 }), "vet_nos", new object[] { RuntimeServices.GetSlice(fio, "vet_bornes", new object[] { 0 }), -1 });
+                                    RuntimeServices.SetSlice(RuntimeServices.GetSlice(fio, "vet_pecas", new object[] { 1 }), "vet_nos", new object[] { RuntimeServices.GetSlice(fio, "vet_bornes", new object[] { 1 }), -1 });
+                                    RuntimeServices.SetSlice(RuntimeServices.GetSlice(fio, "vet_pecas", new object[] { 0 }), "vet_bornes_conectados", new object[] { RuntimeServices.GetSlice(fio, "vet_bornes", new object[] { 0 }), false });
+                                    RuntimeServices.SetSlice(RuntimeServices.GetSlice(fio, "vet_pecas", new object[] { 1 }), "vet_bornes_conectados", new object[] { RuntimeServices.GetSlice(fio, "vet_bornes", new object[] { 1 }), false });
                                 }
                             }
                             int desconectados = 0;
-                            bool flag = false;
+                            bool semNos = false;
                             int contaNegativo = 0;
 
                             // A piece counts as disconnected only when every terminal is
                             // unconnected. contaNegativo counts terminals that still have no node.
-                            for (int k = 0; k < peca_base.vet_nos.Length; k++) {
-                                if (!peca_base.vet_bornes_conectados[k])
+                            for (int k = 0; k < peca.vet_nos.Length; k++) {
+                                if (!peca.vet_bornes_conectados[k])
                                     desconectados++;
-                                if (peca_base.vet_nos[k] <= -1)
+                                if (peca.vet_nos[k] <= -1)
                                     contaNegativo++;
-                                if (contaNegativo == peca_base.vet_nos.Length)
-                                    flag = true;
+                                if (contaNegativo == peca.vet_nos.Length)
+                                    semNos = true;
                                 else
-                                    flag = false;
+                                    semNos = false;
 
-                                if (!(desconectados == peca_base.vet_nos.Length))
-                                    peca_base.desconectado = false;
+                                if (!(desconectados == peca.vet_nos.Length))
+                                    peca.desconectado = false;
                                 else
-                                    peca_base.desconectado = true;
+                                    peca.desconectado = true;
                             }
 
-                            if (!peca_base.desconectado) {
-                                for (int k = 0; k < peca_base.vet_nos.Length; k++)
-                                    if (peca_base.vet_nos[k] <= -1) {
+                            if (!peca.desconectado) {
+                                for (int k = 0; k < peca.vet_nos.Length; k++)
+                                    if (peca.vet_nos[k] <= -1) {
                                         simulacao.ID_NOS++;
 
                                         if (simulacao.vet_nos_bateria[0] == simulacao.ID_NOS ||
                                             simulacao.vet_nos_bateria[1] == simulacao.ID_NOS)
                                             simulacao.ID_NOS++;
-                                        peca_base.vet_nos[k] = simulacao.ID_NOS;
+                                        peca.vet_nos[k] = simulacao.ID_NOS;
                                     }
                                 // addCircuito receives the next element index and returns true
                                 // only when the piece added itself. Only then does the index
                                 // advance and the piece's nodes enter the list used for gap
                                 // filling.
-                                if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(peca_base, "addCircuito", new object[] { simulacao.ID_PECAS }, typeof(MonoBehaviour)))) {
+                                if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(peca, "addCircuito", new object[] { simulacao.ID_PECAS }, typeof(MonoBehaviour)))) {
                                     simulacao.ID_PECAS++;
-                                    for (int k = 0; k < peca_base.vet_nos.Length; k++)
-                                        array.Push(peca_base.vet_nos[k]);
+                                    for (int k = 0; k < peca.vet_nos.Length; k++)
+                                        nosUsados.Push(peca.vet_nos[k]);
                                 }
                             }
                         }
                     }
                 }
             }
-            if (array.length > 0) {
-                array.Sort();
+            if (nosUsados.length > 0) {
+                nosUsados.Sort();
                 simulacao.vet_nos_off.Clear();
-                for (int i = 0; i < array.length; i++) {
-                    // After sorting, num holds the highest node reached without a gap; a value
-                    // more than one above it means node num + 1 is used by no piece. For example,
-                    // with nodes 0, 1, 3 the gap is node 2.
-                    if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThanOrEqual", num + 1, array[i]))) {
-                        num = RuntimeServices.UnboxInt32(array[i]);
+                for (int i = 0; i < nosUsados.length; i++) {
+                    // After sorting, ultimoNo holds the highest node reached without a gap; a
+                    // value more than one above it means node ultimoNo + 1 is used by no piece. For
+                    // example, with nodes 0, 1, 3 the gap is node 2.
+                    if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThanOrEqual", ultimoNo + 1, nosUsados[i]))) {
+                        ultimoNo = RuntimeServices.UnboxInt32(nosUsados[i]);
                         continue;
                     }
                     simulacao.ID_PECAS++;
@@ -962,20 +961,20 @@ public class simulacao : MonoBehaviour
                     // solver still sees every number up to the highest one. The node is pushed
                     // back into the list and the scan starts over, so one pass can fill several
                     // gaps.
-                    simulacao.oCircuito.add(new nodo("R", simulacao.ID_PECAS, num + 1, num + 1, 0.01f));
-                    simulacao.vet_nos_off.Push(num + 1);
-                    if (array.length == i)
+                    simulacao.oCircuito.add(new nodo("R", simulacao.ID_PECAS, ultimoNo + 1, ultimoNo + 1, peca_base.R_ZERO));
+                    simulacao.vet_nos_off.Push(ultimoNo + 1);
+                    if (nosUsados.length == i)
                         break;
 
-                    array.Push(num + 1);
-                    array.Sort();
+                    nosUsados.Push(ultimoNo + 1);
+                    nosUsados.Sort();
                     i = 0;
                 }
             } else {
                 // Some wires exist but no piece was added to the circuit, so a single 0.01
                 // resistor on node 1 is the only element passed to the solver.
                 simulacao.ID_PECAS++;
-                simulacao.oCircuito.add(new nodo("R", simulacao.ID_PECAS, 1, 1, 0.01f));
+                simulacao.oCircuito.add(new nodo("R", simulacao.ID_PECAS, 1, 1, peca_base.R_ZERO));
             }
         } else
             simulacao.oCircuito.add(new nodo("V", 0, 0, 1, 12f));
@@ -1004,15 +1003,15 @@ public class simulacao : MonoBehaviour
     /// </summary>
     public static void CarregarDados()
     {
-        string text = null;
-        text = level_main.geren_arq.GetValue("simtensao", geren_arquivos.json_global);
-        simulacao.val_tensao = int.Parse(text);
-        text = level_main.geren_arq.GetValue("simres1", geren_arquivos.json_global);
-        simulacao.val_res_1_sorteio = int.Parse(text);
-        text = level_main.geren_arq.GetValue("simres2", geren_arquivos.json_global);
-        simulacao.val_res_2_sorteio = int.Parse(text);
-        text = level_main.geren_arq.GetValue("simres3", geren_arquivos.json_global);
-        simulacao.val_res_3_sorteio = int.Parse(text);
+        string valor = null;
+        valor = level_main.geren_arq.GetValue("simtensao", geren_arquivos.json_global);
+        simulacao.val_tensao = int.Parse(valor);
+        valor = level_main.geren_arq.GetValue("simres1", geren_arquivos.json_global);
+        simulacao.val_res_1_sorteio = int.Parse(valor);
+        valor = level_main.geren_arq.GetValue("simres2", geren_arquivos.json_global);
+        simulacao.val_res_2_sorteio = int.Parse(valor);
+        valor = level_main.geren_arq.GetValue("simres3", geren_arquivos.json_global);
+        simulacao.val_res_3_sorteio = int.Parse(valor);
     }
 
     /// <summary>
