@@ -246,7 +246,7 @@ public class gui
         {  
            // A burnt multimeter ignores plugs, probes and the dial. Only the "Trocar Multímetro"
            // button stays active, using the pivotPoint set by the last Desenha call.
-           if (!((peca_base)simulacao.multimetro).verificaQueimado())
+           if (!simulacao.multimetro.verificaQueimado())
            {            
                 // The black and red plug bays sit 45 px apart vertically (+15 and +60 below the
                 // body), each 25 px tall. These offsets must match the Draw calls in Desenha.
@@ -691,7 +691,7 @@ public class gui
             if (mouse_item==enum_ui_itens.TROCA_MULTIMETRO)
             {
                 Camera.main.audio.PlayOneShot(Res.vet_som[(int)som_enum.SOM_CLICK]);
-                ((peca_base)simulacao.multimetro).setaQueimado(false);
+                simulacao.multimetro.setaQueimado(false);
 
                 ponteira_preta_obj.transform.position=pos_original;
                 simulacao.multimetro.ponteira[0]=-1;
@@ -987,7 +987,7 @@ public class gui
 
             // The burnt overlay also defines the replacement button area that calc_mouse_item
             // tests around pivotPoint.
-            if (((peca_base)simulacao.multimetro).verificaQueimado())
+            if (simulacao.multimetro.verificaQueimado())
             {
                 Res.mat_ui.SetPass(0);
                 myGL.desenhaQuad(multimetro_rect,0,Res.vet_cores[(int)enum_cores.CINZA_MEDIO_ESCURO]);
