@@ -468,7 +468,7 @@ public class gui
 
 
             GL.Begin(GL.QUADS);
-            GL.Color(Res.vet_cores[32]);
+            GL.Color(Res.vet_cores[(int)cor_enum.AMARELO]);
             GL.Vertex3(pos.x-7, pos.y-5, 0);
             GL.Vertex3(pos.x+tam_hint.x+7, pos.y-5, 0);
             GL.Vertex3(pos.x+tam_hint.x+7, pos.y+tam_hint.y+5, 0);
@@ -880,7 +880,7 @@ public class gui
         Res.vet_img[(int)img_enum.IMG_MENU_PEQUENO].Draw(10,30);
         GUI.skin.label.fontStyle=FontStyle.Bold;
         GUI.skin.label.fontSize=18;
-        GUI.skin.label.normal.textColor=Res.vet_cores[7];
+        GUI.skin.label.normal.textColor=Res.vet_cores[(int)cor_enum.BRANCO];
         GUI.Label(new Rect(200,45,300,50),"PROTÓTIPO DA ESTUFA MX1");
 
         Res.mat_ui.SetPass(0);
@@ -959,7 +959,7 @@ public class gui
             Matrix4x4 matriz_gui=GUI.matrix;
             GL.PushMatrix();
             GUIUtility.RotateAroundPivot(rotAngle, pivotPoint);
-            GUI.skin.label.normal.textColor=Res.vet_cores[32];
+            GUI.skin.label.normal.textColor=Res.vet_cores[(int)cor_enum.AMARELO];
             Res.vet_img[(int)img_enum.IMG_PECA_MULT_SELETOR].Draw((int)(multimetro_rect.x+45),(int)(multimetro_rect.y+135));
             GL.PopMatrix();
             GUI.matrix=matriz_gui;
@@ -994,7 +994,7 @@ public class gui
                 myGL.desenhaQuad(pivotPoint.x-75,pivotPoint.y,150,50,0,Res.vet_cores[(int)enum_cores.CINZA_VEMELHO]);
                 GUI.skin.label.fontStyle=FontStyle.Bold;
                 GUI.skin.label.fontSize=18;
-                GUI.skin.label.normal.textColor=Res.vet_cores[7];
+                GUI.skin.label.normal.textColor=Res.vet_cores[(int)cor_enum.BRANCO];
                 GUI.Label(new Rect(pivotPoint.x-70,pivotPoint.y+10,150,50),"Trocar Multímetro");
             }
                 
