@@ -160,12 +160,12 @@ public class gui
         pivot=new Vector2(multimetro_rect.x+45+53,multimetro_rect.y+135+53);
         pos_mouse=new Vector2(Input.mousePosition.x,level_main.mouse_y);
         
-        Vector2 vector=pivot-pos_mouse;
+        Vector2 dif=pivot-pos_mouse;
         // Atan2 takes (x, y) rather than (y, x), so the angle is measured from the vertical axis
         // of pivot minus mouse. A mouse straight below the pivot in mouse_y gives 0°, which is
         // OFF, and the angle grows as the mouse turns around the dial. The result runs from -180
         // to 180.
-        ang=Mathf.Atan2(vector.x,vector.y)*Mathf.Rad2Deg;
+        ang=Mathf.Atan2(dif.x,dif.y)*Mathf.Rad2Deg;
         dist=Vector2.Distance(pivot,pos_mouse);
 
         hint_seletor=string.Empty;
