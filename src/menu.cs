@@ -430,17 +430,11 @@ public class menu : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual bool CalcMouseItem()
     {
-        var x0 = UnityEngine.Input.mousePosition.x;
-        var y0 = UnityEngine.Screen.height;
+        UnityEngine.Vector2 mousePosition = new UnityEngine.Vector2(UnityEngine.Input.mousePosition.x, UnityEngine.Screen.height - UnityEngine.Input.mousePosition.y);
 
-        var mouse = UnityEngine.Input.mousePosition;
-        UnityEngine.Vector2 mousePosition = new UnityEngine.Vector2(x0, y0 - mouse.y);
-
-        var rt_itens = this.iniBtRc.Contains(mousePosition)
+        return !(this.iniBtRc.Contains(mousePosition)
             || this.carregaRect.Contains(mousePosition)
-            || this.sairRect.Contains(mousePosition) ? 0 : 1;
-
-        return rt_itens != 0;
+            || this.sairRect.Contains(mousePosition));
     }
 
     /// <summary>
