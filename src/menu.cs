@@ -141,8 +141,8 @@ public class menu : UnityEngine.MonoBehaviour
         this.logoRect = new UnityEngine.Rect(
             (UnityEngine.Screen.width * 0.5f) - this.logo.width * 0.5f,
             128f,
-            (float)this.logo.width,
-            (float)this.logo.height);
+            this.logo.width,
+            this.logo.height);
 
         this.mainRect = new UnityEngine.Rect(UnityEngine.Screen.width * 0.5f - 150f, UnityEngine.Screen.height * 0.5f, 300f, heighBt);
         // Four button slots of 10% of 450 plus four 4% gaps: 4 × 45 + 4 × 18 = 252 px. The 450
@@ -302,8 +302,8 @@ public class menu : UnityEngine.MonoBehaviour
                     new UnityEngine.Rect(
                         UnityEngine.Input.mousePosition.x - 12,
                         UnityEngine.Screen.height - UnityEngine.Input.mousePosition.y,
-                        (float)this.vetImgGUI[2].width,
-                        (float)this.vetImgGUI[2].height),
+                        this.vetImgGUI[2].width,
+                        this.vetImgGUI[2].height),
                     this.vetImgGUI[2]);
         }
         else if (menu.showExplorador)
