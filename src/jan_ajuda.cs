@@ -106,13 +106,13 @@ public class jan_ajuda
     {
       if(mouse_item == enum_ui_itens.FECHAR)
       {
-        Camera.main.audio.PlayOneShot(Res.vet_som[3]);
+        Camera.main.audio.PlayOneShot(Res.vet_som[(int)som_enum.SOM_CLICK]);
         gui.mostra_ajuda = false;
         gui.mostra_mesa = true;
       }
       else if(mouse_item == enum_ui_itens.ACESSAR_AJUDA && Application.isWebPlayer)
       {
-        Camera.main.audio.PlayOneShot(Res.vet_som[3]);
+        Camera.main.audio.PlayOneShot(Res.vet_som[(int)som_enum.SOM_CLICK]);
         // level_main.id_exercicio is concatenated into the script, e.g. 7 gives
         // '../ue1/tutorial7.html'. A null window result means the popup was blocked.
         Application.ExternalEval("var jan=window.open('../ue1/tutorial" + 
@@ -128,16 +128,16 @@ public class jan_ajuda
   {
     Res.mat_ui.SetPass(0);
     // fundo preto transparente:
-    myGL.desenhaQuad(0, 0, Screen.width, Screen.height, 3, Res.vet_cores[15]);
+    myGL.desenhaQuad(0, 0, Screen.width, Screen.height, 3, Res.vet_cores[(int)cor_enum.PRETO_A0]);
     
     // botao fechar:
-    Res.vet_img[5].Draw( (int)btn_close_jan_rc.x, (int)btn_close_jan_rc.y );
+    Res.vet_img[(int)img_enum.BTN_CLOSE].Draw( (int)btn_close_jan_rc.x, (int)btn_close_jan_rc.y );
     
     myGL.desenhaJanela(jan_rc.x, jan_rc.y, jan_rc.width, jan_rc.height);
     
     // linha:
     GL.Begin(GL.LINES);
-    GL.Color(Res.vet_cores[11]);
+    GL.Color(Res.vet_cores[(int)cor_enum.CINZA_62]);
     GL.Vertex3(jan_rc.x + 14,  jan_rc.y + 42, 0);
     GL.Vertex3(jan_rc.x + 230,  jan_rc.y + 42, 0);
     //------
@@ -146,12 +146,12 @@ public class jan_ajuda
     GL.End();
     
     // icone ajuda 30 x 30 px:
-    Res.vet_img[22].Draw( (int)(jan_rc.x + 14), (int)(jan_rc.y + 10) );
+    Res.vet_img[(int)img_enum.ICO_AJUDA].Draw( (int)(jan_rc.x + 14), (int)(jan_rc.y + 10) );
     
     // These settings change the shared GUI.skin label style, so later labels drawn elsewhere
     // inherit them.
     GUI.skin.label.fontSize = 20;
-    GUI.skin.label.normal.textColor = Res.vet_cores[7];
+    GUI.skin.label.normal.textColor = Res.vet_cores[(int)cor_enum.BRANCO];
     GUI.Label( new Rect(jan_rc.x + 50, jan_rc.y + 11, 650, 30), new GUIContent("AJUDA") );
     
     GUI.skin.label.fontSize = 16;
