@@ -114,7 +114,7 @@ public class ordem_serv
 
         if (UnityEngine.Input.GetMouseButtonDown(0) && ordem_serv.mouse_item == enum_ui_itens.FECHAR)
         {
-            UnityEngine.Camera.main.audio.PlayOneShot(Res.vet_som[3]);
+            UnityEngine.Camera.main.audio.PlayOneShot(Res.vet_som[(int)som_enum.SOM_CLICK]);
             gui.mostra_os = false;
             gui.mostra_mesa = true;
         }
@@ -158,13 +158,13 @@ public class ordem_serv
     {
         // Dims the whole screen, then draws the close button and the window frame.
         Res.mat_ui.SetPass(0);
-        myGL.desenhaQuad(0, 0, UnityEngine.Screen.width, UnityEngine.Screen.height, 3, Res.vet_cores[15]);
+        myGL.desenhaQuad(0, 0, UnityEngine.Screen.width, UnityEngine.Screen.height, 3, Res.vet_cores[(int)cor_enum.PRETO_A0]);
 
-        Res.vet_img[5].Draw((int)ordem_serv.btn_close_jan_rc.x, (int)ordem_serv.btn_close_jan_rc.y);
+        Res.vet_img[(int)img_enum.BTN_CLOSE].Draw((int)ordem_serv.btn_close_jan_rc.x, (int)ordem_serv.btn_close_jan_rc.y);
         myGL.desenhaJanela(ordem_serv.jan_rc.x, ordem_serv.jan_rc.y, ordem_serv.jan_rc.width, ordem_serv.jan_rc.height);
 
         UnityEngine.GL.Begin(UnityEngine.GL.LINES);
-        UnityEngine.GL.Color(Res.vet_cores[11]);
+        UnityEngine.GL.Color(Res.vet_cores[(int)cor_enum.CINZA_62]);
         UnityEngine.GL.Vertex3(ordem_serv.jan_rc.x + 14, ordem_serv.jan_rc.y + 42, 0);
         UnityEngine.GL.Vertex3(ordem_serv.jan_rc.x + 230, ordem_serv.jan_rc.y + 42, 0);
 
@@ -172,15 +172,15 @@ public class ordem_serv
         UnityEngine.GL.Vertex3(ordem_serv.jan_rc.x + 230, ordem_serv.jan_rc.y + 45, 0);
         UnityEngine.GL.End();
 
-        Res.vet_img[21].Draw((int)(ordem_serv.jan_rc.x + 14), (int)(ordem_serv.jan_rc.y + 15));
+        Res.vet_img[(int)img_enum.ORDEM_SERV_ICO_JAN].Draw((int)(ordem_serv.jan_rc.x + 14), (int)(ordem_serv.jan_rc.y + 15));
         // These calls change the shared GUI.skin label style, so later label drawing inherits it.
         // Only the font style is reset at the end.
         UnityEngine.GUI.skin.label.fontSize = 20;
-        UnityEngine.GUI.skin.label.normal.textColor = Res.vet_cores[7];
+        UnityEngine.GUI.skin.label.normal.textColor = Res.vet_cores[(int)cor_enum.BRANCO];
         UnityEngine.GUI.Label(new UnityEngine.Rect(ordem_serv.jan_rc.x + 50, ordem_serv.jan_rc.y + 11, 650, 30), new UnityEngine.GUIContent("ORDEM DE SERVIÇO"));
 
         UnityEngine.GUI.skin.label.fontSize = 14;
-        UnityEngine.GUI.skin.label.normal.textColor = Res.vet_cores[16];
+        UnityEngine.GUI.skin.label.normal.textColor = Res.vet_cores[(int)cor_enum.VERDE];
         UnityEngine.GUI.Label(new UnityEngine.Rect(ordem_serv.jan_rc.x + 14, ordem_serv.jan_rc.y + 60, 80, 22), "DESCRIÇÃO:");
 
         // The web player uses fixed scroll areas and shows the budget. Other platforms draw plain
@@ -195,7 +195,7 @@ public class ordem_serv
             UnityEngine.GUI.Label(new UnityEngine.Rect(ordem_serv.jan_rc.x + 14, ordem_serv.jan_rc.y + 300, 200, 22), "ESPECIFICAÇÕES TÉCNICAS:");
         }
 
-        UnityEngine.GUI.skin.label.normal.textColor = Res.vet_cores[7];
+        UnityEngine.GUI.skin.label.normal.textColor = Res.vet_cores[(int)cor_enum.BRANCO];
         UnityEngine.GUI.skin.label.fontStyle = UnityEngine.FontStyle.Normal;
         // Content heights are measured at the inner width, window width minus 48, so the scroll
         // views know their full extent. For a 750 px window the text wraps at 702 px.
