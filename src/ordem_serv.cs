@@ -126,8 +126,6 @@ public class ordem_serv
     /// </summary>
     public static enum_ui_itens calc_mouse_item()
     {
-        enum_ui_itens tmp_itens;
-
         if (level_main.mouse_y >= ordem_serv.btn_close_jan_rc.y
             && level_main.mouse_y <= ordem_serv.btn_close_jan_rc.y + ordem_serv.btn_close_jan_rc.height
             && UnityEngine.Input.mousePosition.x >= ordem_serv.btn_close_jan_rc.x
@@ -136,7 +134,7 @@ public class ordem_serv
             // Hovering the close button sets cursor_gui, while hovering the rest of the window
             // sets mouse_gui.
             level_main.cursor_gui = true;
-            tmp_itens = enum_ui_itens.FECHAR;
+            return enum_ui_itens.FECHAR;
         }
         else if (level_main.mouse_y >= ordem_serv.jan_rc.y
             && level_main.mouse_y <= ordem_serv.jan_rc.y + ordem_serv.jan_rc.height
@@ -144,14 +142,12 @@ public class ordem_serv
             && UnityEngine.Input.mousePosition.x <= ordem_serv.jan_rc.x + ordem_serv.jan_rc.width)
         {
             level_main.mouse_gui = true;
-            tmp_itens = enum_ui_itens.OS;
+            return enum_ui_itens.OS;
         }
         else
         {
-            tmp_itens = enum_ui_itens.NADA;
+            return enum_ui_itens.NADA;
         }
-
-        return tmp_itens;
     }
 
     public static void Desenha()
