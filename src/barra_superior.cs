@@ -5,7 +5,7 @@ static public int mouse_item_param;
 static public bool retirou_estufa=false;
 static public enum_ui_itens mouse_item=enum_ui_itens.NADA;
 static public int id_obj=-1;
-static public GameObject [] vet_cameras=new GameObject[4];
+static public GameObject [] vet_cameras=new GameObject[(int)enum_cameras.NUM_ITENS];
 static public int id_clicou_obj=-1;
 static public int id_borne=-1;
 static public bool pressionou_liga_desliga=true;
@@ -13,10 +13,10 @@ static public GameObject botao_liga_desliga;
 static public GameObject botao_seletor;
 static public bool liga;
 static public void Load () {
-    vet_cameras[0]=GameObject.Find("camera_main");
-    vet_cameras[2]=GameObject.Find("camera_estufa");
-    vet_cameras[3]=GameObject.Find("camera_frente_estufa");
-    vet_cameras[1]=GameObject.Find("camera_tomada");
+    vet_cameras[(int)enum_cameras.MAIN]=GameObject.Find("camera_main");
+    vet_cameras[(int)enum_cameras.ESTUFA]=GameObject.Find("camera_estufa");
+    vet_cameras[(int)enum_cameras.FRENTE_ESTUFA]=GameObject.Find("camera_frente_estufa");
+    vet_cameras[(int)enum_cameras.TOMADA]=GameObject.Find("camera_tomada");
     botao_liga_desliga=GameObject.Find("botao_liga_desliga");
     botao_seletor=GameObject.Find("botao_seletor");
     luz_liga_desliga=GameObject.Find("luz_liga_desliga");
@@ -56,7 +56,7 @@ static public GameObject luz_liga_desliga;
 /// </summary>
 static public enum_ui_itens calc_mouse_item () {
     if (!level_main.mouse_gui && !gui.mostra_jan_pecas && !gui.mostra_os && !gui.mostra_ajuda) {
-        if (vet_cameras[0].camera.enabled) {
+        if (vet_cameras[(int)enum_cameras.MAIN].camera.enabled) {
             if ((level_main.mouse_hit.transform.name=="estufa_superior")) {
                 level_main.cursor_obj=true;
                 return enum_ui_itens.RODA_ANIMACAO;
@@ -70,7 +70,7 @@ static public enum_ui_itens calc_mouse_item () {
                 level_main.cursor_zoom=true;
                 return enum_ui_itens.CAMERA_TOMADA;
             }
-        } else if (vet_cameras[3].camera.enabled) {
+        } else if (vet_cameras[(int)enum_cameras.FRENTE_ESTUFA].camera.enabled) {
             if ((level_main.mouse_hit.transform.name=="tomada_liga")) {
                 level_main.cursor_obj=true;
                 return enum_ui_itens.TOMADA_LIGA;
@@ -87,7 +87,7 @@ static public enum_ui_itens calc_mouse_item () {
                 level_main.cursor_obj=true;
                 return enum_ui_itens.SELETOR_PARALELO;
             }
-        } else if ((vet_cameras[2].camera.enabled || vet_cameras[1].camera.enabled)) {
+        } else if ((vet_cameras[(int)enum_cameras.ESTUFA].camera.enabled || vet_cameras[(int)enum_cameras.TOMADA].camera.enabled)) {
             if ((level_main.mouse_hit.transform.name.IndexOf("fio")==0)) {
                 level_main.cursor_obj=true;
                 return enum_ui_itens.RETIRAR_FIO;
@@ -146,7 +146,7 @@ static public void Update () {
             gui.mostra_zoom=false;
         }
     }
-    if(!gui.mostra_zoom && !vet_cameras[0].camera.enabled) id_camera=0;
+    if(!gui.mostra_zoom && !vet_cameras[(int)enum_cameras.MAIN].camera.enabled) id_camera=(int)enum_cameras.MAIN;
     // A pen resting on a terminal is picked up like the multimeter's probes; gui.Update drops it
     // on the terminal under the mouse when the button is released.
     if(Input.GetMouseButtonDown(0) && (mouse_item==enum_ui_itens.CANETA_VERMELHA || mouse_item==enum_ui_itens.CANETA_PRETA)) {
@@ -162,9 +162,9 @@ static public void Update () {
             case enum_ui_itens.RETIRAR_FIO:
                 RodaAnimacao(level_main.mouse_hit.transform);
                 break;
-            case enum_ui_itens.CAMERA_TOMADA: id_camera=1; break;
-            case enum_ui_itens.CAMERA_ESTUFA: id_camera=2; break;
-            case enum_ui_itens.CAMERA_FRENTE_ESTUFA: id_camera=3; break;
+            case enum_ui_itens.CAMERA_TOMADA: id_camera=(int)enum_cameras.TOMADA; break;
+            case enum_ui_itens.CAMERA_ESTUFA: id_camera=(int)enum_cameras.ESTUFA; break;
+            case enum_ui_itens.CAMERA_FRENTE_ESTUFA: id_camera=(int)enum_cameras.FRENTE_ESTUFA; break;
             // peca_bateria consumes the press: off disconnects the supply, on reconnects it.
             case enum_ui_itens.TOMADA_LIGA:
             case enum_ui_itens.TOMADA_DESLIGA:
@@ -181,7 +181,7 @@ static public void Update () {
     }
     if(id_camera>=0) {
         for (int i = 0; i < vet_cameras.Length; i++) vet_cameras[i].camera.enabled=(i==id_camera);
-        gui.mostra_zoom=(id_camera!=0);
+        gui.mostra_zoom=(id_camera!=(int)enum_cameras.MAIN);
     }
 }
 }
