@@ -742,7 +742,7 @@ public class gui
 
                     ponteira_vermelha_obj.transform.position=pos_original;
 
-                    UnityRuntimeServices.Invoke(barra_superior.vet_cameras[0].GetComponent("level_main"), "RetiraPonteira", new object[]{ponteira_vermelha_obj.transform,tr.transform}, typeof(MonoBehaviour));
+                    UnityRuntimeServices.Invoke(barra_superior.vet_cameras[(int)enum_cameras.MAIN].GetComponent("level_main"), "RetiraPonteira", new object[]{ponteira_vermelha_obj.transform,tr.transform}, typeof(MonoBehaviour));
                 }
 
             }
@@ -770,7 +770,7 @@ public class gui
 
                     ponteira_preta_obj.transform.position=pos_original;
 
-                    UnityRuntimeServices.Invoke(barra_superior.vet_cameras[0].GetComponent("level_main"), "RetiraPonteira", new object[]{ponteira_preta_obj.transform,tr.transform}, typeof(MonoBehaviour));
+                    UnityRuntimeServices.Invoke(barra_superior.vet_cameras[(int)enum_cameras.MAIN].GetComponent("level_main"), "RetiraPonteira", new object[]{ponteira_preta_obj.transform,tr.transform}, typeof(MonoBehaviour));
                 }
             }
 
