@@ -160,12 +160,12 @@ public class gui
         pivot=new Vector2(multimetro_rect.x+45+53,multimetro_rect.y+135+53);
         pos_mouse=new Vector2(Input.mousePosition.x,level_main.mouse_y);
         
-        Vector2 vector=pivot-pos_mouse;
+        Vector2 dif=pivot-pos_mouse;
         // Atan2 takes (x, y) rather than (y, x), so the angle is measured from the vertical axis
         // of pivot minus mouse. A mouse straight below the pivot in mouse_y gives 0°, which is
         // OFF, and the angle grows as the mouse turns around the dial. The result runs from -180
         // to 180.
-        ang=Mathf.Atan2(vector.x,vector.y)*Mathf.Rad2Deg;
+        ang=Mathf.Atan2(dif.x,dif.y)*Mathf.Rad2Deg;
         dist=Vector2.Distance(pivot,pos_mouse);
 
         hint_seletor=string.Empty;
@@ -246,7 +246,7 @@ public class gui
         {  
            // A burnt multimeter ignores plugs, probes and the dial. Only the "Trocar Multímetro"
            // button stays active, using the pivotPoint set by the last Desenha call.
-           if (!((peca_base)simulacao.multimetro).verificaQueimado())
+           if (!simulacao.multimetro.verificaQueimado())
            {            
                 // The black and red plug bays sit 45 px apart vertically (+15 and +60 below the
                 // body), each 25 px tall. These offsets must match the Draw calls in Desenha.
@@ -468,7 +468,7 @@ public class gui
 
 
             GL.Begin(GL.QUADS);
-            GL.Color(Res.vet_cores[32]);
+            GL.Color(Res.vet_cores[(int)cor_enum.AMARELO]);
             GL.Vertex3(pos.x-7, pos.y-5, 0);
             GL.Vertex3(pos.x+tam_hint.x+7, pos.y-5, 0);
             GL.Vertex3(pos.x+tam_hint.x+7, pos.y+tam_hint.y+5, 0);
@@ -691,7 +691,7 @@ public class gui
             if (mouse_item==enum_ui_itens.TROCA_MULTIMETRO)
             {
                 Camera.main.audio.PlayOneShot(Res.vet_som[(int)som_enum.SOM_CLICK]);
-                ((peca_base)simulacao.multimetro).setaQueimado(false);
+                simulacao.multimetro.setaQueimado(false);
 
                 ponteira_preta_obj.transform.position=pos_original;
                 simulacao.multimetro.ponteira[0]=-1;
@@ -742,7 +742,7 @@ public class gui
 
                     ponteira_vermelha_obj.transform.position=pos_original;
 
-                    UnityRuntimeServices.Invoke(barra_superior.vet_cameras[0].GetComponent("level_main"), "RetiraPonteira", new object[]{ponteira_vermelha_obj.transform,tr.transform}, typeof(MonoBehaviour));
+                    UnityRuntimeServices.Invoke(barra_superior.vet_cameras[(int)enum_cameras.MAIN].GetComponent("level_main"), "RetiraPonteira", new object[]{ponteira_vermelha_obj.transform,tr.transform}, typeof(MonoBehaviour));
                 }
 
             }
@@ -770,7 +770,7 @@ public class gui
 
                     ponteira_preta_obj.transform.position=pos_original;
 
-                    UnityRuntimeServices.Invoke(barra_superior.vet_cameras[0].GetComponent("level_main"), "RetiraPonteira", new object[]{ponteira_preta_obj.transform,tr.transform}, typeof(MonoBehaviour));
+                    UnityRuntimeServices.Invoke(barra_superior.vet_cameras[(int)enum_cameras.MAIN].GetComponent("level_main"), "RetiraPonteira", new object[]{ponteira_preta_obj.transform,tr.transform}, typeof(MonoBehaviour));
                 }
             }
 
@@ -880,7 +880,7 @@ public class gui
         Res.vet_img[(int)img_enum.IMG_MENU_PEQUENO].Draw(10,30);
         GUI.skin.label.fontStyle=FontStyle.Bold;
         GUI.skin.label.fontSize=18;
-        GUI.skin.label.normal.textColor=Res.vet_cores[7];
+        GUI.skin.label.normal.textColor=Res.vet_cores[(int)cor_enum.BRANCO];
         GUI.Label(new Rect(200,45,300,50),"PROTÓTIPO DA ESTUFA MX1");
 
         Res.mat_ui.SetPass(0);
@@ -959,7 +959,7 @@ public class gui
             Matrix4x4 matriz_gui=GUI.matrix;
             GL.PushMatrix();
             GUIUtility.RotateAroundPivot(rotAngle, pivotPoint);
-            GUI.skin.label.normal.textColor=Res.vet_cores[32];
+            GUI.skin.label.normal.textColor=Res.vet_cores[(int)cor_enum.AMARELO];
             Res.vet_img[(int)img_enum.IMG_PECA_MULT_SELETOR].Draw((int)(multimetro_rect.x+45),(int)(multimetro_rect.y+135));
             GL.PopMatrix();
             GUI.matrix=matriz_gui;
@@ -987,14 +987,14 @@ public class gui
 
             // The burnt overlay also defines the replacement button area that calc_mouse_item
             // tests around pivotPoint.
-            if (((peca_base)simulacao.multimetro).verificaQueimado())
+            if (simulacao.multimetro.verificaQueimado())
             {
                 Res.mat_ui.SetPass(0);
                 myGL.desenhaQuad(multimetro_rect,0,Res.vet_cores[(int)enum_cores.CINZA_MEDIO_ESCURO]);
                 myGL.desenhaQuad(pivotPoint.x-75,pivotPoint.y,150,50,0,Res.vet_cores[(int)enum_cores.CINZA_VEMELHO]);
                 GUI.skin.label.fontStyle=FontStyle.Bold;
                 GUI.skin.label.fontSize=18;
-                GUI.skin.label.normal.textColor=Res.vet_cores[7];
+                GUI.skin.label.normal.textColor=Res.vet_cores[(int)cor_enum.BRANCO];
                 GUI.Label(new Rect(pivotPoint.x-70,pivotPoint.y+10,150,50),"Trocar Multímetro");
             }
                 

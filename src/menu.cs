@@ -141,8 +141,8 @@ public class menu : UnityEngine.MonoBehaviour
         this.logoRect = new UnityEngine.Rect(
             (UnityEngine.Screen.width * 0.5f) - this.logo.width * 0.5f,
             128f,
-            (float)this.logo.width,
-            (float)this.logo.height);
+            this.logo.width,
+            this.logo.height);
 
         this.mainRect = new UnityEngine.Rect(UnityEngine.Screen.width * 0.5f - 150f, UnityEngine.Screen.height * 0.5f, 300f, heighBt);
         // Four button slots of 10% of 450 plus four 4% gaps: 4 × 45 + 4 × 18 = 252 px. The 450
@@ -302,8 +302,8 @@ public class menu : UnityEngine.MonoBehaviour
                     new UnityEngine.Rect(
                         UnityEngine.Input.mousePosition.x - 12,
                         UnityEngine.Screen.height - UnityEngine.Input.mousePosition.y,
-                        (float)this.vetImgGUI[2].width,
-                        (float)this.vetImgGUI[2].height),
+                        this.vetImgGUI[2].width,
+                        this.vetImgGUI[2].height),
                     this.vetImgGUI[2]);
         }
         else if (menu.showExplorador)
@@ -430,17 +430,11 @@ public class menu : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual bool CalcMouseItem()
     {
-        var x0 = UnityEngine.Input.mousePosition.x;
-        var y0 = UnityEngine.Screen.height;
+        UnityEngine.Vector2 mousePosition = new UnityEngine.Vector2(UnityEngine.Input.mousePosition.x, UnityEngine.Screen.height - UnityEngine.Input.mousePosition.y);
 
-        var mouse = UnityEngine.Input.mousePosition;
-        UnityEngine.Vector2 mousePosition = new UnityEngine.Vector2(x0, y0 - mouse.y);
-
-        var rt_itens = this.iniBtRc.Contains(mousePosition)
+        return !(this.iniBtRc.Contains(mousePosition)
             || this.carregaRect.Contains(mousePosition)
-            || this.sairRect.Contains(mousePosition) ? 0 : 1;
-
-        return rt_itens != 0;
+            || this.sairRect.Contains(mousePosition));
     }
 
     /// <summary>
