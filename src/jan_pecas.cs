@@ -113,7 +113,7 @@ static public void Update () {
     if(mouse_item!=jan_pecas_ui_itens.NADA) gui.hint=vet_hints[(int)mouse_item];
     else if(mouse_peca) gui.hint="Arraste para a bancada";
     if(Input.GetMouseButtonDown(0)) {
-        if(mouse_item!=jan_pecas_ui_itens.NADA) Camera.main.audio.PlayOneShot(Res.vet_som[3]);
+        if(mouse_item!=jan_pecas_ui_itens.NADA) Camera.main.audio.PlayOneShot(Res.vet_som[(int)som_enum.SOM_CLICK]);
         if(mouse_item==jan_pecas_ui_itens.BTN_CLOSE_JAN) {
             gui.mostra_jan_pecas=false;
             gui.mostra_mesa=true;

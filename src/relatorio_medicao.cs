@@ -1370,7 +1370,7 @@ public class relatorio_medicao
 		
 		Res.mat_ui.SetPass(0);
 		
-		myGL.desenhaQuad (0,0, Screen.width, Screen.height, 3, Res.vet_cores[15]);
+		myGL.desenhaQuad (0,0, Screen.width, Screen.height, 3, Res.vet_cores[(int)cor_enum.PRETO_A0]);
 		
 		Res.vet_img[(int)img_enum.BTN_CLOSE].Draw((int)btn_close_jan_rc.x, (int)btn_close_jan_rc.y);
 		myGL.desenhaJanela(jan_rc.x, jan_rc.y, jan_rc.width, jan_rc.height);
