@@ -61,7 +61,7 @@ public class peca_base : MonoBehaviour
     public peca_base(peca_base peca)
     {
         int i = default(int);
-        UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("constructor peca_base id: ", (object)peca.id));
+        UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("constructor peca_base id: ", peca.id));
         this.id = peca.id;
         this.obj_3d = peca.obj_3d;
         this.ico = peca.ico;
