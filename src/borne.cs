@@ -4,7 +4,7 @@ using Boo.Lang.Runtime;
 public class borne : MonoBehaviour {
 public int no;
 private peca_base fio;
-private int aq;
+private int pontaFio;
 private bool enter;
 private bool fioFalso;
 /// <summary>
@@ -20,7 +20,7 @@ void  OnTriggerEnter ( Collider other  ){
                             fio=simulacao.AchaPeca(simulacao.AchaPai(other.transform));
                             // The collider name after its first six characters must be an integer;
                             // it selects the slot in the wire's vet_pecas.
-                            aq=int.Parse(other.name.Substring(6));
+                            pontaFio=int.Parse(other.name.Substring(6));
                             if(fio!=null) {
                                 no=RuntimeServices.UnboxInt32(RuntimeServices.GetProperty(fio,"no"));
                                 fioFalso=false;
@@ -43,6 +43,6 @@ void  OnTriggerExit ( Collider other  ){
 /// for an unresolved wire.
 /// </summary>
 public void  setaPecaFio ( peca_base peca  ){
-                if(fioFalso==false) RuntimeServices.SetSlice(fio,"vet_pecas",new object[]{aq,(enter)? peca : null});
+                if(fioFalso==false) RuntimeServices.SetSlice(fio,"vet_pecas",new object[]{pontaFio,(enter)? peca : null});
             }
 }
