@@ -42,16 +42,16 @@ public class peca_fio : peca_base
     private int pos_vet_old;
     private bool curto;
 
-    private bool ba = false;
+    private bool inicializado = false;
 
     //----------------------------------------------------
     //Construtor para o objeto fio.
     public peca_fio (string nome):
         base(pecas_categorias.FIO, nome, 2)
     {
-        // ba is an instance field initialised to false, so this branch always sets it to true.
-        if (ba){
-        }else { ba = true; } 
+        // inicializado is an instance field initialised to false, so this branch always sets it to true.
+        if (inicializado){
+        }else { inicializado = true; } 
 
         vet_pecas = new peca_base[2];
         vet_bornes = new int[2];
@@ -69,8 +69,8 @@ public class peca_fio : peca_base
     public peca_fio (peca_fio peca):
         base(peca)
     {
-        if (ba){
-        }else { ba = true; } 
+        if (inicializado){
+        }else { inicializado = true; } 
 
         // The copy keeps references to the same connected parts; it does not copy those parts.
         vet_pecas = new peca_base[peca.vet_pecas.Length];
