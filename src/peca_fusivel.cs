@@ -34,7 +34,7 @@ public class peca_fusivel : peca_base
         obj_3d = level_main.vet_3d[2];
         // The icon index is 46 plus the size group. For example, value 4 gives group 2 and icon
         // 48.
-        ico = (img_enum)(46 + vet_valor_icones[(int)valor]);
+        ico = img_enum.ICO_FUSIVEL_7_5 + vet_valor_icones[(int)valor];
     }
 
     public peca_fusivel(peca_fusivel peca):
