@@ -89,9 +89,9 @@ public class peca_resistencia : peca_base
     {
         if (almoxarifado)
         {
-            return string.Concat(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition((object)this.categoria, " "), (object)peca_resistencia.vet_almoxarifado[this.tipo][this.val]), " W "), (object)this.tensao), " V"));
+            return string.Concat(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.categoria, " "), peca_resistencia.vet_almoxarifado[this.tipo][this.val]), " W "), this.tensao), " V"));
         }
-        return string.Concat(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition((object)this.categoria, " "), (object)peca_resistencia.vet_val[this.tipo][this.val]), " W "), (object)this.tensao), " V"));
+        return string.Concat(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.categoria, " "), peca_resistencia.vet_val[this.tipo][this.val]), " W "), this.tensao), " V"));
     }
 
     /// <summary>
