@@ -117,19 +117,17 @@ public class peca_resistencia : peca_base
     /// </summary>
     public override bool addCircuito(int id)
     {
-        int num = default(int);
         if (this.vet_bornes_conectados[0] == true || this.vet_bornes_conectados[1] == true)
         {
             simulacao.oCircuito.add(new nodo("R", id, this.vet_nos[0], this.vet_nos[1], this.setaResistencia(false)));
-            num = 1;
+            return true;
         }
         else
         {
             this.vet_nos[0] = -1;
             this.vet_nos[1] = -1;
-            num = 0;
+            return false;
         }
-        return num != 0;
     }
 
     public virtual void setaCor()
