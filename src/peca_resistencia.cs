@@ -185,8 +185,8 @@ public class peca_resistencia : peca_base
     public virtual void SetarQueimado()
     {
         // Smoke is parented to the spawn point so it moves with the part.
-        UnityEngine.GameObject gameObject = UnityEngine.Object.Instantiate(peca_simulacao.fumaca, pos_inst_fumaca.position, pos_inst_fumaca.rotation) as UnityEngine.GameObject;
-        gameObject.transform.parent = pos_inst_fumaca.transform;
+        UnityEngine.GameObject obj_fumaca = UnityEngine.Object.Instantiate(peca_simulacao.fumaca, pos_inst_fumaca.position, pos_inst_fumaca.rotation) as UnityEngine.GameObject;
+        obj_fumaca.transform.parent = pos_inst_fumaca.transform;
         // Both the simulation copy and this scene object are marked burned. Update and setaCor
         // check the simulation copy, so marking only this object would let colouring and rewiring
         // continue.
