@@ -169,11 +169,11 @@ public class peca_resistencia : peca_base
             }
             else if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", simulacao.bateria.tensao, tensaoPeca)) && Boo.Lang.Runtime.RuntimeServices.EqualityOperator(tensaoPeca, 220))
             {
-                this.resistencia_box.GetComponent<Renderer>().material.color = Res.vet_cores[36];
+                this.resistencia_box.GetComponent<Renderer>().material.color = Res.vet_cores[(int)cor_enum.COR_RESISTENCIA_1];
             }
             else
             {
-                this.resistencia_box.GetComponent<Renderer>().material.color = Res.vet_cores[37];
+                this.resistencia_box.GetComponent<Renderer>().material.color = Res.vet_cores[(int)cor_enum.COR_RESISTENCIA_2];
             }
         }
         else
