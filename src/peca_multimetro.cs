@@ -52,7 +52,7 @@ public class peca_multimetro : peca_base
 	/// Copies only indices 0 and 1 of each probe array, so the source must hold at least two
 	/// entries. Piece and GameObject references are shared with the source, not duplicated.
 	/// </summary>
-	public peca_multimetro ( peca_multimetro peca ) : base ((peca_base) peca)
+	public peca_multimetro ( peca_multimetro peca ) : base (peca)
 	{
 		plug_preto_pos = peca.plug_preto_pos;
 		plug_verm_pos = peca.plug_verm_pos;
@@ -1039,7 +1039,7 @@ public class peca_multimetro : peca_base
 		}
 		else
 		{
-			resistencia = (this.seletor_tipo != enum_seletor_tipo.RESISTENCIA) ? 0f : (float) peca_multimetro.tensao_med_resistencia;
+			resistencia = (this.seletor_tipo != enum_seletor_tipo.RESISTENCIA) ? 0f : peca_multimetro.tensao_med_resistencia;
 		}
 		return resistencia;
 	}
