@@ -89,9 +89,9 @@ public class peca_resistencia : peca_base
     {
         if (almoxarifado)
         {
-            return string.Concat(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition((object)this.categoria, " "), (object)peca_resistencia.vet_almoxarifado[this.tipo][this.val]), " W "), (object)this.tensao), " V"));
+            return string.Concat(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.categoria, " "), peca_resistencia.vet_almoxarifado[this.tipo][this.val]), " W "), this.tensao), " V"));
         }
-        return string.Concat(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition((object)this.categoria, " "), (object)peca_resistencia.vet_val[this.tipo][this.val]), " W "), (object)this.tensao), " V"));
+        return string.Concat(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.categoria, " "), peca_resistencia.vet_val[this.tipo][this.val]), " W "), this.tensao), " V"));
     }
 
     /// <summary>
@@ -117,19 +117,17 @@ public class peca_resistencia : peca_base
     /// </summary>
     public override bool addCircuito(int id)
     {
-        int num = default(int);
         if (this.vet_bornes_conectados[0] == true || this.vet_bornes_conectados[1] == true)
         {
             simulacao.oCircuito.add(new nodo("R", id, this.vet_nos[0], this.vet_nos[1], this.setaResistencia(false)));
-            num = 1;
+            return true;
         }
         else
         {
             this.vet_nos[0] = -1;
             this.vet_nos[1] = -1;
-            num = 0;
+            return false;
         }
-        return num != 0;
     }
 
     public virtual void setaCor()
@@ -171,11 +169,11 @@ public class peca_resistencia : peca_base
             }
             else if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", simulacao.bateria.tensao, tensaoPeca)) && Boo.Lang.Runtime.RuntimeServices.EqualityOperator(tensaoPeca, 220))
             {
-                this.resistencia_box.GetComponent<Renderer>().material.color = Res.vet_cores[36];
+                this.resistencia_box.GetComponent<Renderer>().material.color = Res.vet_cores[(int)cor_enum.COR_RESISTENCIA_1];
             }
             else
             {
-                this.resistencia_box.GetComponent<Renderer>().material.color = Res.vet_cores[37];
+                this.resistencia_box.GetComponent<Renderer>().material.color = Res.vet_cores[(int)cor_enum.COR_RESISTENCIA_2];
             }
         }
         else
@@ -187,8 +185,8 @@ public class peca_resistencia : peca_base
     public virtual void SetarQueimado()
     {
         // Smoke is parented to the spawn point so it moves with the part.
-        UnityEngine.GameObject gameObject = UnityEngine.Object.Instantiate(peca_simulacao.fumaca, pos_inst_fumaca.position, pos_inst_fumaca.rotation) as UnityEngine.GameObject;
-        gameObject.transform.parent = pos_inst_fumaca.transform;
+        UnityEngine.GameObject obj_fumaca = UnityEngine.Object.Instantiate(peca_simulacao.fumaca, pos_inst_fumaca.position, pos_inst_fumaca.rotation) as UnityEngine.GameObject;
+        obj_fumaca.transform.parent = pos_inst_fumaca.transform;
         // Both the simulation copy and this scene object are marked burned. Update and setaCor
         // check the simulation copy, so marking only this object would let colouring and rewiring
         // continue.
