@@ -1,7 +1,6 @@
 using System;
 
 //Obs: um conector é uma unica peça com varios bornes.
-//பயன்பாடு: இணைப்பு என்பது பல டெர்மினலுடன் ஒரு தனி உதாரணம்.
 
 [Serializable]
 public class peca_conector : peca_base
