@@ -221,7 +221,7 @@ public static class Inicio
             saida.WriteLine(c.traduz());
             c.executa();
             saida.WriteLine(c.decLUP.getVoltagensNodaisTxt());
-            saida.WriteLine(c.c.getCorrentesTxt());
+            saida.WriteLine(c.correntes.getCorrentesTxt());
         }
         catch (Exception e) {
             saida.WriteLine("erro: "+e.Message);

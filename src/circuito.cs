@@ -6,9 +6,9 @@ using Boo.Lang;
 public class circuito
 	{
 	public UnityScript.Lang.Array nodos;
-	public analiseNodal y;
+	public analiseNodal analise;
 	public decomposicaoLUP decLUP;
-	public correntes c;
+	public correntes correntes;
 	/// <summary>
 	/// Starts at 1 and rises by one per voltage source, so it is always one more than the V count.
 	/// </summary>
@@ -24,9 +24,9 @@ public class circuito
 	public circuito(circuito oCircuito)
 		{
 		this.nodos = oCircuito.nodos;
-		this.y = oCircuito.y;
+		this.analise = oCircuito.analise;
 		this.decLUP = oCircuito.decLUP;
-		this.c = oCircuito.c;
+		this.correntes = oCircuito.correntes;
 		this.prox_id_v = oCircuito.prox_id_v;
 		}
 	public virtual void add(nodo oNodo)
@@ -88,9 +88,9 @@ public class circuito
 			{
 			((nodo)this.nodos[i]).order();
 			}
-		this.y = new analiseNodal(this.nodos);
-		this.decLUP = new decomposicaoLUP(this.y.aMatrix,this.y.bVector);
-		this.c = new correntes(this.nodos,this.decLUP.getVoltagensNodais());
+		this.analise = new analiseNodal(this.nodos);
+		this.decLUP = new decomposicaoLUP(this.analise.aMatrix,this.analise.bVector);
+		this.correntes = new correntes(this.nodos,this.decLUP.getVoltagensNodais());
 		return;
 		}
 	public virtual string traduz()

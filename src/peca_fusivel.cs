@@ -82,7 +82,7 @@ public class peca_fusivel : peca_base
     {
         float correnteAcima = 0;
         //Busca no vetor de correntes das fontes de tensão.
-        foreach (object corr in simulacao.oCircuito.c.vCorrentes)
+        foreach (object corr in simulacao.oCircuito.correntes.vCorrentes)
         {
             //Verifica se a sequencia de nodos são os mesmos do vetor de nodos da peça em questão.
             if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(corr, "no1"), peca_simulacao.vet_nos[0])
@@ -104,7 +104,7 @@ public class peca_fusivel : peca_base
             }
         }
         //Busca no vetor de correntes resistivas.
-        foreach (object corr in simulacao.oCircuito.c.rCorrentes)
+        foreach (object corr in simulacao.oCircuito.correntes.rCorrentes)
         {
             //Verifica se a sequencia de nodos são os mesmos do vetor de nodos da peça em questão.
             if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(corr, "no1"), peca_simulacao.vet_nos[0])

@@ -371,12 +371,12 @@ public class peca_multimetro : peca_base
 		double corrente = 0;
 		nodo resistor = null;
 		nodo fonte = null;
-		if (simulacao.oCircuito.c.vCorrentes.length > 0)
+		if (simulacao.oCircuito.correntes.vCorrentes.length > 0)
 		{
 			i = 0;
-			while (i < simulacao.oCircuito.c.vCorrentes.length)
+			while (i < simulacao.oCircuito.correntes.vCorrentes.length)
 			{
-				fonte = simulacao.oCircuito.c.vCorrentes[i] as nodo;
+				fonte = simulacao.oCircuito.correntes.vCorrentes[i] as nodo;
 				if (fonte.no1 == this.vet_nos[0] && fonte.no2 == this.vet_nos[1])
 				{
 					corrente = fonte.valor;
@@ -390,12 +390,12 @@ public class peca_multimetro : peca_base
 				++i;
 			}
 		}
-		if (simulacao.oCircuito.c.rCorrentes.length > 0)
+		if (simulacao.oCircuito.correntes.rCorrentes.length > 0)
 		{
 			i = 0;
-			while (i < simulacao.oCircuito.c.rCorrentes.length)
+			while (i < simulacao.oCircuito.correntes.rCorrentes.length)
 			{
-				resistor = simulacao.oCircuito.c.rCorrentes[i] as nodo;
+				resistor = simulacao.oCircuito.correntes.rCorrentes[i] as nodo;
 				if (resistor.no1 == this.vet_nos[0] && resistor.no2 == this.vet_nos[1])
 				{
 					corrente = resistor.valor;
@@ -618,8 +618,8 @@ public class peca_multimetro : peca_base
 										this.vet_bornes_conectados[0] = true;
 										this.vet_bornes_conectados[1] = true;
 										simulacao.validaCkt(true);
-										correntesResistores = oCircuito.c.rCorrentes;
-										correntesFontes = oCircuito.c.vCorrentes;
+										correntesResistores = oCircuito.correntes.rCorrentes;
+										correntesFontes = oCircuito.correntes.vCorrentes;
 										if (correntesFontes.length > 0)
 										{
 											i = 0;
@@ -928,7 +928,7 @@ public class peca_multimetro : peca_base
 									this.vet_bornes_conectados[0] = true;
 									this.vet_bornes_conectados[1] = true;
 									simulacao.validaCkt(true);
-									correntesFontes = oCircuito.c.vCorrentes;
+									correntesFontes = oCircuito.correntes.vCorrentes;
 									i = 0;
 									while (i < correntesFontes.length)
 									{

@@ -132,7 +132,7 @@ public class peca_resistencia : peca_base
 
     public virtual void setaCor()
     {
-        UnityScript.Lang.Array rCorrentes = simulacao.oCircuito.c.rCorrentes;
+        UnityScript.Lang.Array rCorrentes = simulacao.oCircuito.correntes.rCorrentes;
         UnityScript.Lang.Array resultado = new UnityScript.Lang.Array();
         // Currents match this part in either node order, since the solver may store a branch
         // reversed.

@@ -987,9 +987,9 @@ public class simulacao : MonoBehaviour
             UnityEngine.Debug.LogWarning("Oh mY God if I catch you: " + e);
             return;
         }
-        simulacao.rCorrentes = simulacao.oCircuito.c.rCorrentes;
-        simulacao.iCorrentes = simulacao.oCircuito.c.iCorrentes;
-        simulacao.vCorrentes = simulacao.oCircuito.c.vCorrentes;
+        simulacao.rCorrentes = simulacao.oCircuito.correntes.rCorrentes;
+        simulacao.iCorrentes = simulacao.oCircuito.correntes.iCorrentes;
+        simulacao.vCorrentes = simulacao.oCircuito.correntes.vCorrentes;
         simulacao.validouCkt = true;
         // The display is refreshed only when at least one probe is placed (not -1). A call started
         // by the multimeter skips it, so the multimeter does not print twice.

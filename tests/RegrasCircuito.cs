@@ -27,7 +27,7 @@ public class RegrasCircuito
 		foreach (Match m in Regex.Matches(c.decLUP.getVoltagensNodaisTxt(), @"^V(\d+) = (\S+)V$", RegexOptions.Multiline))
 			v[int.Parse(m.Groups[1].Value)] = double.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture);
 		i = new Dictionary<string, (double, int, int)>();
-		foreach (Match m in Regex.Matches(c.c.getCorrentesTxt(), @"^I([RIV]\d+) = (\S+) A  \( (\d+) -> (\d+) \)$", RegexOptions.Multiline))
+		foreach (Match m in Regex.Matches(c.correntes.getCorrentesTxt(), @"^I([RIV]\d+) = (\S+) A  \( (\d+) -> (\d+) \)$", RegexOptions.Multiline))
 			i[m.Groups[1].Value] = (double.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture), int.Parse(m.Groups[3].Value), int.Parse(m.Groups[4].Value));
 		return c;
 	}

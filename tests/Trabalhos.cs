@@ -156,7 +156,7 @@ public class Trabalhos
 
 	static void Correntes(circuito c, params double[] i)
 	{
-		string txt = c.c.getCorrentesTxt();
+		string txt = c.correntes.getCorrentesTxt();
 		for (int k = 0; k < 3; k++) {
 			Match m = Regex.Match(txt, "IR" + (k + 1) + " = (\\S+) A");
 			Assert.True(m.Success, txt);
